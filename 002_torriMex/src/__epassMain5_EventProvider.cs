@@ -1,0 +1,160 @@
+namespace torriMex
+{
+    /// <summary>
+    /// Attaches handlers for the key's insert and remove events through one COM connection point,
+    /// which is opened on the first add and released when the last handler of either event is
+    /// removed.
+    /// </summary>
+    sealed internal class __epassMain5_EventProvider
+        : __epassMain5_Event, System.IDisposable
+    {
+        System.Runtime.InteropServices.ComTypes.IConnectionPointContainer
+            m_ConnectionPointContainer = null;
+        void Init()
+        {
+            System.Runtime.InteropServices.ComTypes.IConnectionPoint tmp = null;
+            System.Guid g = new System.Guid(new byte[] {
+                0x0f, 0xa5, 0x19, 0x34,
+                0x3f, 0xba, 0x7e, 0x40,
+                0x86, 0x6f, 0xf8, 0xa5,
+                0x64, 0xa7, 0x7c, 0xcd
+            });
+
+            // Asks the container for the connection point of the event interface whose ID is built
+            // above.
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out tmp);
+
+            this.m_ConnectionPoint =
+                (System.Runtime.InteropServices.ComTypes.IConnectionPoint)tmp;
+            this.m_aEventSinkHelpers = new System.Collections.ArrayList();
+        }
+        public void add_RemoveuDisk
+            (__epassMain5_RemoveuDiskEventHandler handler1)
+        {
+            lock (this)
+            {
+                // The connection point and the sink list are set and cleared together, so a null
+                // point means nothing is attached.
+                if (this.m_ConnectionPoint == null)
+                {
+                    Init();
+                }
+                __epassMain5_SinkHelper sink_helper
+                    = new __epassMain5_SinkHelper();
+                int cookie = 0;
+                // Each handler gets its own sink and cookie, and Unadvise needs that cookie to
+                // detach exactly that sink.
+                this.m_ConnectionPoint.Advise(sink_helper, out cookie);
+                sink_helper.m_dwCookie = cookie;
+                sink_helper.m_RemoveuDiskDelegate = handler1;
+                this.m_aEventSinkHelpers.Add(sink_helper);
+            }
+        }
+        public void remove_RemoveuDisk
+            (__epassMain5_RemoveuDiskEventHandler handler1)
+        {
+            lock (this)
+            {
+                // A null list means nothing is attached, so removing an unknown handler does
+                // nothing.
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < count; index++)
+                    {
+                        __epassMain5_SinkHelper sink_helper
+                            = (__epassMain5_SinkHelper)this.m_aEventSinkHelpers[index];
+                        // Only the first matching sink is removed, so a handler added twice must
+                        // be removed twice.
+                        if ((sink_helper.m_RemoveuDiskDelegate != null) &&
+                            sink_helper.m_RemoveuDiskDelegate.Equals(handler1))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(index);
+                            this.m_ConnectionPoint.Unadvise(sink_helper.m_dwCookie);
+                            // Count was read before RemoveAt and covers sinks of both events. Over
+                            // 1 means others remain, so the point stays open. At 1 it is released
+                            // and the list cleared, and the next add opens it again.
+                            if (count > 1)
+                            {
+                                break;
+                            }
+                            System.Runtime.InteropServices.Marshal.ReleaseComObject
+                                (this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+        public void add_InsertuDisk
+            (__epassMain5_InsertuDiskEventHandler handler1)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    Init();
+                }
+                __epassMain5_SinkHelper sink_helper
+                    = new __epassMain5_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(sink_helper, out cookie);
+                sink_helper.m_dwCookie = cookie;
+                sink_helper.m_InsertuDiskDelegate = handler1;
+                this.m_aEventSinkHelpers.Add(sink_helper);
+            }
+        }
+        public void remove_InsertuDisk
+            (__epassMain5_InsertuDiskEventHandler handler1)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < count; index++)
+                    {
+                        __epassMain5_SinkHelper sink_helper
+                            = (__epassMain5_SinkHelper)this.m_aEventSinkHelpers[index];
+                        if ((sink_helper.m_InsertuDiskDelegate != null) &&
+                            sink_helper.m_InsertuDiskDelegate.Equals(handler1))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(index);
+                            this.m_ConnectionPoint.Unadvise(sink_helper.m_dwCookie);
+                            if (count > 1)
+                            {
+                                break;
+                            }
+                            System.Runtime.InteropServices.Marshal.ReleaseComObject
+                                (this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+        System.Runtime.InteropServices.ComTypes.IConnectionPoint
+            m_ConnectionPoint = null;
+        System.Collections.ArrayList m_aEventSinkHelpers = null;
+        /// <summary>
+        /// Throws InvalidCastException if the container does not implement
+        /// IConnectionPointContainer.
+        /// </summary>
+        public __epassMain5_EventProvider(object container)
+        {
+            this.m_ConnectionPointContainer
+                = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)container;
+        }
+        #region IDisposable Members
+        public void Dispose()
+        {
+            this.Finalize();
+            System.GC.SuppressFinalize(this);
+        }
+        #endregion
+    }
+}
