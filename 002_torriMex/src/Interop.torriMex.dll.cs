@@ -87,5 +87,9 @@ namespace torriMex
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x6003000e)]
         [return: MarshalAs(UnmanagedType.Struct)]
         public virtual extern object Set_StrPINcode_fun([MarshalAs(UnmanagedType.BStr), In, Out] ref string strPINcode);
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event __epassMain5_RemoveuDiskEventHandler RemoveuDisk;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event __epassMain5_InsertuDiskEventHandler InsertuDisk;
     }
 }

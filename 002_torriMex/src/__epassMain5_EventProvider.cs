@@ -28,8 +28,9 @@ namespace torriMex
                 (System.Runtime.InteropServices.ComTypes.IConnectionPoint)tmp;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
-        public void add_RemoveuDisk
-            (__epassMain5_RemoveuDiskEventHandler handler1)
+        public event __epassMain5_RemoveuDiskEventHandler RemoveuDisk
+        {
+        add
         {
             lock (this)
             {
@@ -46,12 +47,11 @@ namespace torriMex
                 // detach exactly that sink.
                 this.m_ConnectionPoint.Advise(sink_helper, out cookie);
                 sink_helper.m_dwCookie = cookie;
-                sink_helper.m_RemoveuDiskDelegate = handler1;
+                sink_helper.m_RemoveuDiskDelegate = value;
                 this.m_aEventSinkHelpers.Add(sink_helper);
             }
         }
-        public void remove_RemoveuDisk
-            (__epassMain5_RemoveuDiskEventHandler handler1)
+        remove
         {
             lock (this)
             {
@@ -67,7 +67,7 @@ namespace torriMex
                         // Only the first matching sink is removed, so a handler added twice must
                         // be removed twice.
                         if ((sink_helper.m_RemoveuDiskDelegate != null) &&
-                            sink_helper.m_RemoveuDiskDelegate.Equals(handler1))
+                            sink_helper.m_RemoveuDiskDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             this.m_ConnectionPoint.Unadvise(sink_helper.m_dwCookie);
@@ -88,8 +88,10 @@ namespace torriMex
                 }
             }
         }
-        public void add_InsertuDisk
-            (__epassMain5_InsertuDiskEventHandler handler1)
+        }
+        public event __epassMain5_InsertuDiskEventHandler InsertuDisk
+        {
+        add
         {
             lock (this)
             {
@@ -102,12 +104,11 @@ namespace torriMex
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(sink_helper, out cookie);
                 sink_helper.m_dwCookie = cookie;
-                sink_helper.m_InsertuDiskDelegate = handler1;
+                sink_helper.m_InsertuDiskDelegate = value;
                 this.m_aEventSinkHelpers.Add(sink_helper);
             }
         }
-        public void remove_InsertuDisk
-            (__epassMain5_InsertuDiskEventHandler handler1)
+        remove
         {
             lock (this)
             {
@@ -119,7 +120,7 @@ namespace torriMex
                         __epassMain5_SinkHelper sink_helper
                             = (__epassMain5_SinkHelper)this.m_aEventSinkHelpers[index];
                         if ((sink_helper.m_InsertuDiskDelegate != null) &&
-                            sink_helper.m_InsertuDiskDelegate.Equals(handler1))
+                            sink_helper.m_InsertuDiskDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             this.m_ConnectionPoint.Unadvise(sink_helper.m_dwCookie);
@@ -137,6 +138,7 @@ namespace torriMex
                 }
             }
         }
+        }
         System.Runtime.InteropServices.ComTypes.IConnectionPoint
             m_ConnectionPoint = null;
         System.Collections.ArrayList m_aEventSinkHelpers = null;
@@ -149,10 +151,44 @@ namespace torriMex
             this.m_ConnectionPointContainer
                 = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)container;
         }
+        ~__epassMain5_EventProvider()
+        {
+            this.Cleanup();
+        }
+        /// <summary>
+        /// Unadvises every sink still attached and releases the connection point. It also runs
+        /// from the finalizer, which must not throw, so a failing call ends it quietly.
+        /// </summary>
+        void Cleanup()
+        {
+            lock (this)
+            {
+                try
+                {
+                    if (this.m_ConnectionPoint != null)
+                    {
+                        foreach (__epassMain5_SinkHelper sink_helper in this.m_aEventSinkHelpers)
+                        {
+                            this.m_ConnectionPoint.Unadvise(sink_helper.m_dwCookie);
+                        }
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject
+                            (this.m_ConnectionPoint);
+                    }
+                }
+                catch (System.Exception)
+                {
+                }
+                finally
+                {
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
+        }
         #region IDisposable Members
         public void Dispose()
         {
-            this.Finalize();
+            this.Cleanup();
             System.GC.SuppressFinalize(this);
         }
         #endregion
