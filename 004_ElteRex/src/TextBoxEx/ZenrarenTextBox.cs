@@ -50,3 +50,18 @@ namespace ElteRex.TextBoxEx
         Default = 5
     }
 }
+
+namespace ElteRex.TextBoxEx
+{
+    /// <summary>
+    /// 文本框，TextValue为显示的文字
+    /// </summary>
+    public class ZenrarenTextBox : TextBox
+    {
+        public string TextValue
+        {
+            get { return Text; }
+            set { Text = value; }
+        }
+    }
+}
