@@ -1,0 +1,398 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using ElteRex.ButtonEx;
+using ElteRex.CombinedControls;
+using ElteRex.ComboBoxEx;
+using ElteRex.KeyBoard;
+using ElteRex.List.GroupList;
+using ElteRex.List.ListView;
+using ElteRex.TabContainer;
+using ElteRex.TextBoxEx;
+using ElteRex.ToolBar;
+using Xunit;
+
+/// <summary>
+/// Hosts controls on a shown window and presses them with the left button where a user would.
+/// </summary>
+static class Ui
+{
+    [DllImport("libX11")] static extern IntPtr XOpenDisplay(IntPtr name);
+    [DllImport("libX11")] static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
+    [DllImport("libX11")] static extern int XCloseDisplay(IntPtr display);
+
+    public static Form Host(params Control[] controls)
+    {
+        var form = new Form { ClientSize = new Size(640, 480) };
+        form.Controls.AddRange(controls);
+        form.Show();
+        Pump();
+        // Xvfb runs no window manager: give the window the keyboard focus a user's window has,
+        // so that SendKeys reaches it.
+        IntPtr display = XOpenDisplay(IntPtr.Zero);
+        XSetInputFocus(display, form.Handle, 2, IntPtr.Zero);
+        XCloseDisplay(display);
+        Pump();
+        return form;
+    }
+
+    public static void Pump()
+    {
+        for (int i = 0; i < 3; i++) { Application.DoEvents(); Thread.Sleep(20); }
+    }
+
+    public static void Enter(Control c)
+    {
+        Cursor.Position = c.PointToScreen(new Point(c.Width / 2, c.Height / 2));
+        typeof(Control).GetMethod("OnMouseEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
+    }
+
+    public static void Down(Control c, int x, int y) { Send(c, 0x201, 1, x, y); }
+
+    public static void Up(Control c, int x, int y) { Send(c, 0x202, 0, x, y); Pump(); }
+
+    public static void Click(Control c, int x, int y) { Down(c, x, y); Up(c, x, y); }
+
+    static void Send(Control c, int msg, int buttons, int x, int y)
+    {
+        Cursor.Position = c.PointToScreen(new Point(x, y));
+        object[] args = { Message.Create(c.Handle, msg, (IntPtr)buttons, (IntPtr)((y << 16) | x)) };
+        typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, args);
+    }
+
+    public static Bitmap Shot(Control c)
+    {
+        var bitmap = new Bitmap(c.Width, c.Height);
+        c.DrawToBitmap(bitmap, new Rectangle(Point.Empty, c.Size));
+        return bitmap;
+    }
+
+    public static int Count(Bitmap b, Rectangle area, Func<Color, bool> match)
+    {
+        int n = 0;
+        for (int x = area.Left; x < area.Right; x++)
+            for (int y = area.Top; y < area.Bottom; y++)
+                if (match(b.GetPixel(x, y))) n++;
+        return n;
+    }
+
+    public static T Field<T>(object o, string name)
+    {
+        return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+    }
+
+    public static bool Red(Color c) { return c.R > 200 && c.G < 90 && c.B < 90; }
+}
+
+public class ElteRexButtonTests
+{
+    [Fact]
+    public void ZenrarenButtonDrawsTheFrameOfItsStateAndATipBadge()
+    {
+        Color[] frames = { Color.Black, Color.Blue, Color.Lime, Color.Yellow, Color.Gray };
+        var strip = new Bitmap(150, 30);
+        using (Graphics g = Graphics.FromImage(strip))
+            for (int i = 0; i < 5; i++)
+                using (var brush = new SolidBrush(frames[i])) g.FillRectangle(brush, i * 30, 0, 30, 30);
+        var button = new ZenrarenButton { BackImg = strip, TotalPicCount = 5, IsFocus = false, Location = new Point(100, 100), Size = new Size(90, 40) };
+        using (Ui.Host(button))
+        {
+            Func<Color> middle = () => Ui.Shot(button).GetPixel(45, 20);
+            Assert.Equal(Color.Blue.ToArgb(), middle().ToArgb());
+            Ui.Enter(button);
+            Assert.Equal(Color.Lime.ToArgb(), middle().ToArgb());
+            Ui.Down(button, 45, 20);
+            Assert.Equal(Color.Yellow.ToArgb(), middle().ToArgb());
+            Ui.Up(button, 45, 20);
+            Assert.Equal(Color.Blue.ToArgb(), middle().ToArgb());
+
+            var corner = new Rectangle(70, 0, 20, 20);
+            Assert.Equal(0, Ui.Count(Ui.Shot(button), corner, Ui.Red));
+            button.Tip = "3";
+            Assert.True(Ui.Count(Ui.Shot(button), corner, Ui.Red) > 40);
+
+            button.Enabled = false;
+            Assert.Equal(Color.Gray.ToArgb(), middle().ToArgb());
+        }
+    }
+
+    [Fact]
+    public void ZenrarenButtonExAndRoundedButtonShowThePressAndRaiseClick()
+    {
+        var ex = new ZenrarenButtonEx { Text = "确定", BaseColor = Color.Blue, Location = new Point(10, 10), Size = new Size(100, 40) };
+        ex.FlatAppearance.MouseDownBackColor = Color.Lime;
+        var rounded = new ZenrarenRoundedButton { Text = "取消", BaseColor = Color.FromArgb(100, 100, 100), Location = new Point(10, 60), Size = new Size(100, 40) };
+        using (Ui.Host(ex, rounded))
+        {
+            foreach (var pair in new[] { Tuple.Create((Button)ex, Color.Blue, Color.Lime), Tuple.Create((Button)rounded, Color.FromArgb(100, 100, 100), Color.FromArgb(65, 76, 91)) })
+            {
+                Button button = pair.Item1;
+                int clicks = 0;
+                button.Click += (s, e) => clicks++;
+                Assert.Equal(pair.Item2.ToArgb(), Ui.Shot(button).GetPixel(8, 20).ToArgb());
+                Ui.Down(button, 50, 20);
+                Assert.Equal(pair.Item3.ToArgb(), Ui.Shot(button).GetPixel(8, 20).ToArgb());
+                Assert.Equal(0, clicks);
+                Ui.Up(button, 50, 20);
+                Assert.Equal(1, clicks);
+            }
+        }
+    }
+
+    [Fact]
+    public void ZenrarenRadioButtonChecksTheClickedOneOnly()
+    {
+        var first = new ZenrarenRadioButton { Text = "现金", Location = new Point(10, 10), Size = new Size(100, 20), Checked = true };
+        var second = new ZenrarenRadioButton { Text = "刷卡", Location = new Point(10, 40), Size = new Size(100, 20) };
+        using (Ui.Host(first, second))
+        {
+            Func<ZenrarenRadioButton, int> dot = r => Ui.Count(Ui.Shot(r), new Rectangle(3, 7, 5, 5), Ui.Red);
+            Assert.True(dot(first) > 0);
+            Assert.Equal(0, dot(second));
+            Ui.Click(second, 5, 10);
+            Assert.True(second.Checked);
+            Assert.False(first.Checked);
+            Assert.True(dot(second) > 0);
+            Assert.Equal(0, dot(first));
+        }
+    }
+
+    [Fact]
+    public void ZenrarenComboBoxGivesTheDataOfTheChosenItem()
+    {
+        var combo = new ZenrarenComboBox { Location = new Point(10, 10), Size = new Size(120, 24) };
+        using (Ui.Host(combo))
+        {
+            combo.AddItem("堂食", 1);
+            combo.AddItem("外卖", 2);
+            combo.Items.Add("自取");
+            Assert.Null(combo.GetSelectedData());
+            combo.SelectedIndex = 1;
+            Assert.Equal("外卖", combo.Text);
+            Assert.Equal(2, combo.GetSelectedData());
+            Assert.Equal(2, combo.GetSelectedData<int>());
+            Assert.Equal(1, combo.GetIndexByData(2));
+            combo.SelectedIndex = 2;
+            Assert.Equal("自取", combo.GetSelectedData());
+            Assert.Equal(0, combo.GetSelectedData<int>());
+        }
+    }
+}
+
+public class ElteRexKeyBoardTests
+{
+    [Fact]
+    public void ZenrarenKeyBoardExTypesClearsAndRaisesEnterClicked()
+    {
+        var text = new TextBox { Location = new Point(10, 260) };
+        var zenraren = new ZenrarenTextBox { Location = new Point(200, 260), TextValue = "123" };
+        var keyboard = new ZenrarenKeyBoardEx { Location = new Point(0, 0), InputControl = text };
+        int entered = 0;
+        keyboard.EnterClicked += (s, e) => entered++;
+        using (Ui.Host(keyboard, text, zenraren))
+        {
+            Ui.Click(keyboard, 27, 73);   // q
+            Ui.Click(keyboard, 82, 73);   // w
+            Ui.Click(keyboard, 522, 122); // backspace
+            Ui.Click(keyboard, 27, 24);   // 1
+            Assert.Equal("q1", text.Text);
+            keyboard.InputControl = zenraren;
+            Ui.Click(keyboard, 522, 171); // 清除
+            Assert.Equal(string.Empty, zenraren.TextValue);
+            Assert.Equal("q1", text.Text);
+            Ui.Click(keyboard, 520, 220); // 确定
+            Assert.Equal(1, entered);
+        }
+    }
+
+    [Fact]
+    public void NumBoardsTypeDigitsBackspaceAndClear()
+    {
+        // Key centres on the 237 x 221 boards: 7, 8, backspace and (where there is one) clear.
+        var boards = new List<Tuple<UserControl, Point[]>>
+        {
+            Tuple.Create((UserControl)new ZenrarenNumBoard(), new[] { new Point(29, 27), new Point(88, 27), new Point(207, 27), new Point(207, 82) }),
+            Tuple.Create((UserControl)new ZenrarenNumBoard2(), new[] { new Point(29, 27), new Point(88, 27), new Point(207, 193), new Point(148, 193) }),
+            Tuple.Create((UserControl)new ZenrarenNumBoard3(), new[] { new Point(39, 27), new Point(118, 27), new Point(197, 193) }),
+        };
+        foreach (var board in boards)
+        {
+            var box = new ZenrarenTextBox { Location = new Point(300, 10) };
+            ((dynamic)board.Item1).InputControl = box;
+            using (Ui.Host(board.Item1, box))
+            {
+                Point[] keys = board.Item2;
+                Ui.Click(board.Item1, keys[0].X, keys[0].Y);
+                Ui.Click(board.Item1, keys[1].X, keys[1].Y);
+                Ui.Click(board.Item1, keys[0].X, keys[0].Y);
+                Assert.Equal("787", box.TextValue);
+                Ui.Click(board.Item1, keys[2].X, keys[2].Y);
+                Assert.Equal("78", box.TextValue);
+                if (keys.Length > 3)
+                {
+                    Ui.Click(board.Item1, keys[3].X, keys[3].Y);
+                    Assert.Equal(string.Empty, box.TextValue);
+                }
+            }
+        }
+    }
+}
+
+public class ElteRexListTests
+{
+    [Fact]
+    public void GridListViewsPageAndReportTheTappedItem()
+    {
+        foreach (UserControl list in new UserControl[] { new ZenrarenGridListViewExBottomForTable(), new ZenrarenGridListViewExBottomForTimingTable() })
+        {
+            // 280 x 200 with 60 x 30 tiles and 3 px margins: 4 columns, 4 rows, 16 tiles a page.
+            dynamic view = list;
+            list.Size = new Size(280, 200);
+            ZenrarenGridListViewItemCollection items = view.Items;
+            for (int i = 0; i < 40; i++) items.Add("菜" + i, "¥" + i, "", "", "");
+            var selected = new List<string>();
+            var clicked = new List<string>();
+            view.OnListviewItemSelected += new ListviewItemSelected((s, e) => selected.Add(((ZenrarenGridListViewItem)view.SelectedItem).HeaderText));
+            view.OnListviewItemClick += new ListviewItemClick((s, e) => clicked.Add(((ZenrarenGridListViewItem)view.SelectedItem).HeaderText));
+            using (Ui.Host(list))
+            {
+                view.EndEdit();
+                Assert.Equal(3, (int)view.PageCount);
+                view.NextPage();
+                view.NextPage();
+                view.NextPage();
+                Assert.Equal(2, (int)view.PageIndex);
+                view.PrePage();
+                view.PrePage();
+                view.PrePage();
+                Assert.Equal(0, (int)view.PageIndex);
+
+                // The arrows lie either side of the "1/3" counter, above the 30 px bottom blank.
+                Ui.Click(list, 170, 160);
+                Assert.Equal(1, (int)view.PageIndex);
+                Ui.Click(list, 170, 160);
+                Ui.Click(list, 110, 160);
+                Assert.Equal(1, (int)view.PageIndex);
+
+                Ui.Click(list, 99, 18);
+                Assert.Equal(17, (int)view.SelectedIndex);
+                Assert.Equal(new[] { "菜17" }, selected);
+                Assert.Equal(new[] { "菜17" }, clicked);
+                Ui.Click(list, 99, 18);
+                Assert.Equal(new[] { "菜17" }, selected);
+                Assert.Equal(2, clicked.Count);
+                Ui.Click(list, 33, 54);
+                Assert.Equal(new[] { "菜17", "菜20" }, selected);
+            }
+        }
+    }
+
+    [Fact]
+    public void ZenrarenHTabContainerPagesAndReportsOldAndNewIndex()
+    {
+        // 400 wide with 40 px arrows and 80 px tabs: 4 tabs a page.
+        var tabs = new ZenrarenHTabContainer { Location = new Point(10, 10), Size = new Size(400, 40) };
+        for (int i = 0; i < 9; i++) tabs.Items.Add(new ZenrarenTab { Text = "类别" + i });
+        var changes = new List<string>();
+        tabs.OnSelectedIndexChanged += (s, e) => changes.Add(e.OldIndex + ">" + e.NewIndex);
+        using (Ui.Host(tabs))
+        {
+            Ui.Click(tabs, 390, 20);
+            Ui.Click(tabs, 80, 20);
+            Assert.Equal(4, tabs.SelectedIndex);
+            Assert.Equal("类别4", tabs.SelectedTab.Text);
+            Ui.Click(tabs, 390, 20);
+            Ui.Click(tabs, 390, 20);
+            Ui.Click(tabs, 160, 20);
+            Assert.Equal(4, tabs.SelectedIndex);
+            Ui.Click(tabs, 10, 20);
+            Ui.Click(tabs, 10, 20);
+            Ui.Click(tabs, 160, 20);
+            Assert.Equal(new[] { "0>4", "4>1" }, changes);
+            Ui.Click(tabs, 160, 20);
+            Assert.Equal(2, changes.Count);
+        }
+    }
+
+    [Fact]
+    public void ZenrarenGlItemKeepsSelectionsWithinTheGroupMaximum()
+    {
+        var group = new ZenrarenGlGroup { Name = "主食", MaxSelected = 1 };
+        var rice = new ZenrarenGlItem(group);
+        var noodles = new ZenrarenGlItem(group);
+        rice.Status = GlItemStatus.Selected;
+        noodles.Status = GlItemStatus.ActiveSelected;
+        Assert.Equal(GlItemStatus.Actived, noodles.Status);
+        noodles.Status = GlItemStatus.Selected;
+        Assert.Equal(GlItemStatus.Actived, noodles.Status);
+        Assert.Equal(1, group.SelectedCount);
+        rice.Status = GlItemStatus.ActiveSelected;
+        Assert.Equal(1, group.SelectedCount);
+        rice.Status = GlItemStatus.Normal;
+        noodles.Status = GlItemStatus.Selected;
+        Assert.Equal(GlItemStatus.Selected, noodles.Status);
+        Assert.Equal(1, group.SelectedCount);
+        Assert.Equal("主食", noodles.GroupTitle);
+    }
+}
+
+public class ElteRexPanelTests
+{
+    [Fact]
+    public void ZenrarenToolBarDrawsTheMarkedWordInTheSpecialColour()
+    {
+        var bar = new ZenrarenToolBar { Location = new Point(0, 0), Size = new Size(400, 52), BorderSize = 0 };
+        using (Ui.Host(bar))
+        {
+            bar.Title = "应付金额 88.00 元";
+            Assert.Equal(0, Ui.Count(Ui.Shot(bar), new Rectangle(0, 0, 400, 52), Ui.Red));
+            bar.Title = "应付金额 <sp 88.00 > 元";
+            Assert.True(Ui.Count(Ui.Shot(bar), new Rectangle(0, 0, 400, 52), Ui.Red) > 20);
+        }
+    }
+
+    [Fact]
+    public void ZenrarenReceiptPagesItsRowsAndTotalsThem()
+    {
+        // 300 high, 40 px title, header and one spare row leave 208 px: 8 rows of 26.
+        var receipt = new ZenrarenReceipt { Location = new Point(0, 0), Size = new Size(320, 300), TitleHeight = 40, Title = "001桌" };
+        for (int i = 0; i < 12; i++) receipt.Rows.Add(new ZenrarenReciptRow(i.ToString(), "菜" + i, 2, 0, 0, "份", 10, 10, "", "", false, false));
+        var gifted = new ZenrarenReciptRow("g", "鱼", 5, 1, 1, "条", 20, 20, "", "", true, false);
+        Assert.Equal(60m, gifted.SubTotal);
+        Assert.Equal(80m, gifted.ShowTotal);
+        using (Ui.Host(receipt))
+        {
+            receipt.EndEdit();
+            Ui.Pump();
+            Assert.Equal(2, Ui.Field<int>(receipt, "pageCount"));
+            Func<Rectangle> next = () => Ui.Field<Rectangle>(receipt, "nextPageRectangle");
+            Func<Rectangle> back = () => Ui.Field<Rectangle>(receipt, "previousPageRectangle");
+            // Row 8 overflows page 0, which hands its last row on: page 0 shows rows 0 to 6.
+            Assert.Equal(7, (int)Ui.Field<System.Collections.Hashtable>(receipt, "pageEndIndexes")[0]);
+            Assert.Equal(40 + 26 + 7 * 26, next().Top);
+            Ui.Click(receipt, next().X + 25, next().Y + 13);
+            Assert.Equal(1, Ui.Field<int>(receipt, "currentPage"));
+            Ui.Click(receipt, next().X + 25, next().Y + 13);
+            Assert.Equal(1, Ui.Field<int>(receipt, "currentPage"));
+            Ui.Click(receipt, back().X + 25, back().Y + 13);
+            Assert.Equal(0, Ui.Field<int>(receipt, "currentPage"));
+        }
+    }
+
+    [Fact]
+    public void ZenrarenPayDetailsLastMoneyIsWhatIsLeftToPayInCents()
+    {
+        var details = new ZenrarenPayDetails { Size = new Size(300, 160), NeedPay = 100m, YouhuiMoney = 12.5m };
+        using (Ui.Host(details))
+        {
+            details.YishouMoney = 30.555m;
+            Assert.Equal(56.95m, details.LastMoney);
+            details.YishouMoney = 90m;
+            Assert.Equal(-2.5m, details.LastMoney);
+        }
+    }
+}
