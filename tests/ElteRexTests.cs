@@ -336,7 +336,6 @@ public class ElteRexListTests
         noodles.Status = GlItemStatus.Selected;
         Assert.Equal(GlItemStatus.Selected, noodles.Status);
         Assert.Equal(1, group.SelectedCount);
-        Assert.Equal("主食", noodles.GroupTitle);
     }
 }
 

@@ -10,7 +10,7 @@ namespace ElteRex.List.ListView
         /// <summary>
         /// 添加项：标题、底部描述1、底部描述2、顶部描述1、顶部描述2
         /// </summary>
-        public ZenrarenGridListViewItem Add(string headerText, string sub1HeaderText, string sub2HeaderText, string sub1TopHeaderText, string sub2TopHeaderText)
+        public void Add(string headerText, string sub1HeaderText, string sub2HeaderText, string sub1TopHeaderText, string sub2TopHeaderText)
         {
             ZenrarenGridListViewItem item = new ZenrarenGridListViewItem
             {
@@ -21,7 +21,6 @@ namespace ElteRex.List.ListView
                 Sub2TopHeaderText = sub2TopHeaderText
             };
             Add(item);
-            return item;
         }
     }
 }
