@@ -19,7 +19,7 @@ using Xunit;
 /// <summary>
 /// Hosts controls on a shown window and presses them with the left button where a user would.
 /// </summary>
-static class Ui
+static class ElteRexUi
 {
     [DllImport("libX11")] static extern IntPtr XOpenDisplay(IntPtr name);
     [DllImport("libX11")] static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
@@ -99,21 +99,21 @@ public class ElteRexButtonTests
             for (int i = 0; i < 5; i++)
                 using (var brush = new SolidBrush(frames[i])) g.FillRectangle(brush, i * 30, 0, 30, 30);
         var button = new ZenrarenButton { BackImg = strip, TotalPicCount = 5, IsFocus = false, Location = new Point(100, 100), Size = new Size(90, 40) };
-        using (Ui.Host(button))
+        using (ElteRexUi.Host(button))
         {
-            Func<Color> middle = () => Ui.Shot(button).GetPixel(45, 20);
+            Func<Color> middle = () => ElteRexUi.Shot(button).GetPixel(45, 20);
             Assert.Equal(Color.Blue.ToArgb(), middle().ToArgb());
-            Ui.Enter(button);
+            ElteRexUi.Enter(button);
             Assert.Equal(Color.Lime.ToArgb(), middle().ToArgb());
-            Ui.Down(button, 45, 20);
+            ElteRexUi.Down(button, 45, 20);
             Assert.Equal(Color.Yellow.ToArgb(), middle().ToArgb());
-            Ui.Up(button, 45, 20);
+            ElteRexUi.Up(button, 45, 20);
             Assert.Equal(Color.Blue.ToArgb(), middle().ToArgb());
 
             var corner = new Rectangle(70, 0, 20, 20);
-            Assert.Equal(0, Ui.Count(Ui.Shot(button), corner, Ui.Red));
+            Assert.Equal(0, ElteRexUi.Count(ElteRexUi.Shot(button), corner, ElteRexUi.Red));
             button.Tip = "3";
-            Assert.True(Ui.Count(Ui.Shot(button), corner, Ui.Red) > 40);
+            Assert.True(ElteRexUi.Count(ElteRexUi.Shot(button), corner, ElteRexUi.Red) > 40);
 
             button.Enabled = false;
             Assert.Equal(Color.Gray.ToArgb(), middle().ToArgb());
@@ -126,18 +126,18 @@ public class ElteRexButtonTests
         var ex = new ZenrarenButtonEx { Text = "确定", BaseColor = Color.Blue, Location = new Point(10, 10), Size = new Size(100, 40) };
         ex.FlatAppearance.MouseDownBackColor = Color.Lime;
         var rounded = new ZenrarenRoundedButton { Text = "取消", BaseColor = Color.FromArgb(100, 100, 100), Location = new Point(10, 60), Size = new Size(100, 40) };
-        using (Ui.Host(ex, rounded))
+        using (ElteRexUi.Host(ex, rounded))
         {
             foreach (var pair in new[] { Tuple.Create((Button)ex, Color.Blue, Color.Lime), Tuple.Create((Button)rounded, Color.FromArgb(100, 100, 100), Color.FromArgb(65, 76, 91)) })
             {
                 Button button = pair.Item1;
                 int clicks = 0;
                 button.Click += (s, e) => clicks++;
-                Assert.Equal(pair.Item2.ToArgb(), Ui.Shot(button).GetPixel(8, 20).ToArgb());
-                Ui.Down(button, 50, 20);
-                Assert.Equal(pair.Item3.ToArgb(), Ui.Shot(button).GetPixel(8, 20).ToArgb());
+                Assert.Equal(pair.Item2.ToArgb(), ElteRexUi.Shot(button).GetPixel(8, 20).ToArgb());
+                ElteRexUi.Down(button, 50, 20);
+                Assert.Equal(pair.Item3.ToArgb(), ElteRexUi.Shot(button).GetPixel(8, 20).ToArgb());
                 Assert.Equal(0, clicks);
-                Ui.Up(button, 50, 20);
+                ElteRexUi.Up(button, 50, 20);
                 Assert.Equal(1, clicks);
             }
         }
@@ -148,12 +148,12 @@ public class ElteRexButtonTests
     {
         var first = new ZenrarenRadioButton { Text = "现金", Location = new Point(10, 10), Size = new Size(100, 20), Checked = true };
         var second = new ZenrarenRadioButton { Text = "刷卡", Location = new Point(10, 40), Size = new Size(100, 20) };
-        using (Ui.Host(first, second))
+        using (ElteRexUi.Host(first, second))
         {
-            Func<ZenrarenRadioButton, int> dot = r => Ui.Count(Ui.Shot(r), new Rectangle(3, 7, 5, 5), Ui.Red);
+            Func<ZenrarenRadioButton, int> dot = r => ElteRexUi.Count(ElteRexUi.Shot(r), new Rectangle(3, 7, 5, 5), ElteRexUi.Red);
             Assert.True(dot(first) > 0);
             Assert.Equal(0, dot(second));
-            Ui.Click(second, 5, 10);
+            ElteRexUi.Click(second, 5, 10);
             Assert.True(second.Checked);
             Assert.False(first.Checked);
             Assert.True(dot(second) > 0);
@@ -165,7 +165,7 @@ public class ElteRexButtonTests
     public void ZenrarenComboBoxGivesTheDataOfTheChosenItem()
     {
         var combo = new ZenrarenComboBox { Location = new Point(10, 10), Size = new Size(120, 24) };
-        using (Ui.Host(combo))
+        using (ElteRexUi.Host(combo))
         {
             combo.AddItem("堂食", 1);
             combo.AddItem("外卖", 2);
@@ -193,18 +193,18 @@ public class ElteRexKeyBoardTests
         var keyboard = new ZenrarenKeyBoardEx { Location = new Point(0, 0), InputControl = text };
         int entered = 0;
         keyboard.EnterClicked += (s, e) => entered++;
-        using (Ui.Host(keyboard, text, zenraren))
+        using (ElteRexUi.Host(keyboard, text, zenraren))
         {
-            Ui.Click(keyboard, 27, 73);   // q
-            Ui.Click(keyboard, 82, 73);   // w
-            Ui.Click(keyboard, 522, 122); // backspace
-            Ui.Click(keyboard, 27, 24);   // 1
+            ElteRexUi.Click(keyboard, 27, 73);   // q
+            ElteRexUi.Click(keyboard, 82, 73);   // w
+            ElteRexUi.Click(keyboard, 522, 122); // backspace
+            ElteRexUi.Click(keyboard, 27, 24);   // 1
             Assert.Equal("q1", text.Text);
             keyboard.InputControl = zenraren;
-            Ui.Click(keyboard, 522, 171); // 清除
+            ElteRexUi.Click(keyboard, 522, 171); // 清除
             Assert.Equal(string.Empty, zenraren.TextValue);
             Assert.Equal("q1", text.Text);
-            Ui.Click(keyboard, 520, 220); // 确定
+            ElteRexUi.Click(keyboard, 520, 220); // 确定
             Assert.Equal(1, entered);
         }
     }
@@ -223,18 +223,18 @@ public class ElteRexKeyBoardTests
         {
             var box = new ZenrarenTextBox { Location = new Point(300, 10) };
             ((dynamic)board.Item1).InputControl = box;
-            using (Ui.Host(board.Item1, box))
+            using (ElteRexUi.Host(board.Item1, box))
             {
                 Point[] keys = board.Item2;
-                Ui.Click(board.Item1, keys[0].X, keys[0].Y);
-                Ui.Click(board.Item1, keys[1].X, keys[1].Y);
-                Ui.Click(board.Item1, keys[0].X, keys[0].Y);
+                ElteRexUi.Click(board.Item1, keys[0].X, keys[0].Y);
+                ElteRexUi.Click(board.Item1, keys[1].X, keys[1].Y);
+                ElteRexUi.Click(board.Item1, keys[0].X, keys[0].Y);
                 Assert.Equal("787", box.TextValue);
-                Ui.Click(board.Item1, keys[2].X, keys[2].Y);
+                ElteRexUi.Click(board.Item1, keys[2].X, keys[2].Y);
                 Assert.Equal("78", box.TextValue);
                 if (keys.Length > 3)
                 {
-                    Ui.Click(board.Item1, keys[3].X, keys[3].Y);
+                    ElteRexUi.Click(board.Item1, keys[3].X, keys[3].Y);
                     Assert.Equal(string.Empty, box.TextValue);
                 }
             }
@@ -258,7 +258,7 @@ public class ElteRexListTests
             var clicked = new List<string>();
             view.OnListviewItemSelected += new ListviewItemSelected((s, e) => selected.Add(((ZenrarenGridListViewItem)view.SelectedItem).HeaderText));
             view.OnListviewItemClick += new ListviewItemClick((s, e) => clicked.Add(((ZenrarenGridListViewItem)view.SelectedItem).HeaderText));
-            using (Ui.Host(list))
+            using (ElteRexUi.Host(list))
             {
                 view.EndEdit();
                 Assert.Equal(3, (int)view.PageCount);
@@ -272,20 +272,20 @@ public class ElteRexListTests
                 Assert.Equal(0, (int)view.PageIndex);
 
                 // The arrows lie either side of the "1/3" counter, above the 30 px bottom blank.
-                Ui.Click(list, 170, 160);
+                ElteRexUi.Click(list, 170, 160);
                 Assert.Equal(1, (int)view.PageIndex);
-                Ui.Click(list, 170, 160);
-                Ui.Click(list, 110, 160);
+                ElteRexUi.Click(list, 170, 160);
+                ElteRexUi.Click(list, 110, 160);
                 Assert.Equal(1, (int)view.PageIndex);
 
-                Ui.Click(list, 99, 18);
+                ElteRexUi.Click(list, 99, 18);
                 Assert.Equal(17, (int)view.SelectedIndex);
                 Assert.Equal(new[] { "菜17" }, selected);
                 Assert.Equal(new[] { "菜17" }, clicked);
-                Ui.Click(list, 99, 18);
+                ElteRexUi.Click(list, 99, 18);
                 Assert.Equal(new[] { "菜17" }, selected);
                 Assert.Equal(2, clicked.Count);
-                Ui.Click(list, 33, 54);
+                ElteRexUi.Click(list, 33, 54);
                 Assert.Equal(new[] { "菜17", "菜20" }, selected);
             }
         }
@@ -299,21 +299,21 @@ public class ElteRexListTests
         for (int i = 0; i < 9; i++) tabs.Items.Add(new ZenrarenTab { Text = "类别" + i });
         var changes = new List<string>();
         tabs.OnSelectedIndexChanged += (s, e) => changes.Add(e.OldIndex + ">" + e.NewIndex);
-        using (Ui.Host(tabs))
+        using (ElteRexUi.Host(tabs))
         {
-            Ui.Click(tabs, 390, 20);
-            Ui.Click(tabs, 80, 20);
+            ElteRexUi.Click(tabs, 390, 20);
+            ElteRexUi.Click(tabs, 80, 20);
             Assert.Equal(4, tabs.SelectedIndex);
             Assert.Equal("类别4", tabs.SelectedTab.Text);
-            Ui.Click(tabs, 390, 20);
-            Ui.Click(tabs, 390, 20);
-            Ui.Click(tabs, 160, 20);
+            ElteRexUi.Click(tabs, 390, 20);
+            ElteRexUi.Click(tabs, 390, 20);
+            ElteRexUi.Click(tabs, 160, 20);
             Assert.Equal(4, tabs.SelectedIndex);
-            Ui.Click(tabs, 10, 20);
-            Ui.Click(tabs, 10, 20);
-            Ui.Click(tabs, 160, 20);
+            ElteRexUi.Click(tabs, 10, 20);
+            ElteRexUi.Click(tabs, 10, 20);
+            ElteRexUi.Click(tabs, 160, 20);
             Assert.Equal(new[] { "0>4", "4>1" }, changes);
-            Ui.Click(tabs, 160, 20);
+            ElteRexUi.Click(tabs, 160, 20);
             Assert.Equal(2, changes.Count);
         }
     }
@@ -345,12 +345,12 @@ public class ElteRexPanelTests
     public void ZenrarenToolBarDrawsTheMarkedWordInTheSpecialColour()
     {
         var bar = new ZenrarenToolBar { Location = new Point(0, 0), Size = new Size(400, 52), BorderSize = 0 };
-        using (Ui.Host(bar))
+        using (ElteRexUi.Host(bar))
         {
             bar.Title = "应付金额 88.00 元";
-            Assert.Equal(0, Ui.Count(Ui.Shot(bar), new Rectangle(0, 0, 400, 52), Ui.Red));
+            Assert.Equal(0, ElteRexUi.Count(ElteRexUi.Shot(bar), new Rectangle(0, 0, 400, 52), ElteRexUi.Red));
             bar.Title = "应付金额 <sp 88.00 > 元";
-            Assert.True(Ui.Count(Ui.Shot(bar), new Rectangle(0, 0, 400, 52), Ui.Red) > 20);
+            Assert.True(ElteRexUi.Count(ElteRexUi.Shot(bar), new Rectangle(0, 0, 400, 52), ElteRexUi.Red) > 20);
         }
     }
 
@@ -363,22 +363,22 @@ public class ElteRexPanelTests
         var gifted = new ZenrarenReciptRow("g", "鱼", 5, 1, 1, "条", 20, 20, "", "", true, false);
         Assert.Equal(60m, gifted.SubTotal);
         Assert.Equal(80m, gifted.ShowTotal);
-        using (Ui.Host(receipt))
+        using (ElteRexUi.Host(receipt))
         {
             receipt.EndEdit();
-            Ui.Pump();
-            Assert.Equal(2, Ui.Field<int>(receipt, "pageCount"));
-            Func<Rectangle> next = () => Ui.Field<Rectangle>(receipt, "nextPageRectangle");
-            Func<Rectangle> back = () => Ui.Field<Rectangle>(receipt, "previousPageRectangle");
+            ElteRexUi.Pump();
+            Assert.Equal(2, ElteRexUi.Field<int>(receipt, "pageCount"));
+            Func<Rectangle> next = () => ElteRexUi.Field<Rectangle>(receipt, "nextPageRectangle");
+            Func<Rectangle> back = () => ElteRexUi.Field<Rectangle>(receipt, "previousPageRectangle");
             // Row 8 overflows page 0, which hands its last row on: page 0 shows rows 0 to 6.
-            Assert.Equal(7, (int)Ui.Field<System.Collections.Hashtable>(receipt, "pageEndIndexes")[0]);
+            Assert.Equal(7, (int)ElteRexUi.Field<System.Collections.Hashtable>(receipt, "pageEndIndexes")[0]);
             Assert.Equal(40 + 26 + 7 * 26, next().Top);
-            Ui.Click(receipt, next().X + 25, next().Y + 13);
-            Assert.Equal(1, Ui.Field<int>(receipt, "currentPage"));
-            Ui.Click(receipt, next().X + 25, next().Y + 13);
-            Assert.Equal(1, Ui.Field<int>(receipt, "currentPage"));
-            Ui.Click(receipt, back().X + 25, back().Y + 13);
-            Assert.Equal(0, Ui.Field<int>(receipt, "currentPage"));
+            ElteRexUi.Click(receipt, next().X + 25, next().Y + 13);
+            Assert.Equal(1, ElteRexUi.Field<int>(receipt, "currentPage"));
+            ElteRexUi.Click(receipt, next().X + 25, next().Y + 13);
+            Assert.Equal(1, ElteRexUi.Field<int>(receipt, "currentPage"));
+            ElteRexUi.Click(receipt, back().X + 25, back().Y + 13);
+            Assert.Equal(0, ElteRexUi.Field<int>(receipt, "currentPage"));
         }
     }
 
@@ -386,7 +386,7 @@ public class ElteRexPanelTests
     public void ZenrarenPayDetailsLastMoneyIsWhatIsLeftToPayInCents()
     {
         var details = new ZenrarenPayDetails { Size = new Size(300, 160), NeedPay = 100m, YouhuiMoney = 12.5m };
-        using (Ui.Host(details))
+        using (ElteRexUi.Host(details))
         {
             details.YishouMoney = 30.555m;
             Assert.Equal(56.95m, details.LastMoney);
