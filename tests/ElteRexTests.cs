@@ -55,6 +55,8 @@ static class ElteRexUi
 
     public static void Up(Control c, int x, int y) { Send(c, 0x202, 0, x, y); Pump(); }
 
+    public static void DoubleDown(Control c, int x, int y) { Send(c, 0x203, 1, x, y); }
+
     public static void Click(Control c, int x, int y) { Down(c, x, y); Up(c, x, y); }
 
     static void Send(Control c, int msg, int buttons, int x, int y)
@@ -249,15 +251,19 @@ public class ElteRexListTests
     {
         foreach (UserControl list in new UserControl[] { new ZenrarenGridListViewExBottomForTable(), new ZenrarenGridListViewExBottomForTimingTable() })
         {
-            // 280 x 200 with 60 x 30 tiles and 3 px margins: 4 columns, 4 rows, 16 tiles a page.
+            // 280 x 230 less a 60 px bottom blank, with 60 x 30 tiles and 3 px margins: 4 columns,
+            // 4 rows, 16 tiles a page.
             dynamic view = list;
-            list.Size = new Size(280, 200);
+            list.Size = new Size(280, 230);
+            view.BottomBlank = 60;
             ZenrarenGridListViewItemCollection items = view.Items;
             for (int i = 0; i < 40; i++) items.Add("菜" + i, "¥" + i, "", "", "");
             var selected = new List<string>();
             var clicked = new List<string>();
+            var doubled = new List<string>();
             view.OnListviewItemSelected += new ListviewItemSelected((s, e) => selected.Add(((ZenrarenGridListViewItem)view.SelectedItem).HeaderText));
             view.OnListviewItemClick += new ListviewItemClick((s, e) => clicked.Add(((ZenrarenGridListViewItem)view.SelectedItem).HeaderText));
+            view.OnListviewItemDoubleClick += new ListviewItemDoubleClick((s, e) => doubled.Add(((ZenrarenGridListViewItem)view.SelectedItem).HeaderText));
             using (ElteRexUi.Host(list))
             {
                 view.EndEdit();
@@ -271,7 +277,7 @@ public class ElteRexListTests
                 view.PrePage();
                 Assert.Equal(0, (int)view.PageIndex);
 
-                // The arrows lie either side of the "1/3" counter, above the 30 px bottom blank.
+                // The arrows lie either side of the "1/3" counter, above the 60 px bottom blank.
                 ElteRexUi.Click(list, 170, 160);
                 Assert.Equal(1, (int)view.PageIndex);
                 ElteRexUi.Click(list, 170, 160);
@@ -287,6 +293,21 @@ public class ElteRexListTests
                 Assert.Equal(2, clicked.Count);
                 ElteRexUi.Click(list, 33, 54);
                 Assert.Equal(new[] { "菜17", "菜20" }, selected);
+
+                // With 菜1 selected on page 1, a double tap on page 2 whose first press slips from
+                // tile 16 into tile 17 reports 菜17; one on an empty slot of page 3 reports nothing.
+                view.PrePage();
+                ElteRexUi.Click(list, 99, 18);
+                view.NextPage();
+                ElteRexUi.Down(list, 64, 18);
+                ElteRexUi.Up(list, 67, 18);
+                ElteRexUi.DoubleDown(list, 67, 18);
+                ElteRexUi.Up(list, 67, 18);
+                view.NextPage();
+                ElteRexUi.Click(list, 165, 90);
+                ElteRexUi.DoubleDown(list, 165, 90);
+                ElteRexUi.Up(list, 165, 90);
+                Assert.Equal(new[] { "菜17" }, doubled);
             }
         }
     }

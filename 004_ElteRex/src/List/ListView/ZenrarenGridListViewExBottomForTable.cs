@@ -861,6 +861,7 @@ namespace ElteRex.List.ListView
             set
             {
                 this.bottomBlank = value;
+                this.calMatrixOfPage();
                 this.Invalidate();
             }
         }
@@ -879,6 +880,7 @@ namespace ElteRex.List.ListView
             set
             {
                 bottomHeight = value;
+                calMatrixOfPage();
                 Invalidate();
             }
         }
@@ -1621,7 +1623,7 @@ namespace ElteRex.List.ListView
                     // grid. The selection is updated before the double-click event is raised.
                     if (num + this.pageIndex * this.PageCapcity < this.Items.Count && point.X < this.hCount && point.Y < this.vCount)
                     {
-                        if (num != this.SelectedIndex)
+                        if (num + this.pageIndex * this.PageCapcity != this.SelectedIndex)
                         {
                             this.selectedIndex = num + this.pageIndex * this.PageCapcity;
                         }
@@ -1789,18 +1791,12 @@ namespace ElteRex.List.ListView
                 if (index >= this.PageIndex * this.PageCapcity && index < (this.PageIndex + 1) * this.PageCapcity)
                 {                    
                     this.drawItemShadow(index);
-                    // A full tile repaint is needed only when the background or dashed line differ
-                    // with selection; otherwise redrawing the halo is enough.
-                    if (this.hasDashBottomLine || this.SelectedItemBackColor != this.ItemBackColor)
-                    {                        
-                        this.paintItem(index);
-                    }
+                    // Both tiles are repainted in full, as their captions change colour with
+                    // selection.
+                    this.paintItem(index);
                 }
                 this.drawItemShadow(this.selectedIndex);                
-                if (this.hasDashBottomLine || this.SelectedItemBackColor != this.ItemBackColor)
-                {                    
-                    this.paintItem(this.selectedIndex);
-                }                
+                this.paintItem(this.selectedIndex);
                 if (this.listviewItemSelected_Event != null)
                 {                    
                     this.listviewItemSelected_Event(this, mevent);
@@ -1878,15 +1874,15 @@ namespace ElteRex.List.ListView
 
 		private bool isNextPageArea(Point point)
 		{
-			// Area right of centre, up to two image widths wide, below the image height plus a
-			// fixed 30 px above the bottom.
-			return point.Y > this.Height - 30 - this.imageNextPage.Height && point.X > this.Width / 2 && point.X < this.Width / 2 + this.imageNextPage.Width * 2;
+			// Area right of centre, up to two image widths wide, below the image height plus
+			// BottomBlank above the bottom, where the arrow is drawn.
+			return point.Y > this.Height - this.bottomBlank - this.imageNextPage.Height && point.X > this.Width / 2 && point.X < this.Width / 2 + this.imageNextPage.Width * 2;
 		}
 
 		private bool isPrePageArea(Point point)
 		{
 			// Mirror of the next-page area, left of centre.
-			return point.Y > this.Height - 30 - this.imagePerPage.Height && point.X < this.Width / 2 && point.X > this.Width / 2 - this.imagePerPage.Width * 2;
+			return point.Y > this.Height - this.bottomBlank - this.imagePerPage.Height && point.X < this.Width / 2 && point.X > this.Width / 2 - this.imagePerPage.Width * 2;
 		}
 
 		private Point getGridPosition(Point point)

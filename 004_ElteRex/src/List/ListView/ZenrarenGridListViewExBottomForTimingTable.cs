@@ -831,6 +831,7 @@ namespace ElteRex.List.ListView
             set
             {
                 bottomBlank = value;
+                calMatrixOfPage();
                 this.Invalidate();
             }
         }
@@ -845,6 +846,7 @@ namespace ElteRex.List.ListView
             set
             {
                 bottomHeight = value;
+                calMatrixOfPage();
                 this.Invalidate();
             }
         }
@@ -971,6 +973,7 @@ namespace ElteRex.List.ListView
 
         public ZenrarenGridListViewExBottomForTimingTable()
         {
+            InitializeComponent();
             // All painting is done in OnPaint with double buffering, and ResizeRedraw repaints the
             // whole control on resize.
             this.SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor
@@ -1554,14 +1557,14 @@ namespace ElteRex.List.ListView
             if (e.Button == MouseButtons.Left)
             {
                 Point coorinate = getItemCoordinateByPoint(e.Location);
-                int itemIndex = coorinate.X + HCount * coorinate.Y;
-                // Here itemIndex is relative to the current page. The page offset is added only
-                // when it is stored as the selection. This path sets the field without repainting.
+                int itemIndex = coorinate.X + HCount * coorinate.Y + pageIndex * PageCapcity;
+                // itemIndex is absolute: the page offset is added before the checks. This path
+                // sets the field without repainting.
                 if (itemIndex < Items.Count && coorinate.X < hCount && coorinate.Y < vCount)
                 {
                     if (itemIndex != SelectedIndex)
                     {
-                        selectedIndex = itemIndex + pageIndex * PageCapcity;
+                        selectedIndex = itemIndex;
                     }
                     if (listviewItemDoubleClick_Event != null)
                     {
@@ -1699,15 +1702,12 @@ namespace ElteRex.List.ListView
                 if (lastSelectedIndex >= pageIndex * PageCapcity && lastSelectedIndex < (pageIndex + 1) * PageCapcity)
                 {
                     drawSelectedItemShadowColor(lastSelectedIndex);
-                    // Tiles are only fully repainted when their look depends on selection, that
-                    // is, when a dashed bottom line is on or the selected background differs.
-                    // Otherwise repainting the shadow ring is enough.
-                    if (hasDashBottomLine || SelectedItemBackColor != itemBackColor)
-                        drawItem(lastSelectedIndex, true);
+                    // Both tiles are repainted in full, as their captions change colour with
+                    // selection.
+                    drawItem(lastSelectedIndex, true);
                 }
                 drawSelectedItemShadowColor(selectedIndex);
-                if (hasDashBottomLine || SelectedItemBackColor != itemBackColor)
-                    drawItem(selectedIndex, true);
+                drawItem(selectedIndex, true);
 
                 // The selection event fires after the repaint, so handlers see the new
                 // SelectedIndex already drawn.
@@ -1802,10 +1802,10 @@ namespace ElteRex.List.ListView
 
         private bool isNextPageMouseUp(Point pointMouseUp)
         {
-            // The hit band uses a fixed 30 pixels for the bottom gap, which equals BottomBlank's
-            // default. Horizontally, the zone runs from the centre line to two arrow-image widths
-            // right of it.
-            return pointMouseUp.Y > this.Height - 30 - imageNextPage.Height
+            // The hit band starts BottomBlank plus the image height above the bottom, where the
+            // arrow is drawn. Horizontally, the zone runs from the centre line to two arrow-image
+            // widths right of it.
+            return pointMouseUp.Y > this.Height - bottomBlank - imageNextPage.Height
                 && pointMouseUp.X > this.Width / 2
                 && pointMouseUp.X < this.Width / 2 + imageNextPage.Width * 2;
         }
@@ -1813,7 +1813,7 @@ namespace ElteRex.List.ListView
         private bool isPrePageMouseUp(Point pointMouseUp)
         {
             // The matching zone extends two arrow-image widths to the left of the centre line.
-            return pointMouseUp.Y > this.Height - 30 - imagePerPage.Height
+            return pointMouseUp.Y > this.Height - bottomBlank - imagePerPage.Height
                 && pointMouseUp.X < this.Width / 2
                 && pointMouseUp.X > this.Width / 2 - imagePerPage.Width * 2;
         }
