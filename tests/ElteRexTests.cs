@@ -239,6 +239,12 @@ public class ElteRexKeyBoardTests
                     ElteRexUi.Click(board.Item1, keys[3].X, keys[3].Y);
                     Assert.Equal(string.Empty, box.TextValue);
                 }
+                else
+                {
+                    // NumBoard3's bottom pixel row lies below its last key row: a press there types nothing.
+                    ElteRexUi.Click(board.Item1, 39, 220);
+                    Assert.Equal("78", box.TextValue);
+                }
             }
         }
     }

@@ -156,7 +156,7 @@ namespace ElteRex.KeyBoard
                 // Integer division maps the pixel position to a column and a row.
                 int offsetX = pointLocation.X / (this.Width / 3);// 
                 int offsetY = pointLocation.Y / (this.Height / 4);// 
-                if (offsetY < 4 + 1 && offsetX < 3 + 1)
+                if (offsetY < 4 && offsetX < 3)
                 {
                     if (stringNum[offsetY, offsetX] == string.Empty)
                     {
@@ -189,7 +189,7 @@ namespace ElteRex.KeyBoard
             {
                 int offsetX = pointLocation.X / (this.Width / 3);// 
                 int offsetY = pointLocation.Y / (this.Height / 4);// 
-                if (offsetY < 4 + 1 && offsetX < 3 + 1)
+                if (offsetY < 4 && offsetX < 3)
                 {
                      if (stringNum[offsetY,offsetX] == string.Empty)
                     {
