@@ -406,6 +406,12 @@ public class ElteRexPanelTests
             Assert.Equal(1, ElteRexUi.Field<int>(receipt, "currentPage"));
             ElteRexUi.Click(receipt, back().X + 25, back().Y + 13);
             Assert.Equal(0, ElteRexUi.Field<int>(receipt, "currentPage"));
+            // Rows removed while the last page is shown: the next paint goes back to the one page left.
+            ElteRexUi.Click(receipt, next().X + 25, next().Y + 13);
+            receipt.Rows.RemoveRange(5, 7);
+            receipt.EndEdit();
+            ElteRexUi.Shot(receipt);
+            Assert.Equal(0, ElteRexUi.Field<int>(receipt, "currentPage"));
         }
     }
 

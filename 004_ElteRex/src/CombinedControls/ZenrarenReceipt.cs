@@ -388,7 +388,8 @@ namespace ElteRex.CombinedControls
                 }
                 rowIndex++;
             }
-
+            // Rows may have shrunk since the last paint: stay within the pages there are now.
+            if (currentPage > pageCount - 1) currentPage = pageCount - 1;
 
             DrawTitle(pevent.Graphics);
             DrawColumnHeader(pevent.Graphics);
@@ -419,8 +420,8 @@ namespace ElteRex.CombinedControls
                 {
                     i = (int)pageEndIndexes[currentPage - 1];
                 }
-                // This assumes currentPage has a key. OnPaint rebuilds the keys before DrawRows
-                // runs, so the pages must be computed first.
+                // currentPage has a key: OnPaint rebuilds the keys and keeps currentPage within
+                // them before DrawRows runs.
                 for (; i < (int)pageEndIndexes[currentPage]; i++)
                 {
                     int x = 2;
