@@ -416,15 +416,27 @@ public class ElteRexPanelTests
     }
 
     [Fact]
-    public void ZenrarenPayDetailsLastMoneyIsWhatIsLeftToPayInCents()
+    public void ZenrarenPayDetailsShowsEachPaymentAndWhatIsLeftToPayInCents()
     {
-        var details = new ZenrarenPayDetails { Size = new Size(300, 160), NeedPay = 100m, YouhuiMoney = 12.5m };
+        var details = new ZenrarenPayDetails { Size = new Size(300, 160), NeedPay = 100m, YouhuiMoney = 12.5m, ForeColor = Color.Red };
         using (ElteRexUi.Host(details))
         {
             details.YishouMoney = 30.555m;
             Assert.Equal(56.95m, details.LastMoney);
             details.YishouMoney = 90m;
             Assert.Equal(-2.5m, details.LastMoney);
+
+            // A payment takes a grey 22 px row under 已收金额 (y 80 to 102) and moves the red 剩余金额
+            // below it; ClearPayDetail takes the row away.
+            Func<Color, bool> grey = c => c.R < 170 && c.R == c.G && c.G == c.B;
+            var row = new Rectangle(0, 80, 300, 22);
+            details.AddPayDetail("现金", 90m);
+            Bitmap shot = ElteRexUi.Shot(details);
+            Assert.True(ElteRexUi.Count(shot, row, grey) > 20);
+            Assert.Equal(0, ElteRexUi.Count(shot, row, ElteRexUi.Red));
+            Assert.True(ElteRexUi.Count(shot, new Rectangle(0, 102, 300, 30), ElteRexUi.Red) > 20);
+            details.ClearPayDetail();
+            Assert.Equal(0, ElteRexUi.Count(ElteRexUi.Shot(details), row, grey));
         }
     }
 }

@@ -165,6 +165,13 @@ namespace ElteRex.CombinedControls
                 TextRenderer.DrawText(graphics, "已收金额：", Font, new Rectangle(padding, y, Width - 2 * padding, moneyItemHeight), ForeColor, TextFormatFlags.VerticalCenter);
                 TextRenderer.DrawText(graphics, yishouMoney.ToString("0.00"), moneyFont, new Rectangle(padding, y, Width - 2 * padding, moneyItemHeight), ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
                 y += moneyItemHeight;
+                // Each payment entry takes one row below 已收金额.
+                foreach (KeyValuePair<string, decimal> detail in dictionary)
+                {
+                    TextRenderer.DrawText(graphics, detail.Key, itemFont, new Rectangle(padding, y, Width - 2 * padding, moneyPayDetailItemHeight), darkColor, TextFormatFlags.VerticalCenter);
+                    TextRenderer.DrawText(graphics, detail.Value.ToString("0.00"), itemFont, new Rectangle(padding, y, Width - 2 * padding, moneyPayDetailItemHeight), darkColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
+                    y += moneyPayDetailItemHeight;
+                }
 
                 //绘制线
                 graphics.DrawLine(pencil,
