@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO;
 using System.Collections;
-using ZENRARENSystemDataDG.Common;
 using ZENRARENSystemDataDG.ZENRARENSqlHelper;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
@@ -338,8 +337,10 @@ namespace QuaviNex
                                                 value = Guid.NewGuid().ToString("N");
                                                 break;
                                             case "#wellid":
+                                                value = this.wellID;
                                                 break;
                                             case "#holeid":
+                                                value = this.holeID;
                                                 break;
                                             case "#workid":
                                                 value = this.workID;
@@ -481,6 +482,7 @@ namespace QuaviNex
                                     }
                                     runSqlStr = sqlStr + " Values(" + valueStr + ")";
                                     this.logRichTxt.Text = this.logRichTxt.Text + "\r【信息】插入数据的Sql语句：" + runSqlStr;
+                                    SqlHelper.ExecuteNonQuery(runSqlStr);
                                 }
                                 catch (Exception ex)
                                 {
@@ -513,6 +515,11 @@ namespace QuaviNex
         {
             string codeValue = "";
             string sql = "select NODE_ID,ENUM_NODE_NAME from sys_enum_all where big_class='{0}' and {2}='{1}' order by NODE_ID";
+            System.Data.DataTable table = SqlHelper.ExecuteDataTable(string.Format(sql, bigClass, value, codeName));
+            if (table.Rows.Count > 0)
+            {
+                codeValue = table.Rows[0]["NODE_ID"].ToString();
+            }
             return codeValue;
         }
         /// <summary>

@@ -101,11 +101,9 @@ namespace QuaviNex
             {
                 //从template目录将空Excel文件拷贝至指定位置
                 string appPath = System.Windows.Forms.Application.StartupPath;
-                // File.Copy without overwrite throws if the chosen file already exists, even
-                // though the save dialog lets the user confirm replacing it. Only the template
-                // copy is wrapped; errors while opening or writing the workbook propagate
-                // unchanged.
-                File.Copy(appPath + "/template/template.xlsx", sfDialog.FileName);
+                // Only the template copy is wrapped; errors while opening or writing the workbook
+                // propagate unchanged.
+                File.Copy(appPath + "/template/template.xlsx", sfDialog.FileName, true);
             }
 
             catch (Exception err)
