@@ -9,7 +9,7 @@ namespace ZENRARENSystemDataDG.ZENRARENSqlHelper
     /// </summary>
     public static class SqlHelper
     {
-        public static string ConnectionString
+        private static string ConnectionString
         {
             get { return ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString; }
         }
