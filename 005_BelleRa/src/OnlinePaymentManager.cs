@@ -231,8 +231,6 @@ namespace BelleRa
                     //2.通信成功
                     if (return_code == "01")
                     {
-                        isPayStatus = true;
-
                         if (dictBarCodePayResult.ContainsKey("result_code"))
                         {
                             string result_code = dictBarCodePayResult["result_code"];
@@ -284,7 +282,8 @@ namespace BelleRa
                             else
                             {
                                 // Any result other than "03" is reported directly from the pay
-                                // reply with no polling.
+                                // reply with no polling; only "01" is paid.
+                                isPayStatus = (result_code == "01");
                                 isQueryStatus = false;
                                 return_msg = dictBarCodePayResult["return_msg"];
                             }

@@ -50,9 +50,9 @@ namespace BelleRa
     /// </summary>
     class SaoBeiPaymentAPI
     {
-        private static string ZENRAREN_HTTP_API_PROTOCOL = "https";
-        private static string ZENRAREN_HTTP_API_ADDRESS = "pay.lcsw.cn";
-        private static string ZENRAREN_HTTP_API_PATH = "/lcsw/";
+        private static string ZENRAREN_HTTP_API_PROTOCOL = System.Configuration.ConfigurationManager.AppSettings["ZENRAREN_HTTP_API_PROTOCOL"] ?? "https";
+        private static string ZENRAREN_HTTP_API_ADDRESS = System.Configuration.ConfigurationManager.AppSettings["ZENRAREN_HTTP_API_ADDRESS"] ?? "pay.lcsw.cn";
+        private static string ZENRAREN_HTTP_API_PATH = System.Configuration.ConfigurationManager.AppSettings["ZENRAREN_HTTP_API_PATH"] ?? "/lcsw/";
 
         /// <summary>
         /// 扫呗扫码支付
