@@ -67,10 +67,18 @@ namespace PayGateway
                     reply = ex.Message;
                 }
                 Console.WriteLine(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery + " -> " + context.Response.StatusCode + " " + reply);
-                byte[] data = Encoding.UTF8.GetBytes(reply);
-                context.Response.ContentLength64 = data.Length;
-                context.Response.OutputStream.Write(data, 0, data.Length);
-                context.Response.Close();
+                try
+                {
+                    byte[] data = Encoding.UTF8.GetBytes(reply);
+                    context.Response.ContentLength64 = data.Length;
+                    context.Response.OutputStream.Write(data, 0, data.Length);
+                    context.Response.Close();
+                }
+                catch (Exception ex)
+                {
+                    // The caller went away (its thread was aborted mid-request).
+                    Console.WriteLine("  not answered: " + ex.Message);
+                }
             }
         }
 
@@ -97,7 +105,9 @@ namespace PayGateway
             Dictionary<string, string> post;
             using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
             {
-                post = JsonConvert.DeserializeObject<Dictionary<string, string>>(reader.ReadToEnd());
+                string body = reader.ReadToEnd();
+                Console.WriteLine("  " + body);
+                post = JsonConvert.DeserializeObject<Dictionary<string, string>>(body);
             }
             Dictionary<string, string> answer;
             if (path.EndsWith("/pay/100/barcodepay"))

@@ -19,6 +19,8 @@ namespace QuaviNex.Core
         /// <param name="encoding">encoding of body and reply; null for UTF-8</param>
         public static string PostDataGetHtml(string url, string postData, bool isJson, Encoding encoding)
         {
+            HttpWebRequest request = null;
+            bool isDone = false;
             try
             {
                 if (encoding == null)
@@ -26,7 +28,7 @@ namespace QuaviNex.Core
                     encoding = Encoding.UTF8;
                 }
                 byte[] data = encoding.GetBytes(postData);
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+                request = (HttpWebRequest)WebRequest.Create(url);
                 request.Method = "POST";
                 request.ContentType = (isJson ? "application/json" : "application/x-www-form-urlencoded") + ";charset=" + encoding.WebName;
                 request.ContentLength = data.Length;
@@ -37,13 +39,23 @@ namespace QuaviNex.Core
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 using (StreamReader reader = new StreamReader(response.GetResponseStream(), encoding))
                 {
-                    return reader.ReadToEnd();
+                    string html = reader.ReadToEnd();
+                    isDone = true;
+                    return html;
                 }
             }
             catch (Exception ex)
             {
                 QuaviNex.Log.LogHelper.WriteInfoLog(typeof(HttpHelper), "PostDataGetHtml(" + url + ") failed: " + ex.Message);
                 return null;
+            }
+            finally
+            {
+                // A post cut short (the calling thread aborted, an error) gives its connection back.
+                if (!isDone && request != null)
+                {
+                    request.Abort();
+                }
             }
         }
     }
