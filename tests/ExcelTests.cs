@@ -30,12 +30,16 @@ public class ExcelTests : IDisposable
         string bin = AppDomain.CurrentDomain.BaseDirectory;
         ProcessStartInfo start = new ProcessStartInfo(Path.Combine(bin, "Host.exe"), "\"" + Path.Combine(bin, "Tests.dll") + "\" ExcelJobs " + method + " \"" + dir + "\"");
         start.UseShellExecute = false;
+        // Mono's file dialog keeps its last folder under HOME and refuses a name while that folder is gone.
+        start.EnvironmentVariables["HOME"] = dir;
         start.RedirectStandardError = true;
         using (Process host = Process.Start(start))
         {
-            string fault = host.StandardError.ReadToEnd();
+            System.Threading.Tasks.Task<string> fault = host.StandardError.ReadToEndAsync();
+            if (!host.WaitForExit(120000))
+                host.Kill();
             host.WaitForExit();
-            Assert.True(host.ExitCode == 0, fault);
+            Assert.True(host.ExitCode == 0, fault.Result);
         }
     }
 
@@ -66,14 +70,7 @@ public class ExcelTests : IDisposable
     [Fact]
     public void DataTableToExcelWritesTabSeparatedText()
     {
-        string file = Path.Combine(dir, "out.xls");
-        using (ExcelJobs.User user = new ExcelJobs.User(file, file))
-        {
-            ExcelOperation.DataTableToExcel(ExcelJobs.People(), "人员");
-            Assert.Equal("NAME\tSEX\tAGE\n张三\t男\t30\n李四\t女\t41\n", File.ReadAllText(file, System.Text.Encoding.Default));
-            ExcelOperation.DataTableToExcel(ExcelJobs.People(), "人员", new ArrayList { new FieldDic("年龄", "AGE") });
-            Assert.Equal("年龄\n30\n41\n", File.ReadAllText(file, System.Text.Encoding.Default));
-        }
+        AsProgram(nameof(ExcelJobs.DataTableToExcel));
     }
 
     [Fact]
@@ -247,6 +244,18 @@ public static class ExcelJobs
         finally
         {
             File.WriteAllText(config, good);
+        }
+    }
+
+    public static void DataTableToExcel(string dir)
+    {
+        string file = Path.Combine(dir, "out.xls");
+        using (ExcelJobs.User user = new ExcelJobs.User(file, file))
+        {
+            ExcelOperation.DataTableToExcel(ExcelJobs.People(), "人员");
+            Assert.Equal("NAME\tSEX\tAGE\n张三\t男\t30\n李四\t女\t41\n", File.ReadAllText(file, System.Text.Encoding.Default));
+            ExcelOperation.DataTableToExcel(ExcelJobs.People(), "人员", new ArrayList { new FieldDic("年龄", "AGE") });
+            Assert.Equal("年龄\n30\n41\n", File.ReadAllText(file, System.Text.Encoding.Default));
         }
     }
 
