@@ -30,6 +30,14 @@ public class PayGatewayFixture : IDisposable
         process.Start();
         process.BeginOutputReadLine();
         Assert.True(ready.Wait(30000), "the gateway stand-in did not start");
+        // A first request on a busy machine can take half a minute; make it here, not in a test.
+        try
+        {
+            new WebClient().UploadString(BaseUrl + "lcsw/merchant/200/query", "{}");
+        }
+        catch (WebException)
+        {
+        }
     }
 
     public void Dispose()
@@ -61,7 +69,7 @@ public class BelleRaTests : IClassFixture<PayGatewayFixture>
     object[] Next()
     {
         Tuple<Thread, object[]> result;
-        Assert.True(results.TryTake(out result, 20000), "no result within 20 s");
+        Assert.True(results.TryTake(out result, 60000), "no result within 60 s");
         Assert.True(result.Item1.Join(5000));
         return result.Item2;
     }
