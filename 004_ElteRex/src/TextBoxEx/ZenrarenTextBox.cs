@@ -49,10 +49,7 @@ namespace ElteRex.TextBoxEx
         /// </summary>
         Default = 5
     }
-}
 
-namespace ElteRex.TextBoxEx
-{
     /// <summary>
     /// 文本框，TextValue为显示的文字
     /// </summary>
