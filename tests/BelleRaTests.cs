@@ -150,6 +150,21 @@ public class BelleRaTests : IClassFixture<PayGatewayFixture>
     }
 
     [Fact]
+    public void BarCodePayDuringAPayLinkPollKeepsEachOrderAndCallbackApart()
+    {
+        string order = OpenPayLink();
+        var barCode = new BlockingCollection<Tuple<Thread, object[]>>();
+        OnlinePaymentManager.BarCodePay(Merchant, Terminal, Token, Guid.NewGuid().ToString("N"), "12345", "100", (p, m, d) => barCode.Add(Tuple.Create(Thread.CurrentThread, new object[] { p, m, d })));
+        Tuple<Thread, object[]> failed;
+        Assert.True(barCode.TryTake(out failed, 60000) && failed.Item1.Join(5000));
+        Assert.False((bool)failed.Item2[0]);
+        Assert.Equal(order, MarkPaid());
+        object[] result = Next();
+        Assert.True((bool)result[0]);
+        Assert.Equal(order, Reply(result)["out_trade_no"]);
+    }
+
+    [Fact]
     public void PayQueryAnswersPaid()
     {
         string order = OpenPayLink();

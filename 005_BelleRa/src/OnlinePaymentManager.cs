@@ -10,6 +10,7 @@ namespace BelleRa
     /// <summary>
     /// Each public call stores its callback in a static field and starts at most one background
     /// thread per kind of request; results arrive on that background thread, not the caller's.
+    /// A call made while its kind's thread is alive is refused through its own callback, at once.
     /// </summary>
     public class OnlinePaymentManager
     {
@@ -27,12 +28,15 @@ namespace BelleRa
         /// <param name="delegateBarCodePayResult">结果返回委托</param>
         public static void BarCodePay(string merchant_no, string terminal_id, string access_token, string terminal_trace, string auth_no, string total_fee, OnlinePaymentBarCodePayResultDelegate delegateBarCodePayResult)
         {
-            // The callback is replaced before the thread check, so a call made while a payment is
-            // still running redirects that payment's result to the new callback.
+            // While a payment thread is still alive, this call starts nothing: the running payment
+            // keeps its callback, and this one is told the payment was not made.
+            if ((m_threadBarCodePay != null) && (m_threadBarCodePay.IsAlive))
+            {
+                if (delegateBarCodePayResult != null) delegateBarCodePayResult(false, "支付失败", null);
+                return;
+            }
             delegateOnlinePaymentBarCodePayResult = delegateBarCodePayResult;
 
-            // If a payment thread is still alive, this call starts nothing and its arguments are
-            // dropped without notice.
             StartBarCodePayThread(merchant_no, terminal_id, access_token, terminal_trace, auth_no, total_fee);
         }
 
@@ -47,6 +51,11 @@ namespace BelleRa
         /// <param name="delegatePayQueryResult">结果返回委托</param>
         public static void PayQuery(string merchant_no, string terminal_id, string access_token, string terminal_trace, string out_trade_no, OnlinePaymentPayQueryResultDelegate delegatePayQueryResult)
         {
+            if ((m_threadPayQuery != null) && (m_threadPayQuery.IsAlive))
+            {
+                if (delegatePayQueryResult != null) delegatePayQueryResult("02", "支付失败", null);
+                return;
+            }
             delegateOnlinePaymentPayQueryResult = delegatePayQueryResult;
 
             StartPayQueryThread(merchant_no, terminal_id, access_token, terminal_trace, out_trade_no);
@@ -73,8 +82,13 @@ namespace BelleRa
         /// <param name="delegatePayRefundResult">结果返回委托</param>
         public static void PayRefund(PayType pay_type, string merchant_no, string terminal_id, string access_token, string terminal_trace, string refund_fee, string out_trade_no, OnlinePaymentPayRefundResultDelegate delegatePayRefundResult)
         {
-            // The refund thread check can reject this call, yet the callback is still swapped, so
-            // the running refund reports to this new callback.
+            // While a refund thread is alive, the running refund keeps its callback and this call
+            // is told the refund was not made.
+            if ((m_threadPayRefund != null) && (m_threadPayRefund.IsAlive))
+            {
+                if (delegatePayRefundResult != null) delegatePayRefundResult("02", "退款失败", null);
+                return;
+            }
             delegateOnlinePaymentPayRefundResult = delegatePayRefundResult;
 
             StartPayRefundThread(pay_type, merchant_no, terminal_id, access_token, terminal_trace, refund_fee, out_trade_no);
@@ -91,14 +105,20 @@ namespace BelleRa
         /// <param name="delegateBarCodePayResult">结果返回委托</param>
         public static string UserScanQRCodeToPay(string merchant_no, string terminal_id, string access_token, string terminal_trace, string total_fee, OnlinePaymentBarCodePayResultDelegate delegateBarCodePayResult)
         {
-            delegateOnlinePaymentBarCodePayResult = delegateBarCodePayResult;
+            // While a pay-link thread is alive, no new link is made: the running poll keeps its
+            // order and callback, and this call is told the payment was not made.
+            if ((m_threadUserScanQRCodeToPay != null) && (m_threadUserScanQRCodeToPay.IsAlive))
+            {
+                if (delegateBarCodePayResult != null) delegateBarCodePayResult(false, "支付失败", null);
+                return "";
+            }
+            delegateOnlinePaymentUserScanQRCodeToPayResult = delegateBarCodePayResult;
 
             // Filled by the link builder with the terminal time it signed, and passed to the
             // polling thread so the query can find this order.
             string strSystemTime = "";
             string strQRCodeData = SaoBeiPaymentAPI.SaoBeiWapSDKPayGetURL(merchant_no, terminal_id, access_token, terminal_trace, total_fee, out strSystemTime);
-            // Polling starts right after the link is built; if a pay-link thread is already alive
-            // the new link is still returned but nobody polls for it.
+            // Polling starts right after the link is built.
             StartUserScanQRCodeToPayThread(merchant_no, terminal_id, access_token, terminal_trace, total_fee, strSystemTime);
             return strQRCodeData;
         }
@@ -109,9 +129,9 @@ namespace BelleRa
         public static bool StopCurrentUserScanQRCodeToPay()
         {
             bool isSuccess = false;
-            // The callback is cleared first so a thread that finishes before the abort lands
-            // reports nothing.
-            delegateOnlinePaymentBarCodePayResult = null;
+            // The pay link's callback is cleared first so a thread that finishes before the abort
+            // lands reports nothing; a scanned-code payment keeps its own.
+            delegateOnlinePaymentUserScanQRCodeToPayResult = null;
             if (m_threadUserScanQRCodeToPay != null && m_threadUserScanQRCodeToPay.IsAlive)
             {
                 // Thread.Abort raises ThreadAbortException inside the worker, which can stop it
@@ -135,6 +155,11 @@ namespace BelleRa
         /// <param name="delegatePayQueryResult">结果返回委托</param>
         public static void QueryMerchants(string inst_no, string trace_no, string merchant_no, string access_token, OnlinePaymentMerchantsQueryResultDelegate delegatePayQueryResult)
         {
+            if ((m_threadMerchantsQuery != null) && (m_threadMerchantsQuery.IsAlive))
+            {
+                if (delegatePayQueryResult != null) delegatePayQueryResult("02", "查询失败", null);
+                return;
+            }
             delegateOnlinePaymentMerchantsQueryResult = delegatePayQueryResult;
 
             StartMerchantsQueryThread(inst_no, trace_no, merchant_no, access_token);
@@ -144,6 +169,7 @@ namespace BelleRa
         #region 数据结构
 
         private static BarCodePayInfo m_barCodePayInfo = new BarCodePayInfo();
+        private static BarCodePayInfo m_userScanQRCodeToPayInfo = new BarCodePayInfo();
         private static PayQueryInfo m_payQueryInfo = new PayQueryInfo();
         private static PayRefundInfo m_payRefundInfo = new PayRefundInfo();
         private static MerchantsQueryInfo m_merchantsQueryInfo = new MerchantsQueryInfo();
@@ -159,6 +185,7 @@ namespace BelleRa
         public delegate void OnlinePaymentMerchantsQueryResultDelegate(string result_code, string return_msg, Dictionary<string, string> dictPayQueryResult);
 
         private static OnlinePaymentBarCodePayResultDelegate delegateOnlinePaymentBarCodePayResult = null;
+        private static OnlinePaymentBarCodePayResultDelegate delegateOnlinePaymentUserScanQRCodeToPayResult = null;
         private static OnlinePaymentPayQueryResultDelegate delegateOnlinePaymentPayQueryResult = null;
         private static OnlinePaymentPayRefundResultDelegate delegateOnlinePaymentPayRefundResult = null;
         private static OnlinePaymentMerchantsQueryResultDelegate delegateOnlinePaymentMerchantsQueryResult = null;
@@ -213,7 +240,7 @@ namespace BelleRa
 
         private static void ThreadBarCodePayMethod()
         {
-            // Runs on the worker thread; reads the shared info object, so the fields must not
+            // Runs on the worker thread; reads the payment's info object, so the fields must not
             // change until this call returns.
             Dictionary<string, string> dictBarCodePayResult = SaoBeiPaymentAPI.SaoBeiBarCodePay(m_barCodePayInfo.m_merchant_no, m_barCodePayInfo.m_terminal_id, m_barCodePayInfo.m_access_token, m_barCodePayInfo.m_terminal_trace, m_barCodePayInfo.m_auth_no, m_barCodePayInfo.m_total_fee);
 
@@ -467,8 +494,8 @@ namespace BelleRa
 
             bool isSuccess = false;
 
-            // Returns true without restarting when a pay-link thread is alive, leaving the shared
-            // info holding the older order.
+            // Returns true without restarting when a pay-link thread is alive, leaving its info
+            // holding the older order.
             if ((m_threadUserScanQRCodeToPay != null) && (m_threadUserScanQRCodeToPay.IsAlive))
             {
                 isSuccess = true;
@@ -477,14 +504,13 @@ namespace BelleRa
 
             LogHelper.WriteDebugLog(typeof(OnlinePaymentManager), "StartUserScanQRCodeToPayThread() begin");
 
-            m_barCodePayInfo.m_merchant_no = merchant_no;
-            m_barCodePayInfo.m_terminal_id = terminal_id;
-            m_barCodePayInfo.m_access_token = access_token;
-            m_barCodePayInfo.m_terminal_trace = terminal_trace;
-            // Only this flow sets the trace time; it stays in the shared object after a later
-            // scanned-code payment too.
-            m_barCodePayInfo.m_terminal_trace_time = strSystemTime;
-            m_barCodePayInfo.m_total_fee = total_fee;
+            m_userScanQRCodeToPayInfo.m_merchant_no = merchant_no;
+            m_userScanQRCodeToPayInfo.m_terminal_id = terminal_id;
+            m_userScanQRCodeToPayInfo.m_access_token = access_token;
+            m_userScanQRCodeToPayInfo.m_terminal_trace = terminal_trace;
+            // Only this flow sets the trace time.
+            m_userScanQRCodeToPayInfo.m_terminal_trace_time = strSystemTime;
+            m_userScanQRCodeToPayInfo.m_total_fee = total_fee;
 
             //启动线程
             ThreadStart startThreadUserScanQRCodeToPay = new ThreadStart(ThreadUserScanQRCodeToPayMethod);
@@ -507,7 +533,7 @@ namespace BelleRa
             {
                 // An empty order number is sent; the order is found by terminal trace and the
                 // signed terminal time passed as the last argument.
-                dictPayQueryResult = SaoBeiPaymentAPI.SaoBeiPayQuery(m_barCodePayInfo.m_merchant_no, m_barCodePayInfo.m_terminal_id, m_barCodePayInfo.m_access_token, m_barCodePayInfo.m_terminal_trace, "", m_barCodePayInfo.m_terminal_trace_time);
+                dictPayQueryResult = SaoBeiPaymentAPI.SaoBeiPayQuery(m_userScanQRCodeToPayInfo.m_merchant_no, m_userScanQRCodeToPayInfo.m_terminal_id, m_userScanQRCodeToPayInfo.m_access_token, m_userScanQRCodeToPayInfo.m_terminal_trace, "", m_userScanQRCodeToPayInfo.m_terminal_trace_time);
 
                 if ((dictPayQueryResult != null) && (dictPayQueryResult.Count > 0))
                 {
@@ -536,11 +562,11 @@ namespace BelleRa
             }
 
             //将支付状态返回给调用者
-            if (delegateOnlinePaymentBarCodePayResult != null)
+            if (delegateOnlinePaymentUserScanQRCodeToPayResult != null)
             {
                 // After the loop, the last query reply is passed back even when no poll succeeded;
                 // it can be null.
-                delegateOnlinePaymentBarCodePayResult(isPayStatus, return_msg, dictPayQueryResult);
+                delegateOnlinePaymentUserScanQRCodeToPayResult(isPayStatus, return_msg, dictPayQueryResult);
             }
         }
 
