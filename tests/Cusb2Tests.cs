@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 using System.Drawing;
 using System.IO;
 using System.Text;
@@ -9,6 +10,10 @@ using Xunit;
 
 public class Cusb2Tests
 {
+    [DllImport("libc")] static extern int creat(string path, int mode);
+    [DllImport("libc")] static extern int close(int fd);
+    [DllImport("libc")] static extern int unlink(string path);
+
     [Fact]
     public void ImageToByteArrayGivesGifBytesOfTheSameImage()
     {
@@ -74,16 +79,19 @@ public class Cusb2Tests
     }
 
     [Fact]
-    public void OpeningFailsForThePlaceholderPath()
+    public void OpeningFailsWhereNoPortIs()
     {
         Assert.False(new Cusb2().OnInitUSB());
         Assert.False(new Cusb2().OnInitLptCort());
+        Assert.False(new Cusb2().OnInitLptCort(Path.Combine(Path.GetTempPath(), "cusb2-no-port")));
     }
 
     [Fact]
     public void OnInitUSBNeedsThePrinterInTheRegistry()
     {
         // Everything below HKLM\SYSTEM in Mono's registry is the test's own, and goes after it.
+        // The path Cusb2 opens for the printer listed below.
+        string device = @"\\?\USB#Vid_067b&Pid_2305#5&2c8e5a1&0&1#{a5dcbf10-6530-11d2-901f-00c04fb951ed}";
         Assert.Null(Registry.LocalMachine.OpenSubKey("SYSTEM"));
         try
         {
@@ -97,10 +105,15 @@ public class Cusb2Tests
                     printers.SetValue("0", @"USB\Vid_067b&Pid_2305\5&2c8e5a1&0&1");
                 }
             }
+            // Listed, but not plugged in.
+            Assert.False(new Cusb2().OnInitUSB(0));
+            // Here the printer's device path is a file of that name in the working folder.
+            close(creat(device, 0x180));
             Assert.True(new Cusb2().OnInitUSB(0));
         }
         finally
         {
+            unlink(device);
             Registry.LocalMachine.DeleteSubKeyTree("SYSTEM", false);
         }
     }

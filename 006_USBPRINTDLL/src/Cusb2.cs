@@ -67,18 +67,21 @@ namespace USBPRINTDLL
 			try
 			{
 				RegistryKey myComputer = Registry.LocalMachine;
-				// Opening HKLM\SYSTEM writable needs administrator rights; otherwise an exception
-				// makes this return false.
-				RegistryKey systemKey = myComputer.OpenSubKey("SYSTEM", true);
-				RegistryKey key1 = systemKey.CreateSubKey("Select");
+				// The keys are only read, so no administrator rights are needed; a missing key makes
+				// this return false.
+				RegistryKey systemKey = myComputer.OpenSubKey("SYSTEM");
+				RegistryKey key1 = systemKey.OpenSubKey("Select");
 				// Select\Current holds the active control set number; for example, 1 gives
 				// "ControlSet001".
 				string strC = "ControlSet00" + key1.GetValue("Current").ToString();
-				RegistryKey key2 = systemKey.CreateSubKey(strC + "\\Services\\usbprint\\Enum");
+				RegistryKey key2 = systemKey.OpenSubKey(strC + "\\Services\\usbprint\\Enum");
 				int intCount = int.Parse(key2.GetValue("Count").ToString());
 				// Enum value names run from "0" to Count-1, so this picks the last enumerated
 				// device; for example, Count 2 reads value "1".
 				string strKeyValue = key2.GetValue(System.Convert.ToString(intCount - 1)).ToString();
+				key2.Close();
+				key1.Close();
+				systemKey.Close();
 				string strVidPid = strKeyValue.Replace("USB\\Vid_067b&Pid_2305\\", "");
 				string strPath = "\\\\?\\USB#Vid_067b&Pid_2305#" + strVidPid + "#{a5dcbf10-6530-11d2-901f-00c04fb951ed}";
 				hFile = IntPtr.Zero;
@@ -87,7 +90,7 @@ namespace USBPRINTDLL
 				// 3221225472u is GENERIC_READ | GENERIC_WRITE. Share mode 0 gives exclusive
 				// access, and 3u (OPEN_EXISTING) requires the device to be present already.
 				hFile = CreateFile(devicePath, 3221225472u, 0u, IntPtr.Zero, 3u, 0u, IntPtr.Zero);
-				return true;
+				return (((IntPtr)hFile).ToInt32() != -1) ? true : false;
 			}
 			catch
 			{
@@ -112,7 +115,7 @@ namespace USBPRINTDLL
 				hFile = IntPtr.Zero;
 				string devicePath = PortName;
 				hFile = CreateFile(devicePath, 3221225472u, 0u, IntPtr.Zero, 3u, 0u, IntPtr.Zero);
-				return true;
+				return (((IntPtr)hFile).ToInt32() != -1) ? true : false;
 			}
 			catch
 			{
