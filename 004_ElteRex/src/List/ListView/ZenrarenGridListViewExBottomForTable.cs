@@ -1190,11 +1190,12 @@ namespace ElteRex.List.ListView
 				{
                     itemBackPaintColor = zenrarenGridListViewItem.ItemColor;
 				}
+				Color selectedPaintColor = this.SelectedItemBackColor;
 				if (Color.White != zenrarenGridListViewItem.ItemSelectedColor)
 				{
-					// This writes the control-wide SelectedItemBackColor, so the value stays in
-					// effect for every item drawn afterwards.
-					this.SelectedItemBackColor = zenrarenGridListViewItem.ItemSelectedColor;
+					// Only this item takes its own selected colour; SelectedItemBackColor is kept
+					// for the others.
+					selectedPaintColor = zenrarenGridListViewItem.ItemSelectedColor;
 				}
                 Color color = itemBackPaintColor;
                 // Colour priority: a StateColorTable entry keyed by the item's Status wins over
@@ -1206,13 +1207,13 @@ namespace ElteRex.List.ListView
                 }
                 else if (itemIndex == this.SelectedIndex)
                 {
-                    color = this.SelectedItemBackColor;
+                    color = selectedPaintColor;
                 }
                 if (this.mulSelectedItem)
 				{
 					if (zenrarenGridListViewItem.SelectedStatus == 1)
 					{
-                        color = this.SelectedItemBackColor;
+                        color = selectedPaintColor;
                     }
 					else
 					{

@@ -1092,23 +1092,23 @@ namespace ElteRex.List.ListView
             {
                 bcolor = item.ItemColor;
             }
-            // A non-white per-item selected colour is written into the control-wide
-            // SelectedItemBackColor. It therefore remains in effect for items drawn after this
-            // one.
+            // A non-white per-item selected colour is used for this item only; the control-wide
+            // SelectedItemBackColor stays in effect for the others.
+            Color scolor = SelectedItemBackColor;
             if (Color.White != item.ItemSelectedColor)
             {
-                SelectedItemBackColor = item.ItemSelectedColor;
+                scolor = item.ItemSelectedColor;
             }
             // Precedence: a colour from StateColorTable keyed by the item's Status wins over both
             // the selected and the normal background. Values in the table must be Color, since
             // they are cast directly.
-            Color bakcolor = stateColorTable != null && stateColorTable.Count > 0 && stateColorTable.ContainsKey(Items[itemIndex].Status) ? ((Color)stateColorTable[Items[itemIndex].Status]) : (itemIndex == selectedIndex ? SelectedItemBackColor : bcolor);
+            Color bakcolor = stateColorTable != null && stateColorTable.Count > 0 && stateColorTable.ContainsKey(Items[itemIndex].Status) ? ((Color)stateColorTable[Items[itemIndex].Status]) : (itemIndex == selectedIndex ? scolor : bcolor);
             // In multi-select mode, the item's own SelectedStatus decides the background,
             // overriding the status colour and the single selection.
             if (MulSelectedItem)
             {
                 if (item.SelectedStatus == 1)
-                    bakcolor = SelectedItemBackColor;
+                    bakcolor = scolor;
                 else
                     bakcolor = bcolor;
             }
