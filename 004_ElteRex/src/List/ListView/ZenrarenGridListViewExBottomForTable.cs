@@ -1302,7 +1302,8 @@ namespace ElteRex.List.ListView
             }
             else if (HasSub2HeaderText && !Items[itemIndex].HasSubhander2)//看看文字2是否有数据   
             {
-                subHeaderTextHeight = 0;                
+                // The first caption, when on, is still drawn below the header.
+                subHeaderTextHeight = HasSub1HeaderText ? TextRenderer.MeasureText("菜", itemSub1HeaderFont).Height : 0;
             }
             else if (HasSub2HeaderText && Items[itemIndex].HasSubhander2)
             {

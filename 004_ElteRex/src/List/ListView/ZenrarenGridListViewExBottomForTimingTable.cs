@@ -1201,10 +1201,10 @@ namespace ElteRex.List.ListView
                 {
                     // When the second caption is enabled, the reserved height follows whether this
                     // particular item has one, so the header of an item without it can use the
-                    // whole tile.
+                    // whole tile, less the first caption when that is on.
                     if (!Items[itemIndex].HasSubhander2)
                     {
-                        subHeaderTextHeight = 0;
+                        subHeaderTextHeight = HasSub1HeaderText ? TextRenderer.MeasureText("菜", itemSub1HeaderFont).Height : 0;
                     }
                     else
                     {
