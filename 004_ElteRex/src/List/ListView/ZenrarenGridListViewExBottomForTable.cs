@@ -1555,6 +1555,7 @@ namespace ElteRex.List.ListView
 			}
 			graphicsPath.Dispose();
 			path.Dispose();
+			region.Dispose();
 		}
 
 		/// <summary>

@@ -1274,6 +1274,7 @@ namespace ElteRex.List.ListView
                     Brush brush1 = new SolidBrush(backcolor1);
                     //以下矩形设置长和宽只是本人根据自己思维定义的
                     graphics.FillRectangle(brush1, new RectangleF(rectangle.X, rectangle.Y, (float)rectangle.Width, strSize.Height + 2));
+                    brush1.Dispose();
                     graphics.DrawString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont, brush, new RectangleF((float)(rectangle.X + 2 + (rectangle.Size.Width - strSize.Width) / 2), (float)(rectangle.Y + 2), (float)rectangle.Width, strSize.Height));
                 }
             }
@@ -1291,6 +1292,7 @@ namespace ElteRex.List.ListView
                     Brush brush2 = new SolidBrush(backcolor2);
                     //以下矩形设置长和宽只是本人根据自己思维定义的
                     graphics.FillRectangle(brush2, new RectangleF(rectangle.X, rectangle.Y, (float)rectangle.Width, strSize.Height + 2));
+                    brush2.Dispose();
                     graphics.DrawString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont, brush, new RectangleF((float)(rectangle.X + (rectangle.Size.Width - strSize.Width) / 2), (float)(rectangle.Y + 2), (float)rectangle.Width, strSize.Height));
                 }
             }
@@ -1302,6 +1304,7 @@ namespace ElteRex.List.ListView
                     Brush brush1 = new SolidBrush(backcolor1);
                     //以下矩形设置长和宽只是本人根据自己思维定义的
                     graphics.FillRectangle(brush1, new RectangleF(rectangle.X, rectangle.Y, (float)rectangle.Width, strSize.Height + 2));
+                    brush1.Dispose();
                     graphics.DrawString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont, brush, new RectangleF((float)(rectangle.X + 2), (float)(rectangle.Y + 2), rectangle.Width / 2f, strSize.Height));
                 }
                 using (Brush brush = new SolidBrush(fcolor2))
@@ -1330,6 +1333,7 @@ namespace ElteRex.List.ListView
             Point p1 = new Point(rectangleItemClient.X + 4, rectangleItemClient.Y + rectangleItemClient.Height - 26);
             Point p2 = new Point(rectangleItemClient.X + rectangleItemClient.Width - 4, rectangleItemClient.Y + rectangleItemClient.Height - 26);
             graphics.DrawLine(p, p1, p2);
+            p.Dispose();
 
             Color fcolor1 = itemSub1HeaderForeColor;
             Color fcolor2 = itemSub2HeaderForeColor;
@@ -1503,6 +1507,7 @@ namespace ElteRex.List.ListView
 
             outerGraphicsPath.Dispose();
             innerGraphicsPath.Dispose();
+            region.Dispose();
         }
         #endregion drawItem
         /// <summary>
