@@ -1051,6 +1051,7 @@ namespace ElteRex.List.ListView
 
         private Point mouseDownPoint = Point.Empty;
 		private int animateIndex;
+		private string animateText;
 		private int animateFontSize = 20;
 		private bool editFinished;
 		private bool hasSub1HeaderText = true;
@@ -1810,7 +1811,7 @@ namespace ElteRex.List.ListView
         public void Animate(string text)
         {
             // Stops any running animation and repaints the previously animated tile, if it is on
-            // the current page, to erase its leftover "+1". animateFontSize is not reset here, so
+            // the current page, to erase its leftover text. animateFontSize is not reset here, so
             // a restarted run continues from the current size.
             this.animateTimer.Stop();
             if (this.animateIndex >= this.PageCapcity * this.pageIndex && this.animateIndex < this.PageCapcity * (this.pageIndex + 1))
@@ -1819,6 +1820,7 @@ namespace ElteRex.List.ListView
             }
             // The animation always targets the current selection.
             this.animateIndex = this.selectedIndex;
+            this.animateText = text;
             this.animateTimer.Start();
         }
 
@@ -1835,11 +1837,14 @@ namespace ElteRex.List.ListView
 			}
 			using (Graphics graphics = this.CreateGraphics())
 			{
-				// Repainting the tile first erases the previous, smaller "+1" before the next size
+				// Repainting the tile first erases the previous, smaller text before the next size
 				// is drawn.
 				this.paintItem(this.animateIndex);
 				Rectangle rectangle = this.getItemRectangle(this.animateIndex);
-                TextRenderer.DrawText(graphics, "+1", new Font(Control.DefaultFont.Name, this.animateFontSize++), rectangle, Color.Red);
+                using (Font font = new Font(Control.DefaultFont.Name, this.animateFontSize++))
+                {
+                    TextRenderer.DrawText(graphics, this.animateText, font, rectangle, Color.Red);
+                }
 			}
 		}
 

@@ -993,7 +993,7 @@ namespace ElteRex.List.ListView
             DrawPlus.Visible = false;
             this.Controls.Add(DrawPlus);
             timer = new Timer();
-            // The timer drives the "+1" animation every 10 ms. It is only started by Animate.
+            // The timer drives the text animation every 10 ms. It is only started by Animate.
             timer.Interval = 10;
             timer.Tick += new EventHandler(timer_Tick);
         }
@@ -1726,9 +1726,10 @@ namespace ElteRex.List.ListView
 
         #region Animate
         int animateItemIndex;
+        string animateText;
         public void Animate(string text)
         {
-            // Restarts the "+1" flash on the current selection. The previously animated tile is
+            // Restarts the text's flash on the current selection. The previously animated tile is
             // repainted first, if it is on this page, so a half-drawn frame does not remain.
             timer.Stop();
             if (animateItemIndex >= PageCapcity * pageIndex && animateItemIndex < PageCapcity * (pageIndex + 1))
@@ -1736,6 +1737,7 @@ namespace ElteRex.List.ListView
                 drawItem(animateItemIndex, true);
             }
             animateItemIndex = selectedIndex;
+            animateText = text;
             timer.Start();
         }
         private void timer_Tick(object sender, EventArgs e)
@@ -1753,11 +1755,14 @@ namespace ElteRex.List.ListView
 
             using (var graphics = this.CreateGraphics())
             {
-                // Each frame repaints the tile to wipe the previous, smaller "+1" before drawing
+                // Each frame repaints the tile to wipe the previous, smaller text before drawing
                 // the next one.
                 drawItem(animateItemIndex, true);
                 Rectangle itemRectangle = getItemRectangle(animateItemIndex);
-                TextRenderer.DrawText(graphics, "+1", new Font(Control.DefaultFont.Name, animateFontSize++), itemRectangle, Color.Red);
+                using (var font = new Font(Control.DefaultFont.Name, animateFontSize++))
+                {
+                    TextRenderer.DrawText(graphics, animateText, font, itemRectangle, Color.Red);
+                }
             }
         }
         #endregion
