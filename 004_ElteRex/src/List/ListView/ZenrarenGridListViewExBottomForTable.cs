@@ -1051,6 +1051,7 @@ namespace ElteRex.List.ListView
 
         private Point mouseDownPoint = Point.Empty;
 		private int animateIndex;
+		private string animateText;
 		private int animateFontSize = 20;
 		private bool editFinished;
 		private bool hasSub1HeaderText = true;
@@ -1190,11 +1191,12 @@ namespace ElteRex.List.ListView
 				{
                     itemBackPaintColor = zenrarenGridListViewItem.ItemColor;
 				}
+				Color selectedPaintColor = this.SelectedItemBackColor;
 				if (Color.White != zenrarenGridListViewItem.ItemSelectedColor)
 				{
-					// This writes the control-wide SelectedItemBackColor, so the value stays in
-					// effect for every item drawn afterwards.
-					this.SelectedItemBackColor = zenrarenGridListViewItem.ItemSelectedColor;
+					// Only this item takes its own selected colour; SelectedItemBackColor is kept
+					// for the others.
+					selectedPaintColor = zenrarenGridListViewItem.ItemSelectedColor;
 				}
                 Color color = itemBackPaintColor;
                 // Colour priority: a StateColorTable entry keyed by the item's Status wins over
@@ -1206,13 +1208,13 @@ namespace ElteRex.List.ListView
                 }
                 else if (itemIndex == this.SelectedIndex)
                 {
-                    color = this.SelectedItemBackColor;
+                    color = selectedPaintColor;
                 }
                 if (this.mulSelectedItem)
 				{
 					if (zenrarenGridListViewItem.SelectedStatus == 1)
 					{
-                        color = this.SelectedItemBackColor;
+                        color = selectedPaintColor;
                     }
 					else
 					{
@@ -1301,7 +1303,8 @@ namespace ElteRex.List.ListView
             }
             else if (HasSub2HeaderText && !Items[itemIndex].HasSubhander2)//看看文字2是否有数据   
             {
-                subHeaderTextHeight = 0;                
+                // The first caption, when on, is still drawn below the header.
+                subHeaderTextHeight = HasSub1HeaderText ? TextRenderer.MeasureText("菜", itemSub1HeaderFont).Height : 0;
             }
             else if (HasSub2HeaderText && Items[itemIndex].HasSubhander2)
             {
@@ -1553,6 +1556,7 @@ namespace ElteRex.List.ListView
 			}
 			graphicsPath.Dispose();
 			path.Dispose();
+			region.Dispose();
 		}
 
 		/// <summary>
@@ -1807,7 +1811,7 @@ namespace ElteRex.List.ListView
         public void Animate(string text)
         {
             // Stops any running animation and repaints the previously animated tile, if it is on
-            // the current page, to erase its leftover "+1". animateFontSize is not reset here, so
+            // the current page, to erase its leftover text. animateFontSize is not reset here, so
             // a restarted run continues from the current size.
             this.animateTimer.Stop();
             if (this.animateIndex >= this.PageCapcity * this.pageIndex && this.animateIndex < this.PageCapcity * (this.pageIndex + 1))
@@ -1816,6 +1820,7 @@ namespace ElteRex.List.ListView
             }
             // The animation always targets the current selection.
             this.animateIndex = this.selectedIndex;
+            this.animateText = text;
             this.animateTimer.Start();
         }
 
@@ -1832,11 +1837,14 @@ namespace ElteRex.List.ListView
 			}
 			using (Graphics graphics = this.CreateGraphics())
 			{
-				// Repainting the tile first erases the previous, smaller "+1" before the next size
+				// Repainting the tile first erases the previous, smaller text before the next size
 				// is drawn.
 				this.paintItem(this.animateIndex);
 				Rectangle rectangle = this.getItemRectangle(this.animateIndex);
-                TextRenderer.DrawText(graphics, "+1", new Font(Control.DefaultFont.Name, this.animateFontSize++), rectangle, Color.Red);
+                using (Font font = new Font(Control.DefaultFont.Name, this.animateFontSize++))
+                {
+                    TextRenderer.DrawText(graphics, this.animateText, font, rectangle, Color.Red);
+                }
 			}
 		}
 

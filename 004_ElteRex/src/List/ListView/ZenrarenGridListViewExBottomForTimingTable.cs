@@ -993,7 +993,7 @@ namespace ElteRex.List.ListView
             DrawPlus.Visible = false;
             this.Controls.Add(DrawPlus);
             timer = new Timer();
-            // The timer drives the "+1" animation every 10 ms. It is only started by Animate.
+            // The timer drives the text animation every 10 ms. It is only started by Animate.
             timer.Interval = 10;
             timer.Tick += new EventHandler(timer_Tick);
         }
@@ -1092,23 +1092,23 @@ namespace ElteRex.List.ListView
             {
                 bcolor = item.ItemColor;
             }
-            // A non-white per-item selected colour is written into the control-wide
-            // SelectedItemBackColor. It therefore remains in effect for items drawn after this
-            // one.
+            // A non-white per-item selected colour is used for this item only; the control-wide
+            // SelectedItemBackColor stays in effect for the others.
+            Color scolor = SelectedItemBackColor;
             if (Color.White != item.ItemSelectedColor)
             {
-                SelectedItemBackColor = item.ItemSelectedColor;
+                scolor = item.ItemSelectedColor;
             }
             // Precedence: a colour from StateColorTable keyed by the item's Status wins over both
             // the selected and the normal background. Values in the table must be Color, since
             // they are cast directly.
-            Color bakcolor = stateColorTable != null && stateColorTable.Count > 0 && stateColorTable.ContainsKey(Items[itemIndex].Status) ? ((Color)stateColorTable[Items[itemIndex].Status]) : (itemIndex == selectedIndex ? SelectedItemBackColor : bcolor);
+            Color bakcolor = stateColorTable != null && stateColorTable.Count > 0 && stateColorTable.ContainsKey(Items[itemIndex].Status) ? ((Color)stateColorTable[Items[itemIndex].Status]) : (itemIndex == selectedIndex ? scolor : bcolor);
             // In multi-select mode, the item's own SelectedStatus decides the background,
             // overriding the status colour and the single selection.
             if (MulSelectedItem)
             {
                 if (item.SelectedStatus == 1)
-                    bakcolor = SelectedItemBackColor;
+                    bakcolor = scolor;
                 else
                     bakcolor = bcolor;
             }
@@ -1201,10 +1201,10 @@ namespace ElteRex.List.ListView
                 {
                     // When the second caption is enabled, the reserved height follows whether this
                     // particular item has one, so the header of an item without it can use the
-                    // whole tile.
+                    // whole tile, less the first caption when that is on.
                     if (!Items[itemIndex].HasSubhander2)
                     {
-                        subHeaderTextHeight = 0;
+                        subHeaderTextHeight = HasSub1HeaderText ? TextRenderer.MeasureText("菜", itemSub1HeaderFont).Height : 0;
                     }
                     else
                     {
@@ -1274,6 +1274,7 @@ namespace ElteRex.List.ListView
                     Brush brush1 = new SolidBrush(backcolor1);
                     //以下矩形设置长和宽只是本人根据自己思维定义的
                     graphics.FillRectangle(brush1, new RectangleF(rectangle.X, rectangle.Y, (float)rectangle.Width, strSize.Height + 2));
+                    brush1.Dispose();
                     graphics.DrawString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont, brush, new RectangleF((float)(rectangle.X + 2 + (rectangle.Size.Width - strSize.Width) / 2), (float)(rectangle.Y + 2), (float)rectangle.Width, strSize.Height));
                 }
             }
@@ -1291,6 +1292,7 @@ namespace ElteRex.List.ListView
                     Brush brush2 = new SolidBrush(backcolor2);
                     //以下矩形设置长和宽只是本人根据自己思维定义的
                     graphics.FillRectangle(brush2, new RectangleF(rectangle.X, rectangle.Y, (float)rectangle.Width, strSize.Height + 2));
+                    brush2.Dispose();
                     graphics.DrawString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont, brush, new RectangleF((float)(rectangle.X + (rectangle.Size.Width - strSize.Width) / 2), (float)(rectangle.Y + 2), (float)rectangle.Width, strSize.Height));
                 }
             }
@@ -1302,6 +1304,7 @@ namespace ElteRex.List.ListView
                     Brush brush1 = new SolidBrush(backcolor1);
                     //以下矩形设置长和宽只是本人根据自己思维定义的
                     graphics.FillRectangle(brush1, new RectangleF(rectangle.X, rectangle.Y, (float)rectangle.Width, strSize.Height + 2));
+                    brush1.Dispose();
                     graphics.DrawString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont, brush, new RectangleF((float)(rectangle.X + 2), (float)(rectangle.Y + 2), rectangle.Width / 2f, strSize.Height));
                 }
                 using (Brush brush = new SolidBrush(fcolor2))
@@ -1330,6 +1333,7 @@ namespace ElteRex.List.ListView
             Point p1 = new Point(rectangleItemClient.X + 4, rectangleItemClient.Y + rectangleItemClient.Height - 26);
             Point p2 = new Point(rectangleItemClient.X + rectangleItemClient.Width - 4, rectangleItemClient.Y + rectangleItemClient.Height - 26);
             graphics.DrawLine(p, p1, p2);
+            p.Dispose();
 
             Color fcolor1 = itemSub1HeaderForeColor;
             Color fcolor2 = itemSub2HeaderForeColor;
@@ -1503,6 +1507,7 @@ namespace ElteRex.List.ListView
 
             outerGraphicsPath.Dispose();
             innerGraphicsPath.Dispose();
+            region.Dispose();
         }
         #endregion drawItem
         /// <summary>
@@ -1721,9 +1726,10 @@ namespace ElteRex.List.ListView
 
         #region Animate
         int animateItemIndex;
+        string animateText;
         public void Animate(string text)
         {
-            // Restarts the "+1" flash on the current selection. The previously animated tile is
+            // Restarts the text's flash on the current selection. The previously animated tile is
             // repainted first, if it is on this page, so a half-drawn frame does not remain.
             timer.Stop();
             if (animateItemIndex >= PageCapcity * pageIndex && animateItemIndex < PageCapcity * (pageIndex + 1))
@@ -1731,6 +1737,7 @@ namespace ElteRex.List.ListView
                 drawItem(animateItemIndex, true);
             }
             animateItemIndex = selectedIndex;
+            animateText = text;
             timer.Start();
         }
         private void timer_Tick(object sender, EventArgs e)
@@ -1748,11 +1755,14 @@ namespace ElteRex.List.ListView
 
             using (var graphics = this.CreateGraphics())
             {
-                // Each frame repaints the tile to wipe the previous, smaller "+1" before drawing
+                // Each frame repaints the tile to wipe the previous, smaller text before drawing
                 // the next one.
                 drawItem(animateItemIndex, true);
                 Rectangle itemRectangle = getItemRectangle(animateItemIndex);
-                TextRenderer.DrawText(graphics, "+1", new Font(Control.DefaultFont.Name, animateFontSize++), itemRectangle, Color.Red);
+                using (var font = new Font(Control.DefaultFont.Name, animateFontSize++))
+                {
+                    TextRenderer.DrawText(graphics, animateText, font, itemRectangle, Color.Red);
+                }
             }
         }
         #endregion
