@@ -412,6 +412,17 @@ public class ElteRexPanelTests
             receipt.EndEdit();
             ElteRexUi.Shot(receipt);
             Assert.Equal(0, ElteRexUi.Field<int>(receipt, "currentPage"));
+            // 15 rows fill the second page: its paging row still leaves room for the total below it.
+            for (int i = 5; i < 15; i++) receipt.Rows.Add(new ZenrarenReciptRow(i.ToString(), "菜" + i, 2, 0, 0, "份", 10, 10, "", "", false, false));
+            receipt.EndEdit();
+            ElteRexUi.Pump();
+            for (int i = 0; i < 3; i++) ElteRexUi.Click(receipt, next().X + 25, next().Y + 13);
+            Assert.Equal(ElteRexUi.Field<int>(receipt, "pageCount") - 1, ElteRexUi.Field<int>(receipt, "currentPage"));
+            Assert.True(next().Bottom + 26 <= receipt.Height);
+            // A receipt too short for even its first row still paints.
+            receipt.Height = 100;
+            ElteRexUi.Shot(receipt);
+            ElteRexUi.Pump();
         }
     }
 

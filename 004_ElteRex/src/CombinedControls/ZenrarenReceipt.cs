@@ -359,7 +359,9 @@ namespace ElteRex.CombinedControls
                 if (!string.IsNullOrEmpty(rows[rowIndex].Demand) || !string.IsNullOrEmpty(rows[rowIndex].Taste)) usedHeight += descriptionHeight;
                 if (rows[rowIndex].GiveCount > 0) usedHeight += descriptionHeight;
                 if (rows[rowIndex].ReturnCount > 0) usedHeight += descriptionHeight;
-                if (usedHeight > availableHeight)
+                // The first row has no row before it to hand on: it stays on page 0 even when it
+                // is taller than the page.
+                if (usedHeight > availableHeight && rowIndex > 0)
                 {
                     // When a row overflows, a new page starts. Its end is set to just past this
                     // row only if the key is not there yet.
@@ -387,6 +389,14 @@ namespace ElteRex.CombinedControls
                     pageEndIndexes[pageIndex] = rowIndex + 1;
                 }
                 rowIndex++;
+            }
+            // With more than one page, the last page shows the paging row too: when that leaves
+            // no room, its last row goes on to one more page, as an overflowing row does above.
+            if (pageCount > 1 && usedHeight + rowHeight > availableHeight)
+            {
+                pageCount++;
+                pageEndIndexes.Add(++pageIndex, rows.Count);
+                pageEndIndexes[pageIndex - 1] = rows.Count - 1;
             }
             // Rows may have shrunk since the last paint: stay within the pages there are now.
             if (currentPage > pageCount - 1) currentPage = pageCount - 1;
