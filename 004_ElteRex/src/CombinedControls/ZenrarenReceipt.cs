@@ -249,9 +249,8 @@ namespace ElteRex.CombinedControls
         {
             get
             {
-                // In design mode, each read of Rows adds five sample rows to the list before
-                // returning it.
-                if (DesignMode)
+                // In design mode, an empty list gets five sample rows before it is returned.
+                if (DesignMode && rows.Count == 0)
                 {
                     for (int i = 0; i < 5; i++)
                     {
@@ -452,7 +451,10 @@ namespace ElteRex.CombinedControls
                             // width is taken off the price cell, so the struck-out original price
                             // with "/" sits just to its left.
                             SizeF sizeF = graphics.MeasureString(rows[i].DiscountedPrice.ToString("0.##"), descriptionFont);
-                            TextRenderer.DrawText(graphics, rows[i].Price.ToString("0.##") + "/", new Font(contentFont, FontStyle.Strikeout), new Rectangle(x + nameWidth + quantityColumnWidth, top, priceColumnWidth - (int)sizeF.Width, rowHeight), ForeColor, TextFormatFlags.PathEllipsis | TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
+                            using (Font strikeoutFont = new Font(contentFont, FontStyle.Strikeout))
+                            {
+                                TextRenderer.DrawText(graphics, rows[i].Price.ToString("0.##") + "/", strikeoutFont, new Rectangle(x + nameWidth + quantityColumnWidth, top, priceColumnWidth - (int)sizeF.Width, rowHeight), ForeColor, TextFormatFlags.PathEllipsis | TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
+                            }
                         }
                         else
                         {
