@@ -135,6 +135,16 @@ namespace ElteRex.CombinedControls
             dictionary = new Dictionary<string, decimal>(); 
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                moneyFont.Dispose();
+                itemFont.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         protected override void OnPaint(PaintEventArgs pevent)
         {
             // The border is drawn last so that text and separator lines cannot paint over it.
@@ -157,10 +167,9 @@ namespace ElteRex.CombinedControls
                 TextRenderer.DrawText(graphics, "应收金额：", Font, new Rectangle(padding, 0, Width - 2 * padding, moneyItemHeight), ForeColor, TextFormatFlags.VerticalCenter);
                 TextRenderer.DrawText(graphics, needPay.ToString("0.00"), moneyFont, new Rectangle(padding, 0, Width - 2 * padding, moneyItemHeight), ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
                 y = moneyItemHeight;
-                // The line runs from the left padding to Width minus twice the padding, so its
-                // right end stops 30 pixels short of the right edge, not 15.
+                // The line runs between the left and right padding, under the text and amounts.
                 graphics.DrawLine(pencil,
-                   padding, y, Width - 2 * padding, y);
+                   padding, y, Width - padding, y);
                 //已收金额
                 TextRenderer.DrawText(graphics, "已收金额：", Font, new Rectangle(padding, y, Width - 2 * padding, moneyItemHeight), ForeColor, TextFormatFlags.VerticalCenter);
                 TextRenderer.DrawText(graphics, yishouMoney.ToString("0.00"), moneyFont, new Rectangle(padding, y, Width - 2 * padding, moneyItemHeight), ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
@@ -175,7 +184,7 @@ namespace ElteRex.CombinedControls
 
                 //绘制线
                 graphics.DrawLine(pencil,
-                    padding, y, Width - 2 * padding, y);
+                    padding, y, Width - padding, y);
                 //剩余金额
                 bool haveShengyu = true;
                 // The last row is 10 pixels shorter while haveShengyu is set, which moves its
