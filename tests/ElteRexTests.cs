@@ -119,6 +119,12 @@ public class ElteRexButtonTests
 
             button.Enabled = false;
             Assert.Equal(Color.Gray.ToArgb(), middle().ToArgb());
+
+            // Without the default background a button keeps a background of its own, but has none
+            // of the built-in strip.
+            button.UseDefaultBg = false;
+            Assert.Same(strip, button.BackImg);
+            Assert.Null(new ZenrarenButton { UseDefaultBg = false }.BackImg);
         }
     }
 

@@ -34,6 +34,10 @@ namespace ElteRex.ButtonEx
         /// </summary>
         private bool bool_1 = true;
         /// <summary>
+        /// 构造函数载入的默认背景图
+        /// </summary>
+        private Bitmap bitmap_0;
+        /// <summary>
         /// 前景画刷
         /// </summary>
         private Brush brush_0;
@@ -53,6 +57,12 @@ namespace ElteRex.ButtonEx
             set
             {
                 bool_1 = value;
+                // 不使用默认背景图时，去掉构造函数载入且仍在使用的默认背景图
+                if (!bool_1 && _BackImg != null && _BackImg == bitmap_0)
+                {
+                    _BackImg.Dispose();
+                    _BackImg = null;
+                }
                 this.Invalidate();
             }
             get
@@ -171,7 +181,7 @@ namespace ElteRex.ButtonEx
                 // strip is always loaded here.
                 if (_BackImg == null && bool_1)//没有背景图片
                 {
-                    this._BackImg = ImageUtility.GetResourceImage("ElteRex.Resources.button.png");
+                    this._BackImg = bitmap_0 = ImageUtility.GetResourceImage("ElteRex.Resources.button.png");
                     this.int_0 = 5;//按钮背景5张图
                 }
             }
@@ -351,6 +361,7 @@ namespace ElteRex.ButtonEx
 
             g.DrawString(Text, Font, brush_0, rectangle2, stringFormat);
             brush_0.Dispose();
+            stringFormat.Dispose();
             // A null Tip still sets bool_0, so the empty check here keeps an empty or null tip
             // from being drawn.
             if (bool_0 && !string.IsNullOrEmpty(Tip))
