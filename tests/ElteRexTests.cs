@@ -134,7 +134,12 @@ public class ElteRexButtonTests
         var ex = new ZenrarenButtonEx { Text = "确定", BaseColor = Color.Blue, Location = new Point(10, 10), Size = new Size(100, 40) };
         ex.FlatAppearance.MouseDownBackColor = Color.Lime;
         var rounded = new ZenrarenRoundedButton { Text = "取消", BaseColor = Color.FromArgb(100, 100, 100), Location = new Point(10, 60), Size = new Size(100, 40) };
-        using (ElteRexUi.Host(ex, rounded))
+        var square = new ZenrarenButtonEx { BaseColor = Color.Blue, RoundStyle = ElteRex.CommonClass.RoundStyle.None, Location = new Point(120, 10), Size = new Size(100, 40) };
+        var icon = new Bitmap(40, 40);
+        using (Graphics g = Graphics.FromImage(icon)) g.Clear(Color.Red);
+        var greyedEx = new ZenrarenButtonEx { Image = icon, Enabled = false, Location = new Point(120, 60), Size = new Size(100, 40) };
+        var greyedRounded = new ZenrarenRoundedButton { Image = icon, Enabled = false, Location = new Point(230, 60), Size = new Size(100, 40) };
+        using (ElteRexUi.Host(ex, rounded, square, greyedEx, greyedRounded))
         {
             foreach (var pair in new[] { Tuple.Create((Button)ex, Color.Blue, Color.Lime), Tuple.Create((Button)rounded, Color.FromArgb(100, 100, 100), Color.FromArgb(65, 76, 91)) })
             {
@@ -147,6 +152,20 @@ public class ElteRexButtonTests
                 Assert.Equal(0, clicks);
                 ElteRexUi.Up(button, 50, 20);
                 Assert.Equal(1, clicks);
+            }
+
+            // A square button is filled to its corners.
+            Assert.Equal(Color.Blue.ToArgb(), ElteRexUi.Shot(square).GetPixel(1, 1).ToArgb());
+
+            // A disabled 40 x 40 image is greyed within its 18 x 18 place in the middle, the size
+            // an enabled one is drawn at.
+            Func<Color, bool> greyed = c => c.R == 127 && c.G == 127 && c.B == 127;
+            var place = new Rectangle(41, 11, 18, 18);
+            foreach (Button button in new Button[] { greyedEx, greyedRounded })
+            {
+                Bitmap shot = ElteRexUi.Shot(button);
+                Assert.True(ElteRexUi.Count(shot, place, greyed) > 250);
+                Assert.Equal(ElteRexUi.Count(shot, place, greyed), ElteRexUi.Count(shot, new Rectangle(0, 0, 100, 40), greyed));
             }
         }
     }

@@ -295,8 +295,11 @@ namespace ElteRex.ButtonEx
 
                 if (!base.Enabled)
                 {
-                    //画半透明的图
-                    ControlPaint.DrawImageDisabled(pevent.Graphics, this.Image, imageRectangle.X, imageRectangle.Y, Color.White);
+                    //画半透明的图，与可用时一样缩放到ImageWidth×ImageHeight
+                    using (Bitmap image = new Bitmap(this.Image, imageRectangle.Size))
+                    {
+                        ControlPaint.DrawImageDisabled(pevent.Graphics, image, imageRectangle.X, imageRectangle.Y, Color.White);
+                    }
                 }
                 else
                 {
@@ -537,11 +540,9 @@ namespace ElteRex.ButtonEx
 
         internal void DrawBackground(Graphics graphics, Rectangle rect, Color backColor, Color borderColor, RoundStyle roundStyle, int radius, bool drawBottomBorder)
         {
-            // A fill is drawn only for rounded styles. With RoundStyle.None this method paints
-            // nothing.
+            // RoundStyle.None fills the plain rectangle, as CreatePath makes it for that style.
             using (Brush backBrush = new SolidBrush(backColor))
             {
-                if (roundStyle != RoundStyle.None)
                 {
                     using (GraphicsPath path = GraphicsPathHelper.CreatePath(new Rectangle(rect.X, rect.Y, rect.Width, rect.Height), radius, roundStyle, true))
                     {

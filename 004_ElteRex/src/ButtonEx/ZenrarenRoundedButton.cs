@@ -92,7 +92,7 @@ namespace ElteRex.ButtonEx
         /// <summary>
         /// 图片与文字之间的间距
         /// </summary>
-        [DefaultValue(2)]
+        [DefaultValue(5)]
         [Description("图片与文字之间的间距")]
         public int ImageTextSpace
         {
@@ -326,10 +326,10 @@ namespace ElteRex.ButtonEx
             }
 
             using (SolidBrush solidBrush = new SolidBrush(color))
+            using (GraphicsPath facePath = GraphicsPathHelper.CreatePath(this.ClientRectangle, this.Radius, this.RoundStyle, true))
             {
-                // The face fills the whole client rectangle. Radius and RoundStyle shape only the
-                // border path.
-                graphics.FillRectangle(solidBrush, this.ClientRectangle);
+                // The face is the rounded path that Radius and RoundStyle give, as is the border.
+                graphics.FillPath(solidBrush, facePath);
             }
 
             /* Draw button's border. */
@@ -358,10 +358,12 @@ namespace ElteRex.ButtonEx
                 }
                 else
                 {
-                    // In the disabled state the image is drawn from the client origin at its own
-                    // size, not in imageRectangle.
-                    ControlPaint.DrawImageDisabled(graphics, this.Image,
-                        0, 0, this.BackColor);
+                    // The disabled image is scaled into imageRectangle, as the enabled one is.
+                    using (Bitmap image = new Bitmap(this.Image, imageRectangle.Size))
+                    {
+                        ControlPaint.DrawImageDisabled(graphics, image,
+                            imageRectangle.X, imageRectangle.Y, this.BackColor);
+                    }
                 }
             }
 
@@ -731,9 +733,7 @@ namespace ElteRex.ButtonEx
                     Colors = colors,
                 };
 
-                // With RoundStyle.None nothing at all is drawn: no fill, no border and no
-                // highlight.
-                if (roundStyle != RoundStyle.None)
+                // RoundStyle.None draws the plain rectangle, as CreatePath makes it for that style.
                 {
                     using (GraphicsPath path = GraphicsPathHelper.CreatePath(dragRectangle, roundWidth, roundStyle, false))
                     {
@@ -745,16 +745,16 @@ namespace ElteRex.ButtonEx
                     {
                         using (GraphicsPath path = GraphicsPathHelper.CreatePath(new Rectangle(dragRectangle.X, dragRectangle.Y, dragRectangle.Width, dragRectangle.Height), roundWidth, roundStyle, false))
                         {
-                            using (Pen pen = new Pen(this.FlatAppearance.BorderColor))
+                            using (Pen pen = new Pen(outLineColor))
                             {
                                 g.DrawPath(pen, path);
                             }
                         }
                     }
 
-                    // The white overlay is 80 alpha, and it is only added when the base colour is
-                    // more opaque than that.
-                    if (baseColor.A > 80)
+                    // The white overlay is 80 alpha, and it is only added when asked for and the base
+                    // colour is more opaque than that.
+                    if (isShowRadius && baseColor.A > 80)
                     {
                         //内部高亮 
                         using (GraphicsPath path = GraphicsPathHelper.CreatePath(dragRectangle, roundWidth, RoundStyle.Top, false))
