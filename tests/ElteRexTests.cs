@@ -206,6 +206,15 @@ public class ElteRexButtonTests
             combo.SelectedIndex = 2;
             Assert.Equal("自取", combo.GetSelectedData());
             Assert.Equal(0, combo.GetSelectedData<int>());
+
+            // Each repaint frees the picture it draws in: a hundred repaints of a wide box leave
+            // the memory in use as it was.
+            combo.Width = 4000;
+            var process = System.Diagnostics.Process.GetCurrentProcess();
+            long used = process.PrivateMemorySize64;
+            for (int i = 0; i < 100; i++) combo.Refresh();
+            process.Refresh();
+            Assert.True(process.PrivateMemorySize64 - used < 16 << 20);
         }
     }
 }

@@ -146,7 +146,7 @@ namespace ElteRex.ComboBoxEx
         /// </summary>
         protected override void OnPaint(PaintEventArgs pevent)
         {
-            Bitmap bitmap = new Bitmap(this.Width, this.Height);
+            using (Bitmap bitmap = new Bitmap(this.Width, this.Height))
             using (Graphics g = Graphics.FromImage(bitmap))
             {
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
@@ -239,8 +239,11 @@ namespace ElteRex.ComboBoxEx
             {
                DrawItemBackground(e);
                 DrawItemKuang(e);
-                e.Graphics.DrawString((string)Items[e.Index].ToString(), ItemFont,
-                    new SolidBrush(e.ForeColor), (float)(e.Bounds.X + ItemPadding.Left), (float)(e.Bounds.Y + ItemPadding.Top));
+                using (Brush brush = new SolidBrush(e.ForeColor))
+                {
+                    e.Graphics.DrawString((string)Items[e.Index].ToString(), ItemFont,
+                        brush, (float)(e.Bounds.X + ItemPadding.Left), (float)(e.Bounds.Y + ItemPadding.Top));
+                }
 
             }
 
