@@ -376,6 +376,10 @@ public class ElteRexListTests
             Assert.Equal(new[] { "0>4", "4>1" }, changes);
             ElteRexUi.Click(tabs, 160, 20);
             Assert.Equal(2, changes.Count);
+
+            // Tabs removed from under the selected one leave no tab selected.
+            tabs.Items.RemoveRange(1, 8);
+            Assert.Null(tabs.SelectedTab);
         }
     }
 

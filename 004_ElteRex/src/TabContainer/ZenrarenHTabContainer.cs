@@ -15,7 +15,7 @@ namespace ElteRex.TabContainer
     {
         #region Private fields
 
-        [DefaultValue(30)]
+        [DefaultValue(80)]
         public int ItemWidth
         {
             get
@@ -286,9 +286,8 @@ namespace ElteRex.TabContainer
         {
             get
             {
-                // Only the lower bound and a non-empty list are checked; an index at or past Count
-                // still reaches the indexer.
-                if (selectedIndex > -1 && tabCollectionItems.Count > 0)
+                // An index below 0 or at or past Count, as after tabs are removed, gives no tab.
+                if (selectedIndex > -1 && selectedIndex < tabCollectionItems.Count)
                 {
                     return tabCollectionItems[selectedIndex];
                 }
