@@ -416,6 +416,19 @@ public class ElteRexPanelTests
             Assert.Equal(0, ElteRexUi.Count(ElteRexUi.Shot(bar), new Rectangle(0, 0, 400, 52), ElteRexUi.Red));
             bar.Title = "应付金额 <sp 88.00 > 元";
             Assert.True(ElteRexUi.Count(ElteRexUi.Shot(bar), new Rectangle(0, 0, 400, 52), ElteRexUi.Red) > 20);
+
+            // Three lines in the 52 px bar are spaced by one line's height: each shows apart.
+            bar.ForeColor = Color.Red;
+            bar.Title = "A\r\nB\r\nC";
+            Bitmap lines = ElteRexUi.Shot(bar);
+            int shown = 0;
+            for (int y = 0, above = 0; y < 52; y++)
+            {
+                int red = ElteRexUi.Count(lines, new Rectangle(0, y, 400, 1), ElteRexUi.Red);
+                if (red > 0 && above == 0) shown++;
+                above = red;
+            }
+            Assert.Equal(3, shown);
         }
     }
 

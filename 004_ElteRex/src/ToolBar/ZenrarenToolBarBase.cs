@@ -178,15 +178,16 @@ namespace ElteRex.ToolBar
         protected override void OnPaint(PaintEventArgs pevent)
         {
             Pen pen = new Pen(borderColor, borderSize);
+            SolidBrush foreBrush = new SolidBrush(this.ForeColor), specsBrush = new SolidBrush(specsColor);
             float th_bottom = 0;
             if (!string.IsNullOrEmpty(title))
             {
                 // Splits on each '\r' and '\n' character and drops the empty pieces, so blank
                 // lines vanish. For example, "a\r\n\r\nb" gives two lines.
                 string[] txts = title.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-                // Measures the whole title rather than a single line, and this height feeds the
-                // spacing below.
-                SizeF hs = pevent.Graphics.MeasureString(title, this.Font);
+                // Measures the lines joined into one, so the height is that of a single line, which
+                // feeds the spacing below.
+                SizeF hs = pevent.Graphics.MeasureString(string.Join(" ", txts), this.Font);
                 // The free vertical space is shared out evenly into n+1 gaps. For example, a
                 // height of 52 and a measured height of 16 with one line gives (52-16)/2 = 18, so
                 // the text starts at y = 18.
@@ -211,21 +212,21 @@ namespace ElteRex.ToolBar
                             // Plain text between the end of the previous marker and the start of
                             // this one.
                             string t1 = txts[i].Substring(before, ms[j].Index - before);
-                            pevent.Graphics.DrawString(t1, this.Font, new SolidBrush(this.ForeColor), new System.Drawing.PointF(tw, th_bottom));
+                            pevent.Graphics.DrawString(t1, this.Font, foreBrush, new System.Drawing.PointF(tw, th_bottom));
                             tw += pevent.Graphics.MeasureString(t1, this.Font).Width;
                             // Highlighted words use the special font and colour and are drawn 10
                             // pixels above the normal baseline.
-                            pevent.Graphics.DrawString(ms[j].Groups["key"].Value, specsFont, new SolidBrush(specsColor), new System.Drawing.PointF(tw, th_bottom - 10));
+                            pevent.Graphics.DrawString(ms[j].Groups["key"].Value, specsFont, specsBrush, new System.Drawing.PointF(tw, th_bottom - 10));
                             tw += pevent.Graphics.MeasureString(ms[j].Groups["key"].Value, specsFont).Width;
                             before = ms[j].Index + ms[j].Length;
                         }
                         // Draws whatever follows the last marker. A line that ends with a marker
                         // draws an empty string here.
-                        pevent.Graphics.DrawString(txts[i].Substring(ms[ms.Count - 1].Index + ms[ms.Count - 1].Length), this.Font, new SolidBrush(this.ForeColor), new System.Drawing.PointF(tw, th_bottom));
+                        pevent.Graphics.DrawString(txts[i].Substring(ms[ms.Count - 1].Index + ms[ms.Count - 1].Length), this.Font, foreBrush, new System.Drawing.PointF(tw, th_bottom));
                     }
                     else
                     {
-                        pevent.Graphics.DrawString(txts[i], this.Font, new SolidBrush(this.ForeColor), new System.Drawing.PointF(tw, th_bottom));
+                        pevent.Graphics.DrawString(txts[i], this.Font, foreBrush, new System.Drawing.PointF(tw, th_bottom));
                     }
                 }
             }
@@ -238,6 +239,9 @@ namespace ElteRex.ToolBar
                 borderColor, hasTopBorder ? borderSize : 0, ButtonBorderStyle.Solid,
                 borderColor, hasRightBorder ? borderSize : 0, ButtonBorderStyle.Solid,
                 borderColor, hasBottomBorder ? borderSize : 0, ButtonBorderStyle.Solid);
+            pen.Dispose();
+            foreBrush.Dispose();
+            specsBrush.Dispose();
         }
         #endregion
 
