@@ -119,6 +119,12 @@ public class ElteRexButtonTests
 
             button.Enabled = false;
             Assert.Equal(Color.Gray.ToArgb(), middle().ToArgb());
+
+            // Without the default background a button keeps a background of its own, but has none
+            // of the built-in strip.
+            button.UseDefaultBg = false;
+            Assert.Same(strip, button.BackImg);
+            Assert.Null(new ZenrarenButton { UseDefaultBg = false }.BackImg);
         }
     }
 
@@ -128,7 +134,12 @@ public class ElteRexButtonTests
         var ex = new ZenrarenButtonEx { Text = "确定", BaseColor = Color.Blue, Location = new Point(10, 10), Size = new Size(100, 40) };
         ex.FlatAppearance.MouseDownBackColor = Color.Lime;
         var rounded = new ZenrarenRoundedButton { Text = "取消", BaseColor = Color.FromArgb(100, 100, 100), Location = new Point(10, 60), Size = new Size(100, 40) };
-        using (ElteRexUi.Host(ex, rounded))
+        var square = new ZenrarenButtonEx { BaseColor = Color.Blue, RoundStyle = ElteRex.CommonClass.RoundStyle.None, Location = new Point(120, 10), Size = new Size(100, 40) };
+        var icon = new Bitmap(40, 40);
+        using (Graphics g = Graphics.FromImage(icon)) g.Clear(Color.Red);
+        var greyedEx = new ZenrarenButtonEx { Image = icon, Enabled = false, Location = new Point(120, 60), Size = new Size(100, 40) };
+        var greyedRounded = new ZenrarenRoundedButton { Image = icon, Enabled = false, Location = new Point(230, 60), Size = new Size(100, 40) };
+        using (ElteRexUi.Host(ex, rounded, square, greyedEx, greyedRounded))
         {
             foreach (var pair in new[] { Tuple.Create((Button)ex, Color.Blue, Color.Lime), Tuple.Create((Button)rounded, Color.FromArgb(100, 100, 100), Color.FromArgb(65, 76, 91)) })
             {
@@ -141,6 +152,20 @@ public class ElteRexButtonTests
                 Assert.Equal(0, clicks);
                 ElteRexUi.Up(button, 50, 20);
                 Assert.Equal(1, clicks);
+            }
+
+            // A square button is filled to its corners.
+            Assert.Equal(Color.Blue.ToArgb(), ElteRexUi.Shot(square).GetPixel(1, 1).ToArgb());
+
+            // A disabled 40 x 40 image is greyed within its 18 x 18 place in the middle, the size
+            // an enabled one is drawn at.
+            Func<Color, bool> greyed = c => c.R == 127 && c.G == 127 && c.B == 127;
+            var place = new Rectangle(41, 11, 18, 18);
+            foreach (Button button in new Button[] { greyedEx, greyedRounded })
+            {
+                Bitmap shot = ElteRexUi.Shot(button);
+                Assert.True(ElteRexUi.Count(shot, place, greyed) > 250);
+                Assert.Equal(ElteRexUi.Count(shot, place, greyed), ElteRexUi.Count(shot, new Rectangle(0, 0, 100, 40), greyed));
             }
         }
     }
@@ -181,6 +206,15 @@ public class ElteRexButtonTests
             combo.SelectedIndex = 2;
             Assert.Equal("自取", combo.GetSelectedData());
             Assert.Equal(0, combo.GetSelectedData<int>());
+
+            // Each repaint frees the picture it draws in: a hundred repaints of a wide box leave
+            // the memory in use as it was.
+            combo.Width = 4000;
+            var process = System.Diagnostics.Process.GetCurrentProcess();
+            long used = process.PrivateMemorySize64;
+            for (int i = 0; i < 100; i++) combo.Refresh();
+            process.Refresh();
+            Assert.True(process.PrivateMemorySize64 - used < 16 << 20);
         }
     }
 }
@@ -342,6 +376,10 @@ public class ElteRexListTests
             Assert.Equal(new[] { "0>4", "4>1" }, changes);
             ElteRexUi.Click(tabs, 160, 20);
             Assert.Equal(2, changes.Count);
+
+            // Tabs removed from under the selected one leave no tab selected.
+            tabs.Items.RemoveRange(1, 8);
+            Assert.Null(tabs.SelectedTab);
         }
     }
 
@@ -378,6 +416,19 @@ public class ElteRexPanelTests
             Assert.Equal(0, ElteRexUi.Count(ElteRexUi.Shot(bar), new Rectangle(0, 0, 400, 52), ElteRexUi.Red));
             bar.Title = "应付金额 <sp 88.00 > 元";
             Assert.True(ElteRexUi.Count(ElteRexUi.Shot(bar), new Rectangle(0, 0, 400, 52), ElteRexUi.Red) > 20);
+
+            // Three lines in the 52 px bar are spaced by one line's height: each shows apart.
+            bar.ForeColor = Color.Red;
+            bar.Title = "A\r\nB\r\nC";
+            Bitmap lines = ElteRexUi.Shot(bar);
+            int shown = 0;
+            for (int y = 0, above = 0; y < 52; y++)
+            {
+                int red = ElteRexUi.Count(lines, new Rectangle(0, y, 400, 1), ElteRexUi.Red);
+                if (red > 0 && above == 0) shown++;
+                above = red;
+            }
+            Assert.Equal(3, shown);
         }
     }
 
