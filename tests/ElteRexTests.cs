@@ -187,6 +187,55 @@ public class ElteRexButtonTests
 
 public class ElteRexKeyBoardTests
 {
+    [StructLayout(LayoutKind.Sequential)] struct XcbExtension { public IntPtr Name; public int Id; }
+    [StructLayout(LayoutKind.Sequential)] struct XcbRequest { public UIntPtr Count; public IntPtr Extension; public byte Opcode; public byte IsVoid; }
+    [DllImport("libxcb.so.1")] static extern IntPtr xcb_connect(string name, IntPtr screen);
+    [DllImport("libxcb.so.1")] static extern uint xcb_send_request(IntPtr c, int flags, IntPtr vector, ref XcbRequest request);
+    [DllImport("libxcb.so.1")] static extern IntPtr xcb_wait_for_reply(IntPtr c, uint sequence, IntPtr error);
+    [DllImport("libc")] static extern void free(IntPtr p);
+    static IntPtr xcb, xres;
+
+    /// <summary>
+    /// Asks the X server's X-Resource extension how many resources (windows, pixmaps, graphics
+    /// contexts, pictures...) all its clients hold.
+    /// </summary>
+    static int XResources()
+    {
+        if (xcb == IntPtr.Zero)
+        {
+            xcb = xcb_connect(null, IntPtr.Zero);
+            xres = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(XcbExtension)));
+            Marshal.StructureToPtr(new XcbExtension { Name = Marshal.StringToHGlobalAnsi("X-Resource") }, xres, false);
+        }
+        IntPtr clients = XResAsk(1, 0, 4);   // QueryClients
+        int total = 0;
+        for (int i = 0; i < Marshal.ReadInt32(clients, 8); i++)
+        {
+            IntPtr types = XResAsk(2, Marshal.ReadInt32(clients, 32 + 8 * i), 8);   // QueryClientResources
+            for (int k = 0; k < Marshal.ReadInt32(types, 8); k++)
+                total += Marshal.ReadInt32(types, 32 + 8 * k + 4);
+            free(types);
+        }
+        free(clients);
+        return total;
+    }
+
+    static IntPtr XResAsk(byte opcode, int argument, int length)
+    {
+        // Two iovecs (the request's bytes, its padding) after the two that xcb_send_request uses itself.
+        IntPtr bytes = Marshal.AllocHGlobal(8);
+        Marshal.WriteInt32(bytes, 0);
+        Marshal.WriteInt32(bytes, 4, argument);
+        IntPtr[] vector = { IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, bytes, (IntPtr)length, IntPtr.Zero, (IntPtr)(-length & 3) };
+        GCHandle pin = GCHandle.Alloc(vector, GCHandleType.Pinned);
+        var request = new XcbRequest { Count = (UIntPtr)2, Extension = xres, Opcode = opcode };
+        uint sequence = xcb_send_request(xcb, 1, pin.AddrOfPinnedObject() + 4 * IntPtr.Size, ref request);
+        IntPtr reply = xcb_wait_for_reply(xcb, sequence, IntPtr.Zero);
+        pin.Free();
+        Marshal.FreeHGlobal(bytes);
+        return reply;
+    }
+
     [Fact]
     public void ZenrarenKeyBoardExTypesClearsAndRaisesEnterClicked()
     {
@@ -238,6 +287,14 @@ public class ElteRexKeyBoardTests
                 {
                     ElteRexUi.Click(board.Item1, keys[3].X, keys[3].Y);
                     Assert.Equal(string.Empty, box.TextValue);
+                    // A key's press and release draw through Graphics that hold X resources until they are disposed: none are left.
+                    int resources = XResources();
+                    ElteRexUi.Down(board.Item1, keys[1].X, keys[1].Y);
+                    ElteRexUi.Pump();
+                    Assert.Equal(resources, XResources());
+                    ElteRexUi.Up(board.Item1, keys[1].X, keys[1].Y);
+                    Assert.Equal(resources, XResources());
+                    Assert.Equal("8", box.TextValue);
                 }
                 else
                 {

@@ -208,7 +208,7 @@ namespace ElteRex.KeyBoard
                 if (i>4||j>4)
                     return;
                 
-                DrawNumberButton(CreateGraphics(), true, i,j);
+                using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, true, i,j);
                 // Focus moves to the input control before sending, since SendKeys types into
                 // whichever control has focus.
                 FocusInputControl();
@@ -217,13 +217,13 @@ namespace ElteRex.KeyBoard
             }
             else if (mpointLocation.X > 3*Width / 4 && mpointLocation.Y < Height / 4)
             {
-                DrawBackspaceButton(CreateGraphics(), true);
+                using (Graphics graphics = CreateGraphics()) DrawBackspaceButton(graphics, true);
                 FocusInputControl();
                 SendKeys.Send(@"{BKSP}");
             }
             else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y > Height / 4 && mpointLocation.Y < 2 * Height / 4)
             {
-                DrawClearButton(CreateGraphics(), true);
+                using (Graphics graphics = CreateGraphics()) DrawClearButton(graphics, true);
                 FocusInputControl();
                 if (InputControl != null)
                 {
@@ -240,7 +240,7 @@ namespace ElteRex.KeyBoard
             }
             else if (mpointLocation.X > 2 * Width / 4 && mpointLocation.Y > 3 * Height / 4)
             {
-                DrawDoneButton(CreateGraphics(), true);
+                using (Graphics graphics = CreateGraphics()) DrawDoneButton(graphics, true);
                 // With a subscriber, Done raises only the event and sends nothing; otherwise it
                 // sends Enter ("~" in SendKeys syntax) to the input control.
                 if (EnterClicked != null)
@@ -255,13 +255,13 @@ namespace ElteRex.KeyBoard
             }
             else if (mpointLocation.X < 2 * Width / 4 && mpointLocation.Y > 3 * Height / 4)
             {
-                Draw0Button(CreateGraphics(), true);
+                using (Graphics graphics = CreateGraphics()) Draw0Button(graphics, true);
                 FocusInputControl();
                 SendKeys.Send("0");
             }
             else
             {
-                DrawNumberButton(CreateGraphics(), true,2,3);
+                using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, true,2,3);
                 FocusInputControl();
                 SendKeys.Send(".");
             }
@@ -279,27 +279,27 @@ namespace ElteRex.KeyBoard
                 int i = mpointLocation.Y / (Height / 4);
                 if (i>4||j>4)
                     return;
-                DrawNumberButton(CreateGraphics(), false, i,j);
+                using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, false, i,j);
             }
             else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y < Height / 4)
             {
-                DrawBackspaceButton(CreateGraphics(), false);
+                using (Graphics graphics = CreateGraphics()) DrawBackspaceButton(graphics, false);
             }
             else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y > Height / 4 && mpointLocation.Y < 2 * Height / 4)
             {
-                DrawClearButton(CreateGraphics(), false);
+                using (Graphics graphics = CreateGraphics()) DrawClearButton(graphics, false);
             }
             else if (mpointLocation.X > 2 * Width / 4 && mpointLocation.Y > 3 * Height / 4)
             {
-                DrawDoneButton(CreateGraphics(), false);
+                using (Graphics graphics = CreateGraphics()) DrawDoneButton(graphics, false);
             }
             else if (mpointLocation.X < 2 * Width / 4 && mpointLocation.Y > 3 * Height / 4)
             {
-                Draw0Button(CreateGraphics(), false);
+                using (Graphics graphics = CreateGraphics()) Draw0Button(graphics, false);
             }
             else
             {
-                DrawNumberButton(CreateGraphics(), false,2,3);
+                using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, false,2,3);
             }
             // Clears the press marker so a later mouse-up without a press repaints no stale key.
             mpointLocation = Point.Empty;
