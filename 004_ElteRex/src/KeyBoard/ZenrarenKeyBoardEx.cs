@@ -308,7 +308,7 @@ namespace ElteRex.KeyBoard
                 // the last full cell. At width 555 the cell is 55, and X = 554 gives col 10. This
                 // guard keeps such points from indexing past the tables.
                 if (row > 4 || col > 9) return;
-                drawBorder(this.CreateGraphics(), true, row, col);
+                using (Graphics graphics = this.CreateGraphics()) drawBorder(graphics, true, row, col);
                 // Focus has to move before SendKeys, because SendKeys types into whichever control
                 // has focus. If InputControl is null, the keys go to whatever is focused at the
                 // time.
@@ -336,13 +336,13 @@ namespace ElteRex.KeyBoard
             }
             else if (isInLetterArea(lastPoint))
             {
-                drawBackspaceButton(this.CreateGraphics(), true);
+                using (Graphics graphics = this.CreateGraphics()) drawBackspaceButton(graphics, true);
                 this.FocusInputControl();
                 SendKeys.Send("{BKSP}");
             }
             else if (isInClearArea(lastPoint))
             {
-                drawClearButton(this.CreateGraphics(), true);
+                using (Graphics graphics = this.CreateGraphics()) drawClearButton(graphics, true);
                 this.FocusInputControl();
 
                 // ZenrarenTextBox is cleared through TextValue, while TextBox and ZenrarenTextBoxEx
@@ -361,7 +361,7 @@ namespace ElteRex.KeyBoard
             }
             else if (isInOKArea(lastPoint))
             {
-                drawOKButton(this.CreateGraphics(), true);
+                using (Graphics graphics = this.CreateGraphics()) drawOKButton(graphics, true);
                 // When a handler is attached, it replaces the Enter key, and the input control is
                 // not refocused. The event arguments are passed as null.
                 if (null != EnterClicked)
@@ -377,7 +377,7 @@ namespace ElteRex.KeyBoard
             }
             else if (isInBlankArea(lastPoint))
             {
-                drawBlankButton(this.CreateGraphics(), true);
+                using (Graphics graphics = this.CreateGraphics()) drawBlankButton(graphics, true);
                 this.FocusInputControl();
                 SendKeys.Send(" ");
             }
@@ -401,10 +401,11 @@ namespace ElteRex.KeyBoard
                         }
                     }
                 }
+                graphics.Dispose();
             }
             else if (isInIMEArea(lastPoint))
             {
-                drawIMEButton(this.CreateGraphics(), true);
+                using (Graphics graphics = this.CreateGraphics()) drawIMEButton(graphics, true);
                 this.FocusInputControl();
                 // This sends Ctrl+Shift to the focused control.
                 SendKeys.Send("^+");
@@ -430,31 +431,31 @@ namespace ElteRex.KeyBoard
                 int col = lastPoint.X / (this.Width / 10);
                 int row = lastPoint.Y / (this.Height / 5);
                 if (row > 4 || col > 9) return;
-                drawBorder(this.CreateGraphics(), false, row, col);
+                using (Graphics graphics = this.CreateGraphics()) drawBorder(graphics, false, row, col);
             }
             else if (isInLetterArea(lastPoint))
             {
-                drawBackspaceButton(this.CreateGraphics(), false);
+                using (Graphics graphics = this.CreateGraphics()) drawBackspaceButton(graphics, false);
             }
             else if (isInClearArea(lastPoint))
             {
-                drawClearButton(this.CreateGraphics(), false);
+                using (Graphics graphics = this.CreateGraphics()) drawClearButton(graphics, false);
             }
             else if (isInOKArea(lastPoint))
             {
-                drawOKButton(this.CreateGraphics(), false);
+                using (Graphics graphics = this.CreateGraphics()) drawOKButton(graphics, false);
             }
             else if (isInBlankArea(lastPoint))
             {
-                drawBlankButton(this.CreateGraphics(), false);
+                using (Graphics graphics = this.CreateGraphics()) drawBlankButton(graphics, false);
             }
             else if (isInCapsArea(lastPoint))
             {
-                drawCapsButton(this.CreateGraphics(), false);
+                using (Graphics graphics = this.CreateGraphics()) drawCapsButton(graphics, false);
             }
             else if (isInIMEArea(lastPoint))
             {
-                drawIMEButton(this.CreateGraphics(), false);
+                using (Graphics graphics = this.CreateGraphics()) drawIMEButton(graphics, false);
             }
             // Reset so that a stray release without a press does nothing.
             lastPoint = Point.Empty;

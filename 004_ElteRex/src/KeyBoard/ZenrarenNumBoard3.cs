@@ -163,14 +163,14 @@ namespace ElteRex.KeyBoard
                         // The key is highlighted first, then focus moves to the input box, and
                         // only then is the keystroke sent, because SendKeys goes to whichever
                         // control has focus.
-                        DrawBackspaceButton(this.CreateGraphics(), true);
+                        using (Graphics graphics = this.CreateGraphics()) DrawBackspaceButton(graphics, true);
                         FocusInputControl();
                         SendKeys.Send("{BKSP}");
 
                     }
                     else
                     {
-                        DrawNumberButton(this.CreateGraphics(), true, offsetY, offsetX);
+                        using (Graphics graphics = this.CreateGraphics()) DrawNumberButton(graphics, true, offsetY, offsetX);
                         FocusInputControl();
 
                         // Each digit and the decimal point are sent as literal text, and none of
@@ -193,11 +193,11 @@ namespace ElteRex.KeyBoard
                 {
                      if (stringNum[offsetY,offsetX] == string.Empty)
                     {
-                        DrawBackspaceButton(this.CreateGraphics(), false);
+                        using (Graphics graphics = this.CreateGraphics()) DrawBackspaceButton(graphics, false);
                     }
                     else
                     {
-                        DrawNumberButton(this.CreateGraphics(), false, offsetY, offsetX);
+                        using (Graphics graphics = this.CreateGraphics()) DrawNumberButton(graphics, false, offsetY, offsetX);
                     }
 
                 }
