@@ -149,9 +149,10 @@ namespace ElteRex.KeyBoard
             {
                 graphics.FillRectangle(brush, rect);
             }
-            if (Resources.backspace != null)
-                graphics.DrawImage(Resources.backspace,
-                                this.Width - ((this.Width / 10 + Resources.backspace.Width) / 2), rect.Y + (this.Height / 5 - Resources.backspace.Height) / 2);
+            using (Bitmap backspace = Resources.backspace)
+                if (backspace != null)
+                    graphics.DrawImage(backspace,
+                                    this.Width - ((this.Width / 10 + backspace.Width) / 2), rect.Y + (this.Height / 5 - backspace.Height) / 2);
         }
 
         private void drawClearButton(Graphics graphics, bool isPressed)
@@ -178,10 +179,13 @@ namespace ElteRex.KeyBoard
             Size tSize = TextRenderer.MeasureText("确定", _specialFont);
             // The icon and the caption are centred as one block, so the caption is placed right
             // after the icon.
-            int width = Resources.ok.Width + tSize.Width;
-            graphics.DrawImage(Resources.ok, new Point(rect.X + (rect.Width - width) / 2, rect.Y + (rect.Height - Resources.ok.Height) / 2));
-            TextRenderer.DrawText(graphics, "确定 ", _specialFont, new Rectangle(rect.X + Resources.ok.Width + (rect.Width - width) / 2, rect.Y, tSize.Width * 2, rect.Height), isPressed ? Color.White : this.ForeColor,
-                TextFormatFlags.VerticalCenter);
+            using (Bitmap ok = Resources.ok)
+            {
+                int width = ok.Width + tSize.Width;
+                graphics.DrawImage(ok, new Point(rect.X + (rect.Width - width) / 2, rect.Y + (rect.Height - ok.Height) / 2));
+                TextRenderer.DrawText(graphics, "确定 ", _specialFont, new Rectangle(rect.X + ok.Width + (rect.Width - width) / 2, rect.Y, tSize.Width * 2, rect.Height), isPressed ? Color.White : this.ForeColor,
+                    TextFormatFlags.VerticalCenter);
+            }
         }
 
         private void drawCapsButton(Graphics graphics, bool isPressed)

@@ -151,7 +151,8 @@ namespace ElteRex.KeyBoard
 
             // Centres the icon in the top-right cell: the x offset is Width minus half of (cell
             // width plus image width).
-            graphics.DrawImage(Properties.Resources.backspace, Width - (Width / 4 + Properties.Resources.backspace.Width) / 2, (Height / 4 - Properties.Resources.backspace.Height) / 2);
+            using (Bitmap backspace = Properties.Resources.backspace)
+                graphics.DrawImage(backspace, Width - (Width / 4 + backspace.Width) / 2, (Height / 4 - backspace.Height) / 2);
         }
 
         private void DrawClearButton(Graphics graphics, bool pressed)
@@ -175,7 +176,8 @@ namespace ElteRex.KeyBoard
             }
             // Icon and caption use fixed pixel offsets from the cell corner, so they do not
             // re-centre when the control is resized.
-            graphics.DrawImage(pressed ? Properties.Resources.done : Properties.Resources.ok, new Point(2 * Width / 4 + 30, 3 * Height / 4 + 20));
+            using (Bitmap image = pressed ? Properties.Resources.done : Properties.Resources.ok)
+                graphics.DrawImage(image, new Point(2 * Width / 4 + 30, 3 * Height / 4 + 20));
             TextRenderer.DrawText(graphics, "确定", fontSpecialKey, new Point(2 * Width / 4 + 56, 3 * Height / 4 + 18), pressed ? Color.White : ForeColor);
         }
 

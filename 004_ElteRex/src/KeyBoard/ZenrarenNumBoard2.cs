@@ -156,7 +156,8 @@ namespace ElteRex.KeyBoard
                 graphics.FillRectangle(backBrush, rect);
             }
 
-            graphics.DrawImage(Properties.Resources.backspace, rect.Left + (rect.Width - Properties.Resources.backspace.Width) / 2, rect.Top + (rect.Height - Properties.Resources.backspace.Height) / 2);
+            using (Bitmap backspace = Properties.Resources.backspace)
+                graphics.DrawImage(backspace, rect.Left + (rect.Width - backspace.Width) / 2, rect.Top + (rect.Height - backspace.Height) / 2);
         }
 
         private void DrawClearButton(Graphics graphics, bool pressed)
@@ -180,7 +181,8 @@ namespace ElteRex.KeyBoard
             }
             // Centres the icon horizontally in the upper half of the button, pushed down 10
             // pixels; the pressed image uses the unpressed image's size for placement.
-            graphics.DrawImage(pressed ? Properties.Resources.done : Properties.Resources.ok, new Point(rect.Left + (rect.Width - Properties.Resources.ok.Width) / 2, rect.Top + (rect.Height / 2 - Properties.Resources.ok.Height) / 2+10));
+            using (Bitmap ok = Properties.Resources.ok, done = Properties.Resources.done)
+                graphics.DrawImage(pressed ? done : ok, new Point(rect.Left + (rect.Width - ok.Width) / 2, rect.Top + (rect.Height / 2 - ok.Height) / 2+10));
             var tmpSize = TextRenderer.MeasureText("确定", fontSpecialKey);
             TextRenderer.DrawText(graphics, "确定", fontSpecialKey, new Point(rect.Left + (rect.Width - tmpSize.Width) / 2, rect.Height / 2 + 10), pressed ? Color.White : ForeColor);
         }

@@ -141,9 +141,10 @@ namespace ElteRex.KeyBoard
                 graphics.FillRectangle(brush, rectHover);
             }
             // The image is centred in the cell and is not scaled.
-            graphics.DrawImage(Resources.backspace,
-                        rectHover.Left + (rectHover.Width - Resources.backspace.Width) / 2,
-              rectHover.Top + (rectHover.Height - Resources.backspace.Height) / 2);
+            using (Bitmap backspace = Resources.backspace)
+                graphics.DrawImage(backspace,
+                        rectHover.Left + (rectHover.Width - backspace.Width) / 2,
+              rectHover.Top + (rectHover.Height - backspace.Height) / 2);
 }
         protected override void OnMouseDown(MouseEventArgs mevent)
         {
