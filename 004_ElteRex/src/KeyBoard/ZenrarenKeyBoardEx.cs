@@ -91,8 +91,8 @@ namespace ElteRex.KeyBoard
         #region override PaintEvent
         protected override void OnPaint(PaintEventArgs pevent)
         {
-            // Only the background is painted here. The base OnPaint is not called, so Paint
-            // handlers do not run.
+            // The background is painted first; the base OnPaint runs last, so Paint handlers draw
+            // over the keys.
             base.OnPaintBackground(pevent);
             using (Pen borderLine = new Pen(_borderColor))
             {
@@ -114,6 +114,7 @@ namespace ElteRex.KeyBoard
                 InitValues(pevent.Graphics);
                 pevent.Graphics.DrawRectangle(borderLine, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
             }
+            base.OnPaint(pevent);
         }
 
         /// <summary>
@@ -414,7 +415,7 @@ namespace ElteRex.KeyBoard
                 // This sends Ctrl+Shift to the focused control.
                 SendKeys.Send("^+");
             }
-
+            base.OnMouseDown(mevent);
         }
 
         /// <summary>

@@ -114,6 +114,7 @@ namespace ElteRex.KeyBoard
                 DrawAllCharAndImageButton(pevent.Graphics);
                 pevent.Graphics.DrawRectangle(borderPen, new Rectangle(0, 0, Width - 1, Height - 1));
             }
+            base.OnPaint(pevent);
         }
 
         private void DrawAllCharAndImageButton(Graphics graphics)
@@ -267,6 +268,7 @@ namespace ElteRex.KeyBoard
                 FocusInputControl();
                 SendKeys.Send(".");
             }
+            base.OnMouseDown(mevent);
         }
 
         /// <summary>

@@ -118,6 +118,7 @@ namespace ElteRex.KeyBoard
                 // client area.
                 pevent.Graphics.DrawRectangle(borderPen, new Rectangle(0, 0, Width - 1, Height - 1));
             }
+            base.OnPaint(pevent);
         }
 
         private void DrawAllCharAndImageButton(Graphics graphics)
@@ -275,6 +276,7 @@ namespace ElteRex.KeyBoard
                 FocusInputControl();
                 SendKeys.Send(".");
             }
+            base.OnMouseDown(mevent);
         }
 
         /// <summary>

@@ -103,6 +103,7 @@ namespace ElteRex.KeyBoard
 
                 pevent.Graphics.DrawRectangle(pen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
             }
+            base.OnPaint(pevent);
         }
         private void DrawAllCharAndImageButton(Graphics graphics)
         {
@@ -181,6 +182,7 @@ namespace ElteRex.KeyBoard
 
                 }
             }
+            base.OnMouseDown(mevent);
         }
         protected override void OnMouseUp(MouseEventArgs mevent)
         {
