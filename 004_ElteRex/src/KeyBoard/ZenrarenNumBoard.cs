@@ -203,7 +203,8 @@ namespace ElteRex.KeyBoard
             if (mpointLocation == Point.Empty)
                 return;
             // Tests run in order, so cells on the exact boundary pixels fall through to later
-            // branches, and the final else catches what none of them match.
+            // branches; a pixel that none of them match, the last being the decimal point's cell,
+            // types nothing.
             if (mpointLocation.X < 3 * Width / 4 && mpointLocation.Y < 3 * Height / 4)
             {
                 int j = mpointLocation.X / (Width / 4);
@@ -262,7 +263,7 @@ namespace ElteRex.KeyBoard
                 FocusInputControl();
                 SendKeys.Send("0");
             }
-            else
+            else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y > 2 * Height / 4 && mpointLocation.Y < 3 * Height / 4)
             {
                 using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, true,2,3);
                 FocusInputControl();
@@ -301,7 +302,7 @@ namespace ElteRex.KeyBoard
             {
                 using (Graphics graphics = CreateGraphics()) Draw0Button(graphics, false);
             }
-            else
+            else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y > 2 * Height / 4 && mpointLocation.Y < 3 * Height / 4)
             {
                 using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, false,2,3);
             }
