@@ -185,7 +185,7 @@ namespace ElteRex.KeyBoard
             using (Bitmap ok = Properties.Resources.ok, done = Properties.Resources.done)
                 graphics.DrawImage(pressed ? done : ok, new Point(rect.Left + (rect.Width - ok.Width) / 2, rect.Top + (rect.Height / 2 - ok.Height) / 2+10));
             var tmpSize = TextRenderer.MeasureText("确定", fontSpecialKey);
-            TextRenderer.DrawText(graphics, "确定", fontSpecialKey, new Point(rect.Left + (rect.Width - tmpSize.Width) / 2, rect.Height / 2 + 10), pressed ? Color.White : ForeColor);
+            TextRenderer.DrawText(graphics, "确定", fontSpecialKey, new Point(rect.Left + (rect.Width - tmpSize.Width) / 2, rect.Top + rect.Height / 2 + 10), pressed ? Color.White : ForeColor);
         }
 
         private void Draw0Button(Graphics graphics, bool pressed)
