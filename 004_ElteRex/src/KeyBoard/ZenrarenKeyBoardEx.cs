@@ -91,8 +91,8 @@ namespace ElteRex.KeyBoard
         #region override PaintEvent
         protected override void OnPaint(PaintEventArgs pevent)
         {
-            // Only the background is painted here. The base OnPaint is not called, so Paint
-            // handlers do not run.
+            // The background is painted first; the base OnPaint runs last, so Paint handlers draw
+            // over the keys.
             base.OnPaintBackground(pevent);
             using (Pen borderLine = new Pen(_borderColor))
             {
@@ -114,6 +114,7 @@ namespace ElteRex.KeyBoard
                 InitValues(pevent.Graphics);
                 pevent.Graphics.DrawRectangle(borderLine, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
             }
+            base.OnPaint(pevent);
         }
 
         /// <summary>
@@ -149,9 +150,10 @@ namespace ElteRex.KeyBoard
             {
                 graphics.FillRectangle(brush, rect);
             }
-            if (Resources.backspace != null)
-                graphics.DrawImage(Resources.backspace,
-                                this.Width - ((this.Width / 10 + Resources.backspace.Width) / 2), rect.Y + (this.Height / 5 - Resources.backspace.Height) / 2);
+            using (Bitmap backspace = Resources.backspace)
+                if (backspace != null)
+                    graphics.DrawImage(backspace,
+                                    this.Width - ((this.Width / 10 + backspace.Width) / 2), rect.Y + (this.Height / 5 - backspace.Height) / 2);
         }
 
         private void drawClearButton(Graphics graphics, bool isPressed)
@@ -178,10 +180,13 @@ namespace ElteRex.KeyBoard
             Size tSize = TextRenderer.MeasureText("确定", _specialFont);
             // The icon and the caption are centred as one block, so the caption is placed right
             // after the icon.
-            int width = Resources.ok.Width + tSize.Width;
-            graphics.DrawImage(Resources.ok, new Point(rect.X + (rect.Width - width) / 2, rect.Y + (rect.Height - Resources.ok.Height) / 2));
-            TextRenderer.DrawText(graphics, "确定 ", _specialFont, new Rectangle(rect.X + Resources.ok.Width + (rect.Width - width) / 2, rect.Y, tSize.Width * 2, rect.Height), isPressed ? Color.White : this.ForeColor,
-                TextFormatFlags.VerticalCenter);
+            using (Bitmap ok = Resources.ok)
+            {
+                int width = ok.Width + tSize.Width;
+                graphics.DrawImage(ok, new Point(rect.X + (rect.Width - width) / 2, rect.Y + (rect.Height - ok.Height) / 2));
+                TextRenderer.DrawText(graphics, "确定 ", _specialFont, new Rectangle(rect.X + ok.Width + (rect.Width - width) / 2, rect.Y, tSize.Width * 2, rect.Height), isPressed ? Color.White : this.ForeColor,
+                    TextFormatFlags.VerticalCenter);
+            }
         }
 
         private void drawCapsButton(Graphics graphics, bool isPressed)
@@ -308,7 +313,7 @@ namespace ElteRex.KeyBoard
                 // the last full cell. At width 555 the cell is 55, and X = 554 gives col 10. This
                 // guard keeps such points from indexing past the tables.
                 if (row > 4 || col > 9) return;
-                drawBorder(this.CreateGraphics(), true, row, col);
+                using (Graphics graphics = this.CreateGraphics()) drawBorder(graphics, true, row, col);
                 // Focus has to move before SendKeys, because SendKeys types into whichever control
                 // has focus. If InputControl is null, the keys go to whatever is focused at the
                 // time.
@@ -336,13 +341,13 @@ namespace ElteRex.KeyBoard
             }
             else if (isInLetterArea(lastPoint))
             {
-                drawBackspaceButton(this.CreateGraphics(), true);
+                using (Graphics graphics = this.CreateGraphics()) drawBackspaceButton(graphics, true);
                 this.FocusInputControl();
                 SendKeys.Send("{BKSP}");
             }
             else if (isInClearArea(lastPoint))
             {
-                drawClearButton(this.CreateGraphics(), true);
+                using (Graphics graphics = this.CreateGraphics()) drawClearButton(graphics, true);
                 this.FocusInputControl();
 
                 // ZenrarenTextBox is cleared through TextValue, while TextBox and ZenrarenTextBoxEx
@@ -361,7 +366,7 @@ namespace ElteRex.KeyBoard
             }
             else if (isInOKArea(lastPoint))
             {
-                drawOKButton(this.CreateGraphics(), true);
+                using (Graphics graphics = this.CreateGraphics()) drawOKButton(graphics, true);
                 // When a handler is attached, it replaces the Enter key, and the input control is
                 // not refocused. The event arguments are passed as null.
                 if (null != EnterClicked)
@@ -377,7 +382,7 @@ namespace ElteRex.KeyBoard
             }
             else if (isInBlankArea(lastPoint))
             {
-                drawBlankButton(this.CreateGraphics(), true);
+                using (Graphics graphics = this.CreateGraphics()) drawBlankButton(graphics, true);
                 this.FocusInputControl();
                 SendKeys.Send(" ");
             }
@@ -401,15 +406,16 @@ namespace ElteRex.KeyBoard
                         }
                     }
                 }
+                graphics.Dispose();
             }
             else if (isInIMEArea(lastPoint))
             {
-                drawIMEButton(this.CreateGraphics(), true);
+                using (Graphics graphics = this.CreateGraphics()) drawIMEButton(graphics, true);
                 this.FocusInputControl();
                 // This sends Ctrl+Shift to the focused control.
                 SendKeys.Send("^+");
             }
-
+            base.OnMouseDown(mevent);
         }
 
         /// <summary>
@@ -430,31 +436,31 @@ namespace ElteRex.KeyBoard
                 int col = lastPoint.X / (this.Width / 10);
                 int row = lastPoint.Y / (this.Height / 5);
                 if (row > 4 || col > 9) return;
-                drawBorder(this.CreateGraphics(), false, row, col);
+                using (Graphics graphics = this.CreateGraphics()) drawBorder(graphics, false, row, col);
             }
             else if (isInLetterArea(lastPoint))
             {
-                drawBackspaceButton(this.CreateGraphics(), false);
+                using (Graphics graphics = this.CreateGraphics()) drawBackspaceButton(graphics, false);
             }
             else if (isInClearArea(lastPoint))
             {
-                drawClearButton(this.CreateGraphics(), false);
+                using (Graphics graphics = this.CreateGraphics()) drawClearButton(graphics, false);
             }
             else if (isInOKArea(lastPoint))
             {
-                drawOKButton(this.CreateGraphics(), false);
+                using (Graphics graphics = this.CreateGraphics()) drawOKButton(graphics, false);
             }
             else if (isInBlankArea(lastPoint))
             {
-                drawBlankButton(this.CreateGraphics(), false);
+                using (Graphics graphics = this.CreateGraphics()) drawBlankButton(graphics, false);
             }
             else if (isInCapsArea(lastPoint))
             {
-                drawCapsButton(this.CreateGraphics(), false);
+                using (Graphics graphics = this.CreateGraphics()) drawCapsButton(graphics, false);
             }
             else if (isInIMEArea(lastPoint))
             {
-                drawIMEButton(this.CreateGraphics(), false);
+                using (Graphics graphics = this.CreateGraphics()) drawIMEButton(graphics, false);
             }
             // Reset so that a stray release without a press does nothing.
             lastPoint = Point.Empty;

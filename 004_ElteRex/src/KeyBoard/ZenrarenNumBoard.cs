@@ -114,6 +114,7 @@ namespace ElteRex.KeyBoard
                 DrawAllCharAndImageButton(pevent.Graphics);
                 pevent.Graphics.DrawRectangle(borderPen, new Rectangle(0, 0, Width - 1, Height - 1));
             }
+            base.OnPaint(pevent);
         }
 
         private void DrawAllCharAndImageButton(Graphics graphics)
@@ -151,7 +152,8 @@ namespace ElteRex.KeyBoard
 
             // Centres the icon in the top-right cell: the x offset is Width minus half of (cell
             // width plus image width).
-            graphics.DrawImage(Properties.Resources.backspace, Width - (Width / 4 + Properties.Resources.backspace.Width) / 2, (Height / 4 - Properties.Resources.backspace.Height) / 2);
+            using (Bitmap backspace = Properties.Resources.backspace)
+                graphics.DrawImage(backspace, Width - (Width / 4 + backspace.Width) / 2, (Height / 4 - backspace.Height) / 2);
         }
 
         private void DrawClearButton(Graphics graphics, bool pressed)
@@ -175,7 +177,8 @@ namespace ElteRex.KeyBoard
             }
             // Icon and caption use fixed pixel offsets from the cell corner, so they do not
             // re-centre when the control is resized.
-            graphics.DrawImage(pressed ? Properties.Resources.done : Properties.Resources.ok, new Point(2 * Width / 4 + 30, 3 * Height / 4 + 20));
+            using (Bitmap image = pressed ? Properties.Resources.done : Properties.Resources.ok)
+                graphics.DrawImage(image, new Point(2 * Width / 4 + 30, 3 * Height / 4 + 20));
             TextRenderer.DrawText(graphics, "确定", fontSpecialKey, new Point(2 * Width / 4 + 56, 3 * Height / 4 + 18), pressed ? Color.White : ForeColor);
         }
 
@@ -200,7 +203,8 @@ namespace ElteRex.KeyBoard
             if (mpointLocation == Point.Empty)
                 return;
             // Tests run in order, so cells on the exact boundary pixels fall through to later
-            // branches, and the final else catches what none of them match.
+            // branches; a pixel that none of them match, the last being the decimal point's cell,
+            // types nothing.
             if (mpointLocation.X < 3 * Width / 4 && mpointLocation.Y < 3 * Height / 4)
             {
                 int j = mpointLocation.X / (Width / 4);
@@ -208,7 +212,7 @@ namespace ElteRex.KeyBoard
                 if (i>4||j>4)
                     return;
                 
-                DrawNumberButton(CreateGraphics(), true, i,j);
+                using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, true, i,j);
                 // Focus moves to the input control before sending, since SendKeys types into
                 // whichever control has focus.
                 FocusInputControl();
@@ -217,13 +221,13 @@ namespace ElteRex.KeyBoard
             }
             else if (mpointLocation.X > 3*Width / 4 && mpointLocation.Y < Height / 4)
             {
-                DrawBackspaceButton(CreateGraphics(), true);
+                using (Graphics graphics = CreateGraphics()) DrawBackspaceButton(graphics, true);
                 FocusInputControl();
                 SendKeys.Send(@"{BKSP}");
             }
             else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y > Height / 4 && mpointLocation.Y < 2 * Height / 4)
             {
-                DrawClearButton(CreateGraphics(), true);
+                using (Graphics graphics = CreateGraphics()) DrawClearButton(graphics, true);
                 FocusInputControl();
                 if (InputControl != null)
                 {
@@ -240,7 +244,7 @@ namespace ElteRex.KeyBoard
             }
             else if (mpointLocation.X > 2 * Width / 4 && mpointLocation.Y > 3 * Height / 4)
             {
-                DrawDoneButton(CreateGraphics(), true);
+                using (Graphics graphics = CreateGraphics()) DrawDoneButton(graphics, true);
                 // With a subscriber, Done raises only the event and sends nothing; otherwise it
                 // sends Enter ("~" in SendKeys syntax) to the input control.
                 if (EnterClicked != null)
@@ -255,16 +259,17 @@ namespace ElteRex.KeyBoard
             }
             else if (mpointLocation.X < 2 * Width / 4 && mpointLocation.Y > 3 * Height / 4)
             {
-                Draw0Button(CreateGraphics(), true);
+                using (Graphics graphics = CreateGraphics()) Draw0Button(graphics, true);
                 FocusInputControl();
                 SendKeys.Send("0");
             }
-            else
+            else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y > 2 * Height / 4 && mpointLocation.Y < 3 * Height / 4)
             {
-                DrawNumberButton(CreateGraphics(), true,2,3);
+                using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, true,2,3);
                 FocusInputControl();
                 SendKeys.Send(".");
             }
+            base.OnMouseDown(mevent);
         }
 
         /// <summary>
@@ -279,27 +284,27 @@ namespace ElteRex.KeyBoard
                 int i = mpointLocation.Y / (Height / 4);
                 if (i>4||j>4)
                     return;
-                DrawNumberButton(CreateGraphics(), false, i,j);
+                using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, false, i,j);
             }
             else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y < Height / 4)
             {
-                DrawBackspaceButton(CreateGraphics(), false);
+                using (Graphics graphics = CreateGraphics()) DrawBackspaceButton(graphics, false);
             }
             else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y > Height / 4 && mpointLocation.Y < 2 * Height / 4)
             {
-                DrawClearButton(CreateGraphics(), false);
+                using (Graphics graphics = CreateGraphics()) DrawClearButton(graphics, false);
             }
             else if (mpointLocation.X > 2 * Width / 4 && mpointLocation.Y > 3 * Height / 4)
             {
-                DrawDoneButton(CreateGraphics(), false);
+                using (Graphics graphics = CreateGraphics()) DrawDoneButton(graphics, false);
             }
             else if (mpointLocation.X < 2 * Width / 4 && mpointLocation.Y > 3 * Height / 4)
             {
-                Draw0Button(CreateGraphics(), false);
+                using (Graphics graphics = CreateGraphics()) Draw0Button(graphics, false);
             }
-            else
+            else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y > 2 * Height / 4 && mpointLocation.Y < 3 * Height / 4)
             {
-                DrawNumberButton(CreateGraphics(), false,2,3);
+                using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, false,2,3);
             }
             // Clears the press marker so a later mouse-up without a press repaints no stale key.
             mpointLocation = Point.Empty;

@@ -118,6 +118,7 @@ namespace ElteRex.KeyBoard
                 // client area.
                 pevent.Graphics.DrawRectangle(borderPen, new Rectangle(0, 0, Width - 1, Height - 1));
             }
+            base.OnPaint(pevent);
         }
 
         private void DrawAllCharAndImageButton(Graphics graphics)
@@ -156,7 +157,8 @@ namespace ElteRex.KeyBoard
                 graphics.FillRectangle(backBrush, rect);
             }
 
-            graphics.DrawImage(Properties.Resources.backspace, rect.Left + (rect.Width - Properties.Resources.backspace.Width) / 2, rect.Top + (rect.Height - Properties.Resources.backspace.Height) / 2);
+            using (Bitmap backspace = Properties.Resources.backspace)
+                graphics.DrawImage(backspace, rect.Left + (rect.Width - backspace.Width) / 2, rect.Top + (rect.Height - backspace.Height) / 2);
         }
 
         private void DrawClearButton(Graphics graphics, bool pressed)
@@ -180,9 +182,10 @@ namespace ElteRex.KeyBoard
             }
             // Centres the icon horizontally in the upper half of the button, pushed down 10
             // pixels; the pressed image uses the unpressed image's size for placement.
-            graphics.DrawImage(pressed ? Properties.Resources.done : Properties.Resources.ok, new Point(rect.Left + (rect.Width - Properties.Resources.ok.Width) / 2, rect.Top + (rect.Height / 2 - Properties.Resources.ok.Height) / 2+10));
+            using (Bitmap ok = Properties.Resources.ok, done = Properties.Resources.done)
+                graphics.DrawImage(pressed ? done : ok, new Point(rect.Left + (rect.Width - ok.Width) / 2, rect.Top + (rect.Height / 2 - ok.Height) / 2+10));
             var tmpSize = TextRenderer.MeasureText("确定", fontSpecialKey);
-            TextRenderer.DrawText(graphics, "确定", fontSpecialKey, new Point(rect.Left + (rect.Width - tmpSize.Width) / 2, rect.Height / 2 + 10), pressed ? Color.White : ForeColor);
+            TextRenderer.DrawText(graphics, "确定", fontSpecialKey, new Point(rect.Left + (rect.Width - tmpSize.Width) / 2, rect.Top + rect.Height / 2 + 10), pressed ? Color.White : ForeColor);
         }
 
         private void Draw0Button(Graphics graphics, bool pressed)
@@ -207,7 +210,8 @@ namespace ElteRex.KeyBoard
             if (mpointLocation == Point.Empty)
                 return;
             // Tests run in order, so cells on the exact boundary pixels fall through to later
-            // branches, and the final else catches what none of them match.
+            // branches; a pixel that none of them match, the last being the decimal point's cell,
+            // types nothing.
             if (mpointLocation.X < 3 * Width / 4 && mpointLocation.Y < 3 * Height / 4)
             {
                 int j = mpointLocation.X / (Width / 4);
@@ -215,7 +219,7 @@ namespace ElteRex.KeyBoard
                 if (i>4||j>4)
                     return;
                 
-                DrawNumberButton(CreateGraphics(), true, i,j);
+                using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, true, i,j);
                 // Focus moves to the input control before sending, since SendKeys types into
                 // whichever control has focus.
                 FocusInputControl();
@@ -225,13 +229,13 @@ namespace ElteRex.KeyBoard
             }
             else if (mpointLocation.X > 3*Width / 4 && mpointLocation.Y <Height  && mpointLocation.Y > 3 * Height / 4)
             {
-                DrawBackspaceButton(CreateGraphics(), true);
+                using (Graphics graphics = CreateGraphics()) DrawBackspaceButton(graphics, true);
                 FocusInputControl();
                 SendKeys.Send(@"{BKSP}");
             }
             else if (mpointLocation.X > 2 * Width / 4 && mpointLocation.Y >3 *Height / 4 && mpointLocation.Y<Height)
             {
-                DrawClearButton(CreateGraphics(), true);
+                using (Graphics graphics = CreateGraphics()) DrawClearButton(graphics, true);
                 FocusInputControl();
                 if (InputControl != null)
                 {
@@ -248,7 +252,7 @@ namespace ElteRex.KeyBoard
             }
             else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y <2*Height / 4)
             {
-                DrawDoneButton(CreateGraphics(), true);
+                using (Graphics graphics = CreateGraphics()) DrawDoneButton(graphics, true);
                 // With a subscriber, Done raises only the event and sends nothing; otherwise it
                 // sends Enter ("~" in SendKeys syntax) to the input control.
                 if (EnterClicked != null)
@@ -263,16 +267,17 @@ namespace ElteRex.KeyBoard
             }
             else if (mpointLocation.X < 2 * Width / 4 && mpointLocation.Y > 3 * Height / 4)
             {
-                Draw0Button(CreateGraphics(), true);
+                using (Graphics graphics = CreateGraphics()) Draw0Button(graphics, true);
                 FocusInputControl();
                 SendKeys.Send("0");
             }
-            else
+            else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y > 2 * Height / 4 && mpointLocation.Y < 3 * Height / 4)
             {
-                DrawNumberButton(CreateGraphics(), true,2,3);
+                using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, true,2,3);
                 FocusInputControl();
                 SendKeys.Send(".");
             }
+            base.OnMouseDown(mevent);
         }
 
         /// <summary>
@@ -287,27 +292,27 @@ namespace ElteRex.KeyBoard
                 int i = mpointLocation.Y / (Height / 4);
                 if (i>4||j>4)
                     return;
-                DrawNumberButton(CreateGraphics(), false, i,j);
+                using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, false, i,j);
             }
             else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y < Height && mpointLocation.Y>3*Height / 4)
             {
-                DrawBackspaceButton(CreateGraphics(), false);
+                using (Graphics graphics = CreateGraphics()) DrawBackspaceButton(graphics, false);
             }
             else if (mpointLocation.X > 2 * Width / 4 && mpointLocation.Y >3 * Height / 4 && mpointLocation.Y<Height)
             {
-                DrawClearButton(CreateGraphics(), false);
+                using (Graphics graphics = CreateGraphics()) DrawClearButton(graphics, false);
             }
             else if (mpointLocation.X > 3*Width / 4 && mpointLocation.Y < 2*Height / 4)
             {
-                DrawDoneButton(CreateGraphics(), false);
+                using (Graphics graphics = CreateGraphics()) DrawDoneButton(graphics, false);
             }
             else if (mpointLocation.X < 2 * Width / 4 && mpointLocation.Y > 3 * Height / 4)
             {
-                Draw0Button(CreateGraphics(), false);
+                using (Graphics graphics = CreateGraphics()) Draw0Button(graphics, false);
             }
-            else
+            else if (mpointLocation.X > 3 * Width / 4 && mpointLocation.Y > 2 * Height / 4 && mpointLocation.Y < 3 * Height / 4)
             {
-                DrawNumberButton(CreateGraphics(), false,2,3);
+                using (Graphics graphics = CreateGraphics()) DrawNumberButton(graphics, false,2,3);
             }
             // Clears the press marker so a later mouse-up without a press repaints no stale key.
             mpointLocation = Point.Empty;

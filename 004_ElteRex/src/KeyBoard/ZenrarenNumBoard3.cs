@@ -103,6 +103,7 @@ namespace ElteRex.KeyBoard
 
                 pevent.Graphics.DrawRectangle(pen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
             }
+            base.OnPaint(pevent);
         }
         private void DrawAllCharAndImageButton(Graphics graphics)
         {
@@ -141,9 +142,10 @@ namespace ElteRex.KeyBoard
                 graphics.FillRectangle(brush, rectHover);
             }
             // The image is centred in the cell and is not scaled.
-            graphics.DrawImage(Resources.backspace,
-                        rectHover.Left + (rectHover.Width - Resources.backspace.Width) / 2,
-              rectHover.Top + (rectHover.Height - Resources.backspace.Height) / 2);
+            using (Bitmap backspace = Resources.backspace)
+                graphics.DrawImage(backspace,
+                        rectHover.Left + (rectHover.Width - backspace.Width) / 2,
+              rectHover.Top + (rectHover.Height - backspace.Height) / 2);
 }
         protected override void OnMouseDown(MouseEventArgs mevent)
         {
@@ -163,14 +165,14 @@ namespace ElteRex.KeyBoard
                         // The key is highlighted first, then focus moves to the input box, and
                         // only then is the keystroke sent, because SendKeys goes to whichever
                         // control has focus.
-                        DrawBackspaceButton(this.CreateGraphics(), true);
+                        using (Graphics graphics = this.CreateGraphics()) DrawBackspaceButton(graphics, true);
                         FocusInputControl();
                         SendKeys.Send("{BKSP}");
 
                     }
                     else
                     {
-                        DrawNumberButton(this.CreateGraphics(), true, offsetY, offsetX);
+                        using (Graphics graphics = this.CreateGraphics()) DrawNumberButton(graphics, true, offsetY, offsetX);
                         FocusInputControl();
 
                         // Each digit and the decimal point are sent as literal text, and none of
@@ -180,6 +182,7 @@ namespace ElteRex.KeyBoard
 
                 }
             }
+            base.OnMouseDown(mevent);
         }
         protected override void OnMouseUp(MouseEventArgs mevent)
         {
@@ -193,11 +196,11 @@ namespace ElteRex.KeyBoard
                 {
                      if (stringNum[offsetY,offsetX] == string.Empty)
                     {
-                        DrawBackspaceButton(this.CreateGraphics(), false);
+                        using (Graphics graphics = this.CreateGraphics()) DrawBackspaceButton(graphics, false);
                     }
                     else
                     {
-                        DrawNumberButton(this.CreateGraphics(), false, offsetY, offsetX);
+                        using (Graphics graphics = this.CreateGraphics()) DrawNumberButton(graphics, false, offsetY, offsetX);
                     }
 
                 }
