@@ -52,6 +52,8 @@ public class FingerReaderTests : IDisposable
     [Fact]
     public void EnrolMergesThreePressesOfOneFinger()
     {
+        // A stored template shorter than this finger's, verified before the enrolment.
+        reader.VerifyFingerprint(Convert.ToBase64String(Finger(2), 0, 256));
         Assert.True(reader.EnrollFingerprint());
         Assert.Equal(Code.RegisteredRegisterCountNotThreeTimes, Press(1)[0]);
         Assert.Equal(Code.RegisteredDifferentFingers, Press(2)[0]);

@@ -69,7 +69,7 @@ namespace QuaviNex.Device
         private byte[][] RegTmps = new byte[REGISTER_FINGER_COUNT][];
         /// <summary>
         /// Holds the merged template after enrolment. In verify mode it is replaced by the template
-        /// passed to VerifyFingerprint.
+        /// passed to VerifyFingerprint, so each enrolment starts with a new buffer of full size.
         /// </summary>
         private byte[] RegTmp = new byte[2048];
         /// <summary>
@@ -527,6 +527,7 @@ namespace QuaviNex.Device
                 this.m_bIsRegister = true;
                 RegisterCount = 0;
                 cbRegTmp = 0;
+                RegTmp = new byte[2048];
                 zkfp2.DBClear(mDBHandle);
 
                 LogHelper.WriteInfoLog(typeof(FingerReader), "Please press your finger 3 times!");
