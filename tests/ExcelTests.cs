@@ -145,6 +145,7 @@ public static class ExcelJobs
         SharedStringTable strings = book.SharedStringTablePart.SharedStringTable;
         for (int r = 0; r < rows.Length; r++)
         {
+            if (rows[r] == null) continue;
             Row row = data.AppendChild(new Row { RowIndex = (uint)r + 1 });
             for (int c = 0; c < rows[r].Length; c++)
             {
@@ -189,15 +190,19 @@ public static class ExcelJobs
     {
         AppDomain.CurrentDomain.SetData("DataDirectory", dir + "/");
         SqlHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(Application.StartupPath, "Config", "schema.sql")));
+        SqlHelper.ExecuteNonQuery("alter table WORK_DATA add HOLE_ID TEXT");
+        string config = Path.Combine(Application.StartupPath, "Config", "ExcelDataConfig.xml");
+        string good = File.ReadAllText(config);
         string xlsx = Path.Combine(dir, "in.xlsx");
         using (SpreadsheetDocument doc = SpreadsheetDocument.Create(xlsx, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
         {
             doc.AddWorkbookPart().Workbook = new Workbook();
             doc.WorkbookPart.AddNewPart<SharedStringTablePart>().SharedStringTable = new SharedStringTable();
             WriteSheet(doc, "说明", new object[] { "不导入" });
-            WriteSheet(doc, "数据", new object[] { "作业数据" }, new object[] { "名称", "性别", "出生日期", "检查时间", "数量" },
+            WriteSheet(doc, "数据", null, new object[] { "名称", "性别", "出生日期", "检查时间", "数量" },
                 new object[] { "张三", "男", 32874, 45292, 12.5 },
-                new object[] { "李四", "未知", 33239, null, null });
+                new object[] { "李四", "未知", 33239, null, null },
+                new object[] { "王'五", "未'知", 33604, 45292.5, null });
         }
 
         using (User user = new User(xlsx))
@@ -208,17 +213,28 @@ public static class ExcelJobs
             ComboBox sheets = Find<ComboBox>(form, "sheetsCbx");
             Assert.Equal(new object[] { "说明", "数据" }, sheets.Items.Cast<object>());
             sheets.SelectedIndex = 1;
-            Assert.Equal(4, Find<DevComponents.Editors.IntegerInput>(form, "endRow").Value);
-            Find<Button>(form, "runBtn").PerformClick();
+            Assert.Equal(5, Find<DevComponents.Editors.IntegerInput>(form, "endRow").Value);
+            // For this run only, the table also has a field for the hole ID.
+            File.WriteAllText(config, good.Replace("<Field name=\"WELL_ID\"", "<Field name=\"HOLE_ID\" dataType=\"STRING\" value=\"#holeid\" /><Field name=\"WELL_ID\""));
+            try
+            {
+                Find<Button>(form, "runBtn").PerformClick();
+            }
+            finally
+            {
+                File.WriteAllText(config, good);
+            }
             Assert.True(form.IsDisposed);
             Assert.Empty(user.Messages);
         }
 
         DataTable rows = SqlHelper.ExecuteDataTable("select ID, WORK_ID, WELL_ID, NAME, SEX, BIRTH_DATE, CHECK_TIME, AMOUNT, BSFLAG from WORK_DATA order by rowid");
-        Assert.Equal(2, rows.Rows.Count);
+        Assert.Equal(3, rows.Rows.Count);
         Assert.Equal(new object[] { "WK-7", "W-1", "张三", "1", "1990-01-01", "2024-01-01 00:00:00", 12.5m, "0" }, rows.Rows[0].ItemArray.Skip(1));
         Assert.Equal(new object[] { "WK-7", "W-1", "李四", "", "1991-01-01", "", DBNull.Value, "0" }, rows.Rows[1].ItemArray.Skip(1));
+        Assert.Equal(new object[] { "WK-7", "W-1", "王'五", "", "1992-01-01", "2024-01-01 12:00:00", DBNull.Value, "0" }, rows.Rows[2].ItemArray.Skip(1));
         Assert.All(rows.Rows.Cast<DataRow>(), r => Assert.Matches("^[0-9a-f]{32}$", (string)r["ID"]));
+        Assert.Equal(new object[] { "H-1", "H-1", "H-1" }, SqlHelper.ExecuteDataTable("select HOLE_ID from WORK_DATA order by rowid").Rows.Cast<DataRow>().Select(r => r[0]));
         Assert.NotEqual(rows.Rows[0]["ID"], rows.Rows[1]["ID"]);
     }
 

@@ -175,7 +175,7 @@ namespace QuaviNex
                 {
                     Worksheet worksheet = OpenXmlHelper.GetWorksheet(spreadSheet, sheetsCbx.Text);
                     List<Row> rows = worksheet.Descendants<Row>().ToList();
-                    int rowCount = rows.Count;
+                    int rowCount = rows.Count == 0 ? 0 : (int)rows.Last().RowIndex.Value;
                     this.endRow.Value = rowCount;
                     this.endRow.MaxValue = rowCount;
                    
@@ -205,7 +205,7 @@ namespace QuaviNex
                 {
                     Worksheet worksheet = OpenXmlHelper.GetWorksheet(spreadSheet, sheetsCbx.Text);
                     List<Row> rows = worksheet.Descendants<Row>().ToList();
-                    int rowCount = rows.Count;
+                    int rowCount = rows.Count == 0 ? 0 : (int)rows.Last().RowIndex.Value;
                     this.endRow.Value = rowCount;
                     this.endRow.MaxValue = rowCount;
 
@@ -316,6 +316,7 @@ namespace QuaviNex
                             for (int j = startRow.Value; j <= endRow.Value; j++)//行循环
                             {
                                 valueStr = "";
+                                List<string> values = new List<string>();
 
                                 foreach (string key in keys)//列循环,按字段顺序循环
                                 {
@@ -363,12 +364,13 @@ namespace QuaviNex
                                         case "STRING":
                                             if (valueStr == "")
                                             {
-                                                valueStr = "'" + value + "'";
+                                                valueStr = "?";
                                             }
                                             else
                                             {
-                                                valueStr = valueStr + ",'" + value + "'";
+                                                valueStr = valueStr + ",?";
                                             }
+                                            values.Add(value ?? "");
                                             break;
                                         case "DATE":
                                             if (!string.IsNullOrEmpty(value))
@@ -389,12 +391,13 @@ namespace QuaviNex
                                                 {
                                                     if (valueStr == "")
                                                     {
-                                                        valueStr = "'" + value + "'";
+                                                        valueStr = "?";
                                                     }
                                                     else
                                                     {
-                                                        valueStr = valueStr + ",'" + value + "'";
+                                                        valueStr = valueStr + ",?";
                                                     }
+                                                    values.Add(value);
                                                 }
 
                                             }
@@ -429,12 +432,13 @@ namespace QuaviNex
                                                 {
                                                     if (valueStr == "")
                                                     {
-                                                        valueStr = "'" + value + "'";
+                                                        valueStr = "?";
                                                     }
                                                     else
                                                     {
-                                                        valueStr = valueStr + ",'" + value + "'";
+                                                        valueStr = valueStr + ",?";
                                                     }
+                                                    values.Add(value);
                                                 }
 
                                             }
@@ -481,8 +485,8 @@ namespace QuaviNex
                                         valueStr = valueStr + ",'','','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','0'";
                                     }
                                     runSqlStr = sqlStr + " Values(" + valueStr + ")";
-                                    this.logRichTxt.Text = this.logRichTxt.Text + "\r【信息】插入数据的Sql语句：" + runSqlStr;
-                                    SqlHelper.ExecuteNonQuery(runSqlStr);
+                                    this.logRichTxt.Text = this.logRichTxt.Text + "\r【信息】插入数据的Sql语句：" + runSqlStr + "，参数：" + string.Join(",", values);
+                                    SqlHelper.ExecuteNonQuery(runSqlStr, values.ToArray());
                                 }
                                 catch (Exception ex)
                                 {
@@ -515,7 +519,7 @@ namespace QuaviNex
         {
             string codeValue = "";
             string sql = "select NODE_ID,ENUM_NODE_NAME from sys_enum_all where big_class='{0}' and {2}='{1}' order by NODE_ID";
-            System.Data.DataTable table = SqlHelper.ExecuteDataTable(string.Format(sql, bigClass, value, codeName));
+            System.Data.DataTable table = SqlHelper.ExecuteDataTable(string.Format(sql, bigClass, value.Replace("'", "''"), codeName));
             if (table.Rows.Count > 0)
             {
                 codeValue = table.Rows[0]["NODE_ID"].ToString();
@@ -533,7 +537,7 @@ namespace QuaviNex
             }
             else
             {
-                string dt = DateTime.FromOADate(Convert.ToInt32(value)).ToString("d");
+                string dt = DateTime.FromOADate(Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture)).ToString("s");
                 return DateTime.Parse(dt);
             }
         }

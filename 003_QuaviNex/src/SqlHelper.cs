@@ -15,13 +15,17 @@ namespace ZENRARENSystemDataDG.ZENRARENSqlHelper
         }
 
         /// <summary>
-        /// 执行语句，返回影响的行数
+        /// 执行语句，返回影响的行数；values依次作为语句中?参数的值
         /// </summary>
-        public static int ExecuteNonQuery(string sql)
+        public static int ExecuteNonQuery(string sql, params object[] values)
         {
             using (SqliteConnection conn = new SqliteConnection(ConnectionString))
             using (SqliteCommand cmd = new SqliteCommand(sql, conn))
             {
+                foreach (object value in values)
+                {
+                    cmd.Parameters.Add(new SqliteParameter { Value = value });
+                }
                 conn.Open();
                 return cmd.ExecuteNonQuery();
             }
