@@ -457,7 +457,7 @@ namespace QuaviNex
                                         case "NUMBER":
                                             if (!string.IsNullOrEmpty(value))
                                             {
-                                                value = float.Parse(value).ToString("f2");
+                                                value = double.Parse(value).ToString();
                                             }
                                             else
                                             {
@@ -508,7 +508,7 @@ namespace QuaviNex
                 }
                 catch (Exception ex)
                 {
-
+                    this.logRichTxt.Text = this.logRichTxt.Text + "\r【错误】数据导入失败，错误原因：" + ex.Message;
                 }
             }
         }

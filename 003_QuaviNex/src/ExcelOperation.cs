@@ -181,11 +181,11 @@ namespace QuaviNex
                 return;
             }
             string ExportFile = "";
-            FileStream objFileStream = new FileStream(sfDialog.FileName.ToString(), FileMode.Create);
+            using FileStream objFileStream = new FileStream(sfDialog.FileName.ToString(), FileMode.Create);
             // Encoding.Default is the machine's ANSI code page, so a reader on a machine with a
             // different code page may show non-ASCII headers incorrectly. The content is
             // tab-separated text even though the dialog offers an .xls name.
-            StreamWriter objStreamWriter = new StreamWriter((Stream)new BufferedStream(objFileStream), System.Text.Encoding.Default);
+            using StreamWriter objStreamWriter = new StreamWriter((Stream)new BufferedStream(objFileStream), System.Text.Encoding.Default);
             if (al == null)
             {
                 for (int i = 0; i < table.Columns.Count; i++)
@@ -228,8 +228,8 @@ namespace QuaviNex
                 ExportFile = ExportFile.Substring(0, ExportFile.Length - 1) + "\n";
                 objStreamWriter.Write(ExportFile);
             }
-            // The writer and stream are closed only on the success path; an exception while
-            // writing leaves the file handle open.
+            // The writer and stream are closed here before the message; when writing throws, the
+            // using declarations close them as the exception leaves.
             objStreamWriter.Close();
             objFileStream.Close();
             MessageBox.Show("数据导出完成。");
