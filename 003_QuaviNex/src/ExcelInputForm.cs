@@ -518,8 +518,8 @@ namespace QuaviNex
         private string GetCodeData(string bigClass,string value, string codeTable,string codeName,string codeCName)
         {
             string codeValue = "";
-            string sql = "select NODE_ID,ENUM_NODE_NAME from sys_enum_all where big_class='{0}' and {2}='{1}' order by NODE_ID";
-            System.Data.DataTable table = SqlHelper.ExecuteDataTable(string.Format(sql, bigClass, value.Replace("'", "''"), codeName));
+            string sql = "select NODE_ID,ENUM_NODE_NAME from sys_enum_all where big_class='{0}' and {1}=? order by NODE_ID";
+            System.Data.DataTable table = SqlHelper.ExecuteDataTable(string.Format(sql, bigClass, codeName), value);
             if (table.Rows.Count > 0)
             {
                 codeValue = table.Rows[0]["NODE_ID"].ToString();

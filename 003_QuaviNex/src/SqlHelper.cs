@@ -32,13 +32,17 @@ namespace ZENRARENSystemDataDG.ZENRARENSqlHelper
         }
 
         /// <summary>
-        /// 执行查询，返回结果集
+        /// 执行查询，返回结果集；values依次作为语句中?参数的值
         /// </summary>
-        public static DataTable ExecuteDataTable(string sql)
+        public static DataTable ExecuteDataTable(string sql, params object[] values)
         {
             using (SqliteConnection conn = new SqliteConnection(ConnectionString))
             using (SqliteDataAdapter adapter = new SqliteDataAdapter(sql, conn))
             {
+                foreach (object value in values)
+                {
+                    adapter.SelectCommand.Parameters.Add(new SqliteParameter { Value = value });
+                }
                 DataTable table = new DataTable();
                 adapter.Fill(table);
                 return table;
