@@ -114,6 +114,16 @@ public class BelleRaTests : IClassFixture<PayGatewayFixture>
     }
 
     [Fact]
+    public void BarCodePayLeftUnpaidThroughEveryPollIsNotReportedPaid()
+    {
+        OnlinePaymentManager.BarCodePay(Merchant, Terminal, Token, trace, AuthNo, "100", (p, m, d) => Put(p, m, d));
+        // Fifteen polls five seconds apart, with nobody paying.
+        Tuple<Thread, object[]> result;
+        Assert.True(results.TryTake(out result, 120000) && result.Item1.Join(5000));
+        Assert.False((bool)result.Item2[0]);
+    }
+
+    [Fact]
     public void FailedBarCodePayIsNotReportedPaid()
     {
         OnlinePaymentManager.BarCodePay(Merchant, Terminal, Token, trace, "12345", "100", (p, m, d) => Put(p, m, d));
