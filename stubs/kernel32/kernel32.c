@@ -2,7 +2,7 @@
  * Stand-in for the Win32 file calls of kernel32 that USBPRINTDLL's Cusb2 makes, for Mono on
  * Linux: CreateFile, ReadFile, WriteFile and CloseHandle over POSIX open/read/write/close.
  * A handle is the file descriptor; the results are the 4-byte Win32 BOOL. It is mapped in by
- * 006_USBPRINTDLL/USBPRINTDLL.dll.config and built by the command in the README.
+ * USBPRINTDLL/USBPRINTDLL.dll.config and built by the command in the README.
  */
 #include <errno.h>
 #include <fcntl.h>
