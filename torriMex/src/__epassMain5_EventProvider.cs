@@ -12,20 +12,11 @@ namespace torriMex
             m_ConnectionPointContainer = null;
         void Init()
         {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint tmp = null;
-            System.Guid g = new System.Guid(new byte[] {
-                0x0f, 0xa5, 0x19, 0x34,
-                0x3f, 0xba, 0x7e, 0x40,
-                0x86, 0x6f, 0xf8, 0xa5,
-                0x64, 0xa7, 0x7c, 0xcd
-            });
+            System.Guid g = typeof(__epassMain5).GUID;
 
-            // Asks the container for the connection point of the event interface whose ID is built
-            // above.
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out tmp);
+            // Asks the container for the connection point of the event interface __epassMain5.
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out this.m_ConnectionPoint);
 
-            this.m_ConnectionPoint =
-                (System.Runtime.InteropServices.ComTypes.IConnectionPoint)tmp;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         public event __epassMain5_RemoveuDiskEventHandler RemoveuDisk
@@ -42,11 +33,9 @@ namespace torriMex
                 }
                 __epassMain5_SinkHelper sink_helper
                     = new __epassMain5_SinkHelper();
-                int cookie = 0;
                 // Each handler gets its own sink and cookie, and Unadvise needs that cookie to
                 // detach exactly that sink.
-                this.m_ConnectionPoint.Advise(sink_helper, out cookie);
-                sink_helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(sink_helper, out sink_helper.m_dwCookie);
                 sink_helper.m_RemoveuDiskDelegate = value;
                 this.m_aEventSinkHelpers.Add(sink_helper);
             }
@@ -101,9 +90,7 @@ namespace torriMex
                 }
                 __epassMain5_SinkHelper sink_helper
                     = new __epassMain5_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(sink_helper, out cookie);
-                sink_helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(sink_helper, out sink_helper.m_dwCookie);
                 sink_helper.m_InsertuDiskDelegate = value;
                 this.m_aEventSinkHelpers.Add(sink_helper);
             }

@@ -21,17 +21,17 @@ namespace torriMex {
 			m_InsertuDiskDelegate = null;
 		}
 
-		public void RemoveuDisk(string a, ref bool b) {
-			// With no handler attached the event is ignored, and b goes back to the component
-			// unchanged.
+		public void RemoveuDisk(string sDrv, ref bool isUseingDevice) {
+			// With no handler attached the event is ignored, and isUseingDevice goes back to the
+			// component unchanged.
 			if (m_RemoveuDiskDelegate != null) {
-				m_RemoveuDiskDelegate(a, ref b);
+				m_RemoveuDiskDelegate(sDrv, ref isUseingDevice);
 			}
 		}
 
-		public void InsertuDisk(string a, ref bool b) {
+		public void InsertuDisk(string sDrv, ref bool isUseingDevice) {
 			if (m_InsertuDiskDelegate != null) {
-				m_InsertuDiskDelegate(a, ref b);
+				m_InsertuDiskDelegate(sDrv, ref isUseingDevice);
 			}
 		}
 	}
