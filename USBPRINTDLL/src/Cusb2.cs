@@ -22,9 +22,9 @@ namespace USBPRINTDLL
 
 		private IntPtr hFile;
 
-		private byte[] m_rd_data = new byte[64];
+		private byte[] m_rd_data = new byte[USB_READNUM];
 
-		private byte[] m_wr_data = new byte[64];
+		private byte[] m_wr_data = new byte[USB_WRITENUM];
 
 		[DllImport("kernel32.dll", EntryPoint = "CreateFile")]
 		private static extern IntPtr CreateFile(string lpFileName, uint dwDesiredAccess, uint dwShareMode, IntPtr lpSecurityAttributes, uint dwCreationDisposition, uint dwFlagsAndAttributes, IntPtr hTemplateFile);
@@ -70,27 +70,25 @@ namespace USBPRINTDLL
 				// The keys are only read, so no administrator rights are needed; a missing key makes
 				// this return false.
 				RegistryKey systemKey = myComputer.OpenSubKey("SYSTEM");
-				RegistryKey key1 = systemKey.OpenSubKey("Select");
+				RegistryKey selectKey = systemKey.OpenSubKey("Select");
 				// Select\Current holds the active control set number; for example, 1 gives
 				// "ControlSet001".
-				string strC = "ControlSet00" + key1.GetValue("Current").ToString();
-				RegistryKey key2 = systemKey.OpenSubKey(strC + "\\Services\\usbprint\\Enum");
-				int intCount = int.Parse(key2.GetValue("Count").ToString());
+				string strControlSet = "ControlSet00" + selectKey.GetValue("Current").ToString();
+				RegistryKey enumKey = systemKey.OpenSubKey(strControlSet + "\\Services\\usbprint\\Enum");
+				int intCount = int.Parse(enumKey.GetValue("Count").ToString());
 				// Enum value names run from "0" to Count-1, so this picks the last enumerated
 				// device; for example, Count 2 reads value "1".
-				string strKeyValue = key2.GetValue(System.Convert.ToString(intCount - 1)).ToString();
-				key2.Close();
-				key1.Close();
+				string strKeyValue = enumKey.GetValue(System.Convert.ToString(intCount - 1)).ToString();
+				enumKey.Close();
+				selectKey.Close();
 				systemKey.Close();
 				string strVidPid = strKeyValue.Replace("USB\\Vid_067b&Pid_2305\\", "");
 				string strPath = "\\\\?\\USB#Vid_067b&Pid_2305#" + strVidPid + "#{a5dcbf10-6530-11d2-901f-00c04fb951ed}";
 				hFile = IntPtr.Zero;
-				string devicePath = string.Empty;
-				devicePath = strPath;
-				// 3221225472u is GENERIC_READ | GENERIC_WRITE. Share mode 0 gives exclusive
-				// access, and 3u (OPEN_EXISTING) requires the device to be present already.
-				hFile = CreateFile(devicePath, 3221225472u, 0u, IntPtr.Zero, 3u, 0u, IntPtr.Zero);
-				return (((IntPtr)hFile).ToInt32() != -1) ? true : false;
+				// Share mode 0 gives exclusive access, and OPEN_EXISTING requires the device to be
+				// present already.
+				hFile = CreateFile(strPath, GENERIC_READ | GENERIC_WRITE, 0u, IntPtr.Zero, OPEN_EXISTING, 0u, IntPtr.Zero);
+				return hFile.ToInt32() != INVALID_HANDLE_VALUE;
 			}
 			catch
 			{
@@ -101,11 +99,10 @@ namespace USBPRINTDLL
 		public bool OnInitUSB()
 		{
 			hFile = IntPtr.Zero;
-			string devicePath = string.Empty;
-			devicePath = "在这里写上你的设备的地址";
-			hFile = CreateFile(devicePath, 3221225472u, 0u, IntPtr.Zero, 3u, 0u, IntPtr.Zero);
-			// -1 is INVALID_HANDLE_VALUE, which CreateFile returns when the open fails.
-			return (((IntPtr)hFile).ToInt32() != -1) ? true : false;
+			string devicePath = "在这里写上你的设备的地址";
+			hFile = CreateFile(devicePath, GENERIC_READ | GENERIC_WRITE, 0u, IntPtr.Zero, OPEN_EXISTING, 0u, IntPtr.Zero);
+			// CreateFile returns INVALID_HANDLE_VALUE when the open fails.
+			return hFile.ToInt32() != INVALID_HANDLE_VALUE;
 		}
 
 		public bool OnInitLptCort(string PortName)
@@ -113,9 +110,8 @@ namespace USBPRINTDLL
 			try
 			{
 				hFile = IntPtr.Zero;
-				string devicePath = PortName;
-				hFile = CreateFile(devicePath, 3221225472u, 0u, IntPtr.Zero, 3u, 0u, IntPtr.Zero);
-				return (((IntPtr)hFile).ToInt32() != -1) ? true : false;
+				hFile = CreateFile(PortName, GENERIC_READ | GENERIC_WRITE, 0u, IntPtr.Zero, OPEN_EXISTING, 0u, IntPtr.Zero);
+				return hFile.ToInt32() != INVALID_HANDLE_VALUE;
 			}
 			catch
 			{
@@ -126,23 +122,21 @@ namespace USBPRINTDLL
 		public bool OnInitLptCort()
 		{
 			hFile = IntPtr.Zero;
-			string devicePath = string.Empty;
-			devicePath = "在这里写上你的设备的地址";
-			hFile = CreateFile(devicePath, 3221225472u, 0u, IntPtr.Zero, 3u, 0u, IntPtr.Zero);
-			return (((IntPtr)hFile).ToInt32() != -1) ? true : false;
+			string devicePath = "在这里写上你的设备的地址";
+			hFile = CreateFile(devicePath, GENERIC_READ | GENERIC_WRITE, 0u, IntPtr.Zero, OPEN_EXISTING, 0u, IntPtr.Zero);
+			return hFile.ToInt32() != INVALID_HANDLE_VALUE;
 		}
 
 		public bool USBDataRead()
 		{
 			uint nBytesRead = 0u;
-			return ReadFile(hFile, m_rd_data, 64u, ref nBytesRead, IntPtr.Zero);
+			return ReadFile(hFile, m_rd_data, USB_READNUM, ref nBytesRead, IntPtr.Zero);
 		}
 
 		public uint USBDataRead2()
 		{
 			uint nBytesRead = 0u;
-			bool readResult = false;
-			readResult = ReadFile(hFile, m_rd_data, 64u, ref nBytesRead, IntPtr.Zero);
+			bool readResult = ReadFile(hFile, m_rd_data, USB_READNUM, ref nBytesRead, IntPtr.Zero);
 			if (readResult)
 			{
 				return nBytesRead;
@@ -155,7 +149,7 @@ namespace USBPRINTDLL
 		{
 			uint nBytesWrite = 0u;
 			// Always sends 64 bytes, so wr_data must hold at least 64.
-			return WriteFile(hFile, m_wr_data, 64u, ref nBytesWrite, IntPtr.Zero);
+			return WriteFile(hFile, m_wr_data, USB_WRITENUM, ref nBytesWrite, IntPtr.Zero);
 		}
 
 		public byte[] imageToByteArray(Image imageIn)
@@ -175,7 +169,7 @@ namespace USBPRINTDLL
 
 		public void CloseConnection()
 		{
-			if (((IntPtr)hFile).ToInt32() != -1)
+			if (hFile.ToInt32() != INVALID_HANDLE_VALUE)
 			{
 				CloseHandle(hFile);
 				hFile = IntPtr.Zero;
