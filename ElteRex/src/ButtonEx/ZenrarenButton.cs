@@ -16,7 +16,7 @@ namespace ElteRex.ButtonEx
         /// <summary>
         /// 按钮状态
         /// </summary>
-        private ZenrarenButtonState mhtButtonState_0 = ZenrarenButtonState.Normal;
+        private ZenrarenButtonState buttonState = ZenrarenButtonState.Normal;
         /// <summary>
         /// 按钮背景图
         /// </summary>
@@ -32,23 +32,23 @@ namespace ElteRex.ButtonEx
         /// <summary>
         /// 使用默认背景图
         /// </summary>
-        private bool bool_1 = true;
+        private bool useDefaultBg = true;
         /// <summary>
         /// 构造函数载入的默认背景图
         /// </summary>
-        private Bitmap bitmap_0;
+        private Bitmap defaultBackImg;
         /// <summary>
         /// 前景画刷
         /// </summary>
-        private Brush brush_0;
+        private Brush textBrush;
         /// <summary>
         /// 总图片数（自动计算图片的偏移）
         /// </summary>
-        private int int_0 = 4;
+        private int totalPicCount = 4;
         /// <summary>
         /// 是否绘制提示气泡
         /// </summary>
-        private bool bool_0;
+        private bool showTip;
         /// <summary>
         /// 是否使用默认背景图
         /// </summary>
@@ -56,9 +56,9 @@ namespace ElteRex.ButtonEx
         {
             set
             {
-                bool_1 = value;
+                useDefaultBg = value;
                 // 不使用默认背景图时，去掉构造函数载入且仍在使用的默认背景图
-                if (!bool_1 && _BackImg != null && _BackImg == bitmap_0)
+                if (!useDefaultBg && _BackImg != null && _BackImg == defaultBackImg)
                 {
                     _BackImg.Dispose();
                     _BackImg = null;
@@ -67,7 +67,7 @@ namespace ElteRex.ButtonEx
             }
             get
             {
-                return bool_1;
+                return useDefaultBg;
             }
         }
         /// <summary>
@@ -77,12 +77,12 @@ namespace ElteRex.ButtonEx
         {
             set
             {
-                int_0 = value;
+                totalPicCount = value;
                 this.Invalidate();
             }
             get
             {
-                return int_0;
+                return totalPicCount;
             }
         }
 
@@ -124,40 +124,40 @@ namespace ElteRex.ButtonEx
             }
         }
 
-        private string string_0 = string.Empty;
+        private string tip = string.Empty;
 
         public string Tip
         {
             get
             {
-                return string_0;
+                return tip;
             }
             set
             {
-                string_0 = value;
-                if (string_0 != string.Empty)
+                tip = value;
+                if (tip != string.Empty)
                 {
-                    bool_0 = true;
+                    showTip = true;
                 }
                 else
                 {
-                    bool_0 = false;
+                    showTip = false;
                 }
                 this.Invalidate();
             }
         }
 
-        private Color color_0 = Color.Red;
+        private Color tipColor = Color.Red;
 
         public Color TipColor
         {
             get
             {
-                return color_0;
+                return tipColor;
             }
             set
             {
-                color_0 = value;
+                tipColor = value;
                 this.Invalidate();
             }
         }
@@ -179,10 +179,10 @@ namespace ElteRex.ButtonEx
 
                 // Both conditions are always true in the constructor, so the built-in five-image
                 // strip is always loaded here.
-                if (_BackImg == null && bool_1)//没有背景图片
+                if (_BackImg == null && useDefaultBg)//没有背景图片
                 {
-                    this._BackImg = bitmap_0 = ImageUtility.GetResourceImage("ElteRex.Resources.button.png");
-                    this.int_0 = 5;//按钮背景5张图
+                    this._BackImg = defaultBackImg = ImageUtility.GetResourceImage("ElteRex.Resources.button.png");
+                    this.totalPicCount = 5;//按钮背景5张图
                 }
             }
             catch (Exception e)
@@ -207,7 +207,7 @@ namespace ElteRex.ButtonEx
 
         protected override void OnMouseEnter(EventArgs eventArgs_0)      //鼠标进入  
         {
-            mhtButtonState_0 = ZenrarenButtonState.MouseOver;
+            buttonState = ZenrarenButtonState.MouseOver;
             //绘制按钮  
             this.Invalidate();
             ////鼠标进入按钮的区域，重绘按钮控件
@@ -216,7 +216,7 @@ namespace ElteRex.ButtonEx
 
         protected override void OnMouseLeave(EventArgs eventArgs_0)     //当鼠标离开是  
         {
-            mhtButtonState_0 = ZenrarenButtonState.Normal;
+            buttonState = ZenrarenButtonState.Normal;
             //绘制按钮  
             this.Invalidate();
             base.OnMouseLeave(eventArgs_0);
@@ -229,7 +229,7 @@ namespace ElteRex.ButtonEx
             if ((mevent.Button & MouseButtons.Left) != MouseButtons.Left)
                 return;
 
-            mhtButtonState_0 = ZenrarenButtonState.MouseDown;
+            buttonState = ZenrarenButtonState.MouseDown;
             //绘制按钮  
             this.Invalidate();
             base.OnMouseDown(mevent);
@@ -240,7 +240,7 @@ namespace ElteRex.ButtonEx
             //松开鼠标左键后恢复Normal状态下的按钮外观。
             if ((mevent.Button & MouseButtons.Left) == MouseButtons.Left)
             {
-                mhtButtonState_0 = ZenrarenButtonState.Normal;
+                buttonState = ZenrarenButtonState.Normal;
             }
             // A release of any other button still repaints and passes the event on, but it leaves
             // the state unchanged.
@@ -251,10 +251,10 @@ namespace ElteRex.ButtonEx
         #region 重绘背景
         protected override void OnPaint(PaintEventArgs pevent)
         {
-            int num = (int)mhtButtonState_0;
+            int num = (int)buttonState;
             // Focus picks the second image unless the left button is held down or Tab focus is
             // turned off.
-            if (Focused && mhtButtonState_0 != ZenrarenButtonState.MouseDown && _IsFocus)  //如果被选中
+            if (Focused && buttonState != ZenrarenButtonState.MouseDown && _IsFocus)  //如果被选中
             {
                 num = 1;  //就算是第2种状态
             }
@@ -357,18 +357,18 @@ namespace ElteRex.ButtonEx
             }
 
             // A new brush is made on each paint and freed once the text is drawn.
-            brush_0 = new SolidBrush(ForeColor);
+            textBrush = new SolidBrush(ForeColor);
 
-            g.DrawString(Text, Font, brush_0, rectangle2, stringFormat);
-            brush_0.Dispose();
+            g.DrawString(Text, Font, textBrush, rectangle2, stringFormat);
+            textBrush.Dispose();
             stringFormat.Dispose();
-            // A null Tip still sets bool_0, so the empty check here keeps an empty or null tip
+            // A null Tip still sets showTip, so the empty check here keeps an empty or null tip
             // from being drawn.
-            if (bool_0 && !string.IsNullOrEmpty(Tip))
+            if (showTip && !string.IsNullOrEmpty(Tip))
             {
-                using (Brush b = new SolidBrush(color_0))
+                using (Brush b = new SolidBrush(tipColor))
                 {
-                    SizeF size1= g.MeasureString(string_0, Font);
+                    SizeF size1= g.MeasureString(tip, Font);
                     // The badge is a circle whose diameter is the tip's text height, placed flush
                     // with the top-right corner.
                     g.FillEllipse(b, Width - size1.Height, 0, size1.Height, size1.Height);
@@ -377,7 +377,7 @@ namespace ElteRex.ButtonEx
                         // The text is centred on the badge circle. For example, with a height of
                         // 12 and a width of 8, the circle's centre is at Width - 6 and the text
                         // spans Width - 10 to Width - 2.
-                        g.DrawString(string_0, this.Font, b2, new RectangleF(Width-(size1.Height + size1.Width) / 2, 0, size1.Width, size1.Height));
+                        g.DrawString(tip, this.Font, b2, new RectangleF(Width-(size1.Height + size1.Width) / 2, 0, size1.Width, size1.Height));
                     }
                 }
             }
