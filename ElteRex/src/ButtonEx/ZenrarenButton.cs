@@ -251,18 +251,18 @@ namespace ElteRex.ButtonEx
         #region 重绘背景
         protected override void OnPaint(PaintEventArgs pevent)
         {
-            int num = (int)buttonState;
+            int frame = (int)buttonState;
             // Focus picks the second image unless the left button is held down or Tab focus is
             // turned off.
             if (Focused && buttonState != ZenrarenButtonState.MouseDown && _IsFocus)  //如果被选中
             {
-                num = 1;  //就算是第2种状态
+                frame = 1;  //就算是第2种状态
             }
             // This is checked last, so the disabled image takes precedence over focus, hover and
             // press.
             if (!Enabled)     //如果为不可用状态
             {
-                num = 4;  //就是无效状态 
+                frame = 4;  //就是无效状态 
             }
             Rectangle rect = this.ClientRectangle;
             Graphics g = pevent.Graphics;
@@ -281,12 +281,12 @@ namespace ElteRex.ButtonEx
                         // The four fields of BacklightLTRB are passed as left, top, right and
                         // bottom margins, so Width and Height act as the right and bottom margins
                         // and not as a size.
-                        ImageUtility.DrawRect(g, BackImg, rect, Rectangle.FromLTRB(_BacklightLTRB.X, _BacklightLTRB.Y, _BacklightLTRB.Width, _BacklightLTRB.Height), num, TotalPicCount);
+                        ImageUtility.DrawRect(g, BackImg, rect, Rectangle.FromLTRB(_BacklightLTRB.X, _BacklightLTRB.Y, _BacklightLTRB.Width, _BacklightLTRB.Height), frame, TotalPicCount);
                     }
                     else
                     {
                         // When BacklightLTRB is all zero, a 10 pixel margin is used on every side.
-                        ImageUtility.DrawRect(g, BackImg, rect, Rectangle.FromLTRB(10, 10, 10, 10), num, TotalPicCount);
+                        ImageUtility.DrawRect(g, BackImg, rect, Rectangle.FromLTRB(10, 10, 10, 10), frame, TotalPicCount);
                     }
                 }
             }
@@ -297,8 +297,8 @@ namespace ElteRex.ButtonEx
 
             //绘制图象  
             Image image = null;
-            Size size = Size.Empty;
-            Size size2 = Size.Empty;
+            Size textSize = Size.Empty;
+            Size imageSize = Size.Empty;
 
             if (Image != null)
             {
@@ -311,42 +311,42 @@ namespace ElteRex.ButtonEx
 
             if (image != null)
             {
-                size2.Width = image.Width;
-                size2.Height = image.Height;
+                imageSize.Width = image.Width;
+                imageSize.Height = image.Height;
             }
 
             using (StringFormat measureFormat = new StringFormat())
             {
                 measureFormat.HotkeyPrefix = HotkeyPrefix.Show;
                 // Text is measured against the full client area, before the 4 pixel inset below.
-                size = Size.Ceiling(g.MeasureString(Text, Font, new SizeF((float)rect.Width, (float)rect.Height), measureFormat));
+                textSize = Size.Ceiling(g.MeasureString(Text, Font, new SizeF((float)rect.Width, (float)rect.Height), measureFormat));
             }
 
             rect.Inflate(-4, -4);
 
             // The product is zero when there is no image, so nothing is drawn.
-            if ((size2.Width * size2.Height) != 0)
+            if ((imageSize.Width * imageSize.Height) != 0)
             {
-                Rectangle rectangle;
-                rectangle = rect;
-                rectangle = ImageUtility.HAlignWithin(size2, rectangle, ImageAlign);
-                rectangle = ImageUtility.VAlignWithin(size2, rectangle, ImageAlign);
+                Rectangle imageRect;
+                imageRect = rect;
+                imageRect = ImageUtility.HAlignWithin(imageSize, imageRect, ImageAlign);
+                imageRect = ImageUtility.VAlignWithin(imageSize, imageRect, ImageAlign);
 
                 if (!Enabled)
                 {
                     // A disabled icon is drawn greyed against BackColor, which is transparent by
                     // default.
-                    ControlPaint.DrawImageDisabled(g, image, rectangle.Left, rectangle.Top, BackColor);
+                    ControlPaint.DrawImageDisabled(g, image, imageRect.Left, imageRect.Top, BackColor);
                 }
                 else
                 {
-                    g.DrawImage(image, rectangle.Left, rectangle.Top, image.Width, image.Height);
+                    g.DrawImage(image, imageRect.Left, imageRect.Top, image.Width, image.Height);
                 }
             }
 
-            Rectangle rectangle2 = rect;
-            rectangle2 = ImageUtility.HAlignWithin(size, rectangle2, TextAlign);
-            rectangle2 = ImageUtility.VAlignWithin(size, rectangle2, TextAlign);
+            Rectangle textRect = rect;
+            textRect = ImageUtility.HAlignWithin(textSize, textRect, TextAlign);
+            textRect = ImageUtility.VAlignWithin(textSize, textRect, TextAlign);
 
             StringFormat stringFormat = new StringFormat();
             stringFormat.HotkeyPrefix = HotkeyPrefix.Show;
@@ -359,7 +359,7 @@ namespace ElteRex.ButtonEx
             // A new brush is made on each paint and freed once the text is drawn.
             textBrush = new SolidBrush(ForeColor);
 
-            g.DrawString(Text, Font, textBrush, rectangle2, stringFormat);
+            g.DrawString(Text, Font, textBrush, textRect, stringFormat);
             textBrush.Dispose();
             stringFormat.Dispose();
             // A null Tip still sets showTip, so the empty check here keeps an empty or null tip
@@ -368,16 +368,16 @@ namespace ElteRex.ButtonEx
             {
                 using (Brush b = new SolidBrush(tipColor))
                 {
-                    SizeF size1= g.MeasureString(tip, Font);
+                    SizeF tipSize= g.MeasureString(tip, Font);
                     // The badge is a circle whose diameter is the tip's text height, placed flush
                     // with the top-right corner.
-                    g.FillEllipse(b, Width - size1.Height, 0, size1.Height, size1.Height);
+                    g.FillEllipse(b, Width - tipSize.Height, 0, tipSize.Height, tipSize.Height);
                     using (Brush b2 = new SolidBrush(Color.White))
                     {
                         // The text is centred on the badge circle. For example, with a height of
                         // 12 and a width of 8, the circle's centre is at Width - 6 and the text
                         // spans Width - 10 to Width - 2.
-                        g.DrawString(tip, this.Font, b2, new RectangleF(Width-(size1.Height + size1.Width) / 2, 0, size1.Width, size1.Height));
+                        g.DrawString(tip, this.Font, b2, new RectangleF(Width-(tipSize.Height + tipSize.Width) / 2, 0, tipSize.Width, tipSize.Height));
                     }
                 }
             }
