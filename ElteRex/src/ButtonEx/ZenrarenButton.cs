@@ -319,7 +319,7 @@ namespace ElteRex.ButtonEx
             {
                 measureFormat.HotkeyPrefix = HotkeyPrefix.Show;
                 // Text is measured against the full client area, before the 4 pixel inset below.
-                textSize = Size.Ceiling(g.MeasureString(Text, Font, new SizeF((float)rect.Width, (float)rect.Height), measureFormat));
+                textSize = Size.Ceiling(g.MeasureString(Text, Font, new SizeF(rect.Width, rect.Height), measureFormat));
             }
 
             rect.Inflate(-4, -4);
@@ -327,8 +327,7 @@ namespace ElteRex.ButtonEx
             // The product is zero when there is no image, so nothing is drawn.
             if ((imageSize.Width * imageSize.Height) != 0)
             {
-                Rectangle imageRect;
-                imageRect = rect;
+                Rectangle imageRect = rect;
                 imageRect = ImageUtility.HAlignWithin(imageSize, imageRect, ImageAlign);
                 imageRect = ImageUtility.VAlignWithin(imageSize, imageRect, ImageAlign);
 
