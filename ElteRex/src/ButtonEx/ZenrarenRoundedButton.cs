@@ -391,7 +391,7 @@ namespace ElteRex.ButtonEx
             if (this.Enabled)
             {
                 TextRenderer.DrawText(graphics,
-                    this.Text, this.Font, textRectangle, this.ForeColor, GetTextFormatFlags(this.TextAlign, (this.RightToLeft == RightToLeft.Yes) ? true : false));
+                    this.Text, this.Font, textRectangle, this.ForeColor, GetTextFormatFlags(this.TextAlign, this.RightToLeft == RightToLeft.Yes));
 
             }
             else
@@ -399,7 +399,7 @@ namespace ElteRex.ButtonEx
                 // The computed face colour is passed as the background for the disabled text
                 // effect.
                 ControlPaint.DrawStringDisabled(graphics, this.Text,
-                    this.Font, color, textRectangle, GetTextFormatFlags(this.TextAlign, (this.RightToLeft == RightToLeft.Yes) ? true : false));
+                    this.Font, color, textRectangle, GetTextFormatFlags(this.TextAlign, this.RightToLeft == RightToLeft.Yes));
             }
             if (hasArrow)
             {
