@@ -544,7 +544,7 @@ namespace ElteRex.ButtonEx
             using (Brush backBrush = new SolidBrush(backColor))
             {
                 {
-                    using (GraphicsPath path = GraphicsPathHelper.CreatePath(new Rectangle(rect.X, rect.Y, rect.Width, rect.Height), radius, roundStyle, true))
+                    using (GraphicsPath path = GraphicsPathHelper.CreatePath(rect, radius, roundStyle, true))
                     {
                         graphics.FillPath(backBrush, path);
                         // Outlining the path in the fill colour gives the antialiased edge the

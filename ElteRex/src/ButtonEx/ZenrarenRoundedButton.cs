@@ -743,7 +743,7 @@ namespace ElteRex.ButtonEx
                     //描边，路径
                     if (isShowBorder)
                     {
-                        using (GraphicsPath path = GraphicsPathHelper.CreatePath(new Rectangle(dragRectangle.X, dragRectangle.Y, dragRectangle.Width, dragRectangle.Height), roundWidth, roundStyle, false))
+                        using (GraphicsPath path = GraphicsPathHelper.CreatePath(dragRectangle, roundWidth, roundStyle, false))
                         {
                             using (Pen pen = new Pen(outLineColor))
                             {
