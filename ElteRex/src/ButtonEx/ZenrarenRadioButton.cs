@@ -28,25 +28,25 @@ namespace ElteRex.ButtonEx
             set { intInnerDia = value > intRadioDia ? intRadioDia : value;this.Invalidate(); }
         }
 
-        Color intBorderColor = Color.Red;
+        Color borderColor = Color.Red;
         public Color RadioBorderColor
         {//未选中圈的颜色
-            get { return intBorderColor; }
-            set { intBorderColor = value; this.Invalidate(); }
+            get { return borderColor; }
+            set { borderColor = value; this.Invalidate(); }
         }
 
-        Color intCheckedCOlor = Color.Red;
+        Color checkedColor = Color.Red;
         public Color CheckedRadioColor
         {//被选中的颜色
-            get { return intCheckedCOlor; }
-            set { intCheckedCOlor = value; this.Invalidate(); }
+            get { return checkedColor; }
+            set { checkedColor = value; this.Invalidate(); }
         }
 
-        Color intMouseRColor = Color.FromArgb(19, 201, 225);
+        Color mouseInColor = Color.FromArgb(19, 201, 225);
         public Color MouseInRadioColor
         {
-            get { return intMouseRColor; }
-            set { intMouseRColor = value; this.Invalidate(); }
+            get { return mouseInColor; }
+            set { mouseInColor = value; this.Invalidate(); }
         }
 
 
@@ -72,7 +72,7 @@ namespace ElteRex.ButtonEx
                 }
             }
 
-            using (Pen pen = new Pen(intBorderColor))
+            using (Pen pen = new Pen(borderColor))
             {
                 g.DrawEllipse(pen, rect);
 
@@ -83,7 +83,7 @@ namespace ElteRex.ButtonEx
                     // rounds an odd difference down, so the dot comes out one pixel larger.
                     int dia = (RadioDia - InnerDia) / 2 * -1;
                     rect.Inflate(dia, dia);
-                    using (SolidBrush TmpCBrush = new SolidBrush(intCheckedCOlor))
+                    using (SolidBrush TmpCBrush = new SolidBrush(checkedColor))
                     {
                         g.FillEllipse(TmpCBrush, rect);
                     }
