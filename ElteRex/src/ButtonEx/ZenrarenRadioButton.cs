@@ -62,13 +62,13 @@ namespace ElteRex.ButtonEx
             Rectangle rect = new Rectangle(0, (Height - intRadioDia) / 2, intRadioDia, intRadioDia);
             Graphics g = pevent.Graphics;
 
-            using (SolidBrush TmpCBBrush = new SolidBrush(this.BackColor))
+            using (SolidBrush backBrush = new SolidBrush(this.BackColor))
             {
-                g.FillRectangle(TmpCBBrush, this.ClientRectangle);
+                g.FillRectangle(backBrush, this.ClientRectangle);
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-                using (SolidBrush TmpIBrush = new SolidBrush(Color.White))
+                using (SolidBrush innerBrush = new SolidBrush(Color.White))
                 {
-                    g.FillEllipse(TmpIBrush, rect);
+                    g.FillEllipse(innerBrush, rect);
                 }
             }
 
@@ -83,9 +83,9 @@ namespace ElteRex.ButtonEx
                     // rounds an odd difference down, so the dot comes out one pixel larger.
                     int dia = (RadioDia - InnerDia) / 2 * -1;
                     rect.Inflate(dia, dia);
-                    using (SolidBrush TmpCBrush = new SolidBrush(checkedColor))
+                    using (SolidBrush checkedBrush = new SolidBrush(checkedColor))
                     {
-                        g.FillEllipse(TmpCBrush, rect);
+                        g.FillEllipse(checkedBrush, rect);
                     }
                 }
             }
