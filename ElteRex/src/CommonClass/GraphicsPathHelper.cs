@@ -21,7 +21,7 @@ namespace ElteRex.CommonClass
             GraphicsPath gp = new GraphicsPath();
             // Pulls the right and bottom edges in by one pixel. Rectangle.Right and Bottom lie
             // just outside the area, so a one-pixel border drawn there would be clipped.
-            int num = (correction ? 1 : 0);
+            int inset = (correction ? 1 : 0);
             switch (style)
             {
                 case RoundStyle.None:
@@ -35,41 +35,41 @@ namespace ElteRex.CommonClass
                     gp.AddArc(rect.X, rect.Y, radius, radius, 180, 90);
                     // The pieces are added clockwise, and GraphicsPath joins each piece to the
                     // last with a straight line. Reordering them would make the edges cross.
-                    gp.AddArc(rect.Right - radius - num, rect.Y, radius, radius, 270, 90);
-                    gp.AddArc(rect.Right - radius - num, rect.Bottom - radius - num, radius, radius, 0, 90);
-                    gp.AddArc(rect.X, rect.Bottom - radius - num, radius, radius, 90, 90);
+                    gp.AddArc(rect.Right - radius - inset, rect.Y, radius, radius, 270, 90);
+                    gp.AddArc(rect.Right - radius - inset, rect.Bottom - radius - inset, radius, radius, 0, 90);
+                    gp.AddArc(rect.X, rect.Bottom - radius - inset, radius, radius, 90, 90);
                     break;
                 case RoundStyle.Left:
                     gp.AddArc(rect.X, rect.Y, radius, radius, 180, 90);
-                    gp.AddLine(rect.Right - num, rect.Y, rect.Right - num, rect.Bottom - num);
-                    gp.AddArc(rect.X, rect.Bottom - radius - num, radius, radius, 90, 90);
+                    gp.AddLine(rect.Right - inset, rect.Y, rect.Right - inset, rect.Bottom - inset);
+                    gp.AddArc(rect.X, rect.Bottom - radius - inset, radius, radius, 90, 90);
                     break;
                 case RoundStyle.Right:
-                    gp.AddArc(rect.Right - radius - num, rect.Y, radius, radius, 270, 90);
-                    gp.AddArc(rect.Right - radius - num, rect.Bottom - radius - num, radius, radius, 0, 90);
+                    gp.AddArc(rect.Right - radius - inset, rect.Y, radius, radius, 270, 90);
+                    gp.AddArc(rect.Right - radius - inset, rect.Bottom - radius - inset, radius, radius, 0, 90);
                     // No top edge is added; CloseFigure draws it from the top-left back to the
                     // first arc.
-                    gp.AddLine(rect.X, rect.Bottom - num, rect.X, rect.Y);
+                    gp.AddLine(rect.X, rect.Bottom - inset, rect.X, rect.Y);
                     break;
                 case RoundStyle.Top:
                     gp.AddArc(rect.X, rect.Y, radius, radius, 180, 90);
-                    gp.AddArc(rect.Right - radius - num, rect.Y, radius, radius, 270, 90);
-                    gp.AddLine(rect.Right - num, rect.Bottom - num, rect.X, rect.Bottom - num);
+                    gp.AddArc(rect.Right - radius - inset, rect.Y, radius, radius, 270, 90);
+                    gp.AddLine(rect.Right - inset, rect.Bottom - inset, rect.X, rect.Bottom - inset);
                     break;
                 case RoundStyle.Bottom:
-                    gp.AddArc(rect.Right - radius - num, rect.Bottom - radius - num, radius, radius, 0, 90);
-                    gp.AddArc(rect.X, rect.Bottom - radius - num, radius, radius, 90, 90);
-                    gp.AddLine(rect.X, rect.Y, rect.Right - num, rect.Y);
+                    gp.AddArc(rect.Right - radius - inset, rect.Bottom - radius - inset, radius, radius, 0, 90);
+                    gp.AddArc(rect.X, rect.Bottom - radius - inset, radius, radius, 90, 90);
+                    gp.AddLine(rect.X, rect.Y, rect.Right - inset, rect.Y);
                     break;
                 case RoundStyle.BottomLeft:
-                    gp.AddArc(rect.X, rect.Bottom - radius - num, radius, radius, 90, 90);
-                    gp.AddLine(rect.X, rect.Y, rect.Right - num, rect.Y);
-                    gp.AddLine(rect.Right - num, rect.Y, rect.Right - num, rect.Bottom - num);
+                    gp.AddArc(rect.X, rect.Bottom - radius - inset, radius, radius, 90, 90);
+                    gp.AddLine(rect.X, rect.Y, rect.Right - inset, rect.Y);
+                    gp.AddLine(rect.Right - inset, rect.Y, rect.Right - inset, rect.Bottom - inset);
                     break;
                 case RoundStyle.BottomRight:
-                    gp.AddArc(rect.Right - radius - num, rect.Bottom - radius - num, radius, radius, 0, 90);
-                    gp.AddLine(rect.X, rect.Bottom - num, rect.X, rect.Y);
-                    gp.AddLine(rect.X, rect.Y, rect.Right - num, rect.Y);
+                    gp.AddArc(rect.Right - radius - inset, rect.Bottom - radius - inset, radius, radius, 0, 90);
+                    gp.AddLine(rect.X, rect.Bottom - inset, rect.X, rect.Y);
+                    gp.AddLine(rect.X, rect.Y, rect.Right - inset, rect.Y);
                     break;
             }
             // This closes the outline, supplying the final edge that each case leaves open.
