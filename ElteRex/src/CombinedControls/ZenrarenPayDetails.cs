@@ -12,7 +12,7 @@ namespace ElteRex.CombinedControls
         /// <summary>
         /// Running totals of payment entries keyed by method name.
         /// </summary>
-        Dictionary<string, decimal> dictionary;
+        Dictionary<string, decimal> payDetails;
         #region 金额
         /// <summary>
         /// 需要支付的金额
@@ -132,7 +132,7 @@ namespace ElteRex.CombinedControls
             // while redrawing.
             this.SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
             UpdateStyles();
-            dictionary = new Dictionary<string, decimal>(); 
+            payDetails = new Dictionary<string, decimal>(); 
         }
 
         protected override void Dispose(bool disposing)
@@ -175,7 +175,7 @@ namespace ElteRex.CombinedControls
                 TextRenderer.DrawText(graphics, yishouMoney.ToString("0.00"), moneyFont, new Rectangle(padding, y, Width - 2 * padding, moneyItemHeight), ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
                 y += moneyItemHeight;
                 // Each payment entry takes one row below 已收金额.
-                foreach (KeyValuePair<string, decimal> detail in dictionary)
+                foreach (KeyValuePair<string, decimal> detail in payDetails)
                 {
                     TextRenderer.DrawText(graphics, detail.Key, itemFont, new Rectangle(padding, y, Width - 2 * padding, moneyPayDetailItemHeight), darkColor, TextFormatFlags.VerticalCenter);
                     TextRenderer.DrawText(graphics, detail.Value.ToString("0.00"), itemFont, new Rectangle(padding, y, Width - 2 * padding, moneyPayDetailItemHeight), darkColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
@@ -206,8 +206,8 @@ namespace ElteRex.CombinedControls
         /// </summary>
         public void ClearPayDetail()
         {
-            int count = dictionary.Count;
-            dictionary.Clear();
+            int count = payDetails.Count;
+            payDetails.Clear();
             // The region starts at the second row and covers two fixed rows plus one detail row
             // per entry; the count is taken before Clear so the rows that held the removed entries
             // are repainted. With 3 entries that is 40 + 22 * 3 + 40 = 146 pixels tall.
@@ -220,17 +220,17 @@ namespace ElteRex.CombinedControls
         {
             // Amounts for the same name are summed rather than replaced, and a negative amount
             // lowers the running total.
-            if (dictionary.ContainsKey(name))
+            if (payDetails.ContainsKey(name))
             {
-                dictionary[name] += amount;
+                payDetails[name] += amount;
             }
             else
             {
-                dictionary.Add(name, amount);
+                payDetails.Add(name, amount);
             }
             // Uses the count after adding, so a new name grows the repainted area by one 22 pixel
             // row; a repeated name only changes its total and keeps the height.
-            Invalidate(new Rectangle(padding, moneyItemHeight, Width - 2 * padding, moneyItemHeight + moneyPayDetailItemHeight * dictionary.Count + moneyItemHeight));
+            Invalidate(new Rectangle(padding, moneyItemHeight, Width - 2 * padding, moneyItemHeight + moneyPayDetailItemHeight * payDetails.Count + moneyItemHeight));
         }
     }
 }
