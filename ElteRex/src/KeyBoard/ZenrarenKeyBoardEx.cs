@@ -14,7 +14,7 @@ namespace ElteRex.KeyBoard
         private string[,] keyTables;
         private bool isCapsLocked;
         private Point lastPoint = Point.Empty;
-        private const int POP_WINDOW = 0x80;
+        private const int TOOL_WINDOW = 0x80;
         private const int NO_ACTIVATE = 0x08000000;
         private IContainer components;
         private Control controlInput;
@@ -57,7 +57,7 @@ namespace ElteRex.KeyBoard
                 // The extended styles are OR-ed onto the base ones. The no-activate bit keeps a
                 // click on the keyboard from activating its window, so the linked input control
                 // stays focused while keys are sent to it.
-                p.ExStyle |= POP_WINDOW | NO_ACTIVATE;
+                p.ExStyle |= TOOL_WINDOW | NO_ACTIVATE;
                 return p;
             }
         }
