@@ -111,7 +111,7 @@ namespace ElteRex.KeyBoard
                             new Rectangle(k * this.Width / 10, i * this.Height / 5, this.Width / 10, this.Height / 5), this.ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                     }
                 }
-                InitValues(pevent.Graphics);
+                drawSpecialKeys(pevent.Graphics);
                 pevent.Graphics.DrawRectangle(borderLine, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
             }
             base.OnPaint(pevent);
@@ -122,7 +122,7 @@ namespace ElteRex.KeyBoard
         /// are columns 1 and 2, Space spans columns 3 to 6, IME runs from column 7 to the middle of
         /// column 8, and OK runs from there to the right edge.
         /// </summary>
-        private void InitValues(Graphics graphics)
+        private void drawSpecialKeys(Graphics graphics)
         {
             drawBackspaceButton(graphics, false);
             drawClearButton(graphics, false);
@@ -231,7 +231,7 @@ namespace ElteRex.KeyBoard
         /// rounding leaves no gaps between cells. The last column and the last row shrink by 1 so
         /// the outline stays inside the control.
         /// </summary>
-        private void drawBorder(Graphics graphics, bool isPressed, int row, int col)
+        private void drawGridKey(Graphics graphics, bool isPressed, int row, int col)
         {
             Rectangle rect = new Rectangle(col * this.Width / 10, row * this.Height / 5,
                 (col + 1) * this.Width / 10 - col * this.Width / 10 - (col == 9 ? 1 : 0), (row + 1) * this.Height / 5 - row * this.Height / 5 - (row == 4 ? 1 : 0));
@@ -248,9 +248,8 @@ namespace ElteRex.KeyBoard
         #endregion override
         #region isInValueArea
 
-        private bool isInLetterArea(Point pt)
+        private bool isInBackspaceArea(Point pt)
         {
-            // Despite the name, this is the backspace key.
             return (pt.X > 9 * this.Width / 10 && pt.Y < 3 * this.Height / 5);
         }
 
@@ -263,7 +262,7 @@ namespace ElteRex.KeyBoard
         private bool isInCapsArea(Point pt)
         {
             // The bound is half of three columns. Clicks on the arrow cells in columns 1 and 2 are
-            // caught earlier by isInBorderArea.
+            // caught earlier by isInGridKeyArea.
             return (pt.X < 3 * this.Width / 10 / 2 && pt.Y > 4 * this.Height / 5);
         }
 
@@ -283,7 +282,7 @@ namespace ElteRex.KeyBoard
             return (pt.X > 8 * this.Width / 10 + this.Width / 20 && pt.Y > 4 * this.Height / 5);
         }
 
-        private bool isInBorderArea(Point pt)
+        private bool isInGridKeyArea(Point pt)
         {
             // This covers the grid keys left of column 9 in rows 0 to 3, all of rows 0 and 1, and
             // the arrow cells in the bottom row.
@@ -296,14 +295,14 @@ namespace ElteRex.KeyBoard
         #region override MouseEvent
 
         /// <summary>
-        /// Hit tests run in a fixed order and the first match wins. isInBorderArea covers the whole
-        /// of the top two rows, including column 9, so isInLetterArea only ever handles row 2 of
+        /// Hit tests run in a fixed order and the first match wins. isInGridKeyArea covers the whole
+        /// of the top two rows, including column 9, so isInBackspaceArea only ever handles row 2 of
         /// the last column (backspace). Reordering the branches changes which key a point maps to.
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs mevent)
         {
             lastPoint = mevent.Location;
-            if (isInBorderArea(lastPoint))
+            if (isInGridKeyArea(lastPoint))
             {
                 // Integer cell size: at the default 550 x 245, a cell is 55 x 49. A press at (300,
                 // 100) gives col 5, row 2.
@@ -313,7 +312,7 @@ namespace ElteRex.KeyBoard
                 // the last full cell. At width 555 the cell is 55, and X = 554 gives col 10. This
                 // guard keeps such points from indexing past the tables.
                 if (row > 4 || col > 9) return;
-                using (Graphics graphics = this.CreateGraphics()) drawBorder(graphics, true, row, col);
+                using (Graphics graphics = this.CreateGraphics()) drawGridKey(graphics, true, row, col);
                 // Focus has to move before SendKeys, because SendKeys types into whichever control
                 // has focus. If InputControl is null, the keys go to whatever is focused at the
                 // time.
@@ -339,7 +338,7 @@ namespace ElteRex.KeyBoard
                 else
                     SendKeys.Send(isCapsLocked ? table[row, col].ToUpper() : table[row, col]);
             }
-            else if (isInLetterArea(lastPoint))
+            else if (isInBackspaceArea(lastPoint))
             {
                 using (Graphics graphics = this.CreateGraphics()) drawBackspaceButton(graphics, true);
                 this.FocusInputControl();
@@ -431,14 +430,14 @@ namespace ElteRex.KeyBoard
                 return;
             }
 
-            if (isInBorderArea(lastPoint))
+            if (isInGridKeyArea(lastPoint))
             {
                 int col = lastPoint.X / (this.Width / 10);
                 int row = lastPoint.Y / (this.Height / 5);
                 if (row > 4 || col > 9) return;
-                using (Graphics graphics = this.CreateGraphics()) drawBorder(graphics, false, row, col);
+                using (Graphics graphics = this.CreateGraphics()) drawGridKey(graphics, false, row, col);
             }
-            else if (isInLetterArea(lastPoint))
+            else if (isInBackspaceArea(lastPoint))
             {
                 using (Graphics graphics = this.CreateGraphics()) drawBackspaceButton(graphics, false);
             }
