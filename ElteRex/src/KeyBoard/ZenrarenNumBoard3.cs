@@ -109,13 +109,13 @@ namespace ElteRex.KeyBoard
         {
             DrawBackspaceButton(graphics, false);
         }
-        private void DrawNumberButton(Graphics graphics, bool drawHoverByBorder, int x, int y)
+        private void DrawNumberButton(Graphics graphics, bool drawHoverByBorder, int row, int col)
         {
             // Each edge is computed from the cell index times the size divided by the count, so
             // integer rounding leaves no gaps; the last column and row shrink by one pixel to keep
             // the border inside the control. With a width of 237, column 2 spans 158 to 236 and
             // ends up 78 wide.
-            Rectangle rectHover = new Rectangle(y * this.Width / 3, x * this.Height / 4, (y + 1) * this.Width / 3 - y * this.Width / 3 - (y == 2 ? 1 : 0), (x + 1) * this.Height / 4 - x * this.Height / 4 - (x == 3 ? 1 : 0));
+            Rectangle rectHover = new Rectangle(col * this.Width / 3, row * this.Height / 4, (col + 1) * this.Width / 3 - col * this.Width / 3 - (col == 2 ? 1 : 0), (row + 1) * this.Height / 4 - row * this.Height / 4 - (row == 3 ? 1 : 0));
             using (Brush brush = new SolidBrush(drawHoverByBorder ? colorBtnHover : this.BackColor))
             {
                 graphics.FillRectangle(brush, rectHover);
@@ -125,7 +125,7 @@ namespace ElteRex.KeyBoard
                 }
             }
 
-            TextRenderer.DrawText(graphics, stringNum[x,y],
+            TextRenderer.DrawText(graphics, stringNum[row,col],
                           this.Font,
                           rectHover, drawHoverByBorder ? Color.White : this.ForeColor,
                           TextFormatFlags.VerticalCenter |
