@@ -109,14 +109,14 @@ namespace ElteRex.KeyBoard
         {
             DrawBackspaceButton(graphics, false);
         }
-        private void DrawNumberButton(Graphics graphics, bool drawHoverByBorder, int row, int col)
+        private void DrawNumberButton(Graphics graphics, bool pressed, int row, int col)
         {
             // Each edge is computed from the cell index times the size divided by the count, so
             // integer rounding leaves no gaps; the last column and row shrink by one pixel to keep
             // the border inside the control. With a width of 237, column 2 spans 158 to 236 and
             // ends up 78 wide.
             Rectangle rectHover = new Rectangle(col * this.Width / 3, row * this.Height / 4, (col + 1) * this.Width / 3 - col * this.Width / 3 - (col == 2 ? 1 : 0), (row + 1) * this.Height / 4 - row * this.Height / 4 - (row == 3 ? 1 : 0));
-            using (Brush brush = new SolidBrush(drawHoverByBorder ? colorBtnHover : this.BackColor))
+            using (Brush brush = new SolidBrush(pressed ? colorBtnHover : this.BackColor))
             {
                 graphics.FillRectangle(brush, rectHover);
                 using (Pen pen = new Pen(colorBorder))
@@ -127,17 +127,17 @@ namespace ElteRex.KeyBoard
 
             TextRenderer.DrawText(graphics, stringNum[row,col],
                           this.Font,
-                          rectHover, drawHoverByBorder ? Color.White : this.ForeColor,
+                          rectHover, pressed ? Color.White : this.ForeColor,
                           TextFormatFlags.VerticalCenter |
                           TextFormatFlags.HorizontalCenter
                          );
         }
-        private void DrawBackspaceButton(Graphics graphics, bool drawHoverByBorder)
+        private void DrawBackspaceButton(Graphics graphics, bool pressed)
         {
             // The backspace cell is inset by one pixel on each side so the hover fill leaves the
             // grid lines around it visible.
             Rectangle rectHover = new Rectangle(2 * this.Width / 3 + 1, 3 * this.Height / 4 + 1, 3 * this.Width / 3 - 2 * this.Width / 3-2, 4 * this.Height / 4 - 3 * this.Height / 4-2);
-            using (Brush brush = new SolidBrush(drawHoverByBorder ? colorBtnHover : this.BackColor))
+            using (Brush brush = new SolidBrush(pressed ? colorBtnHover : this.BackColor))
             {
                 graphics.FillRectangle(brush, rectHover);
             }
