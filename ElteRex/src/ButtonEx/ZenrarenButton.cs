@@ -262,7 +262,7 @@ namespace ElteRex.ButtonEx
             // press.
             if (!Enabled)     //如果为不可用状态
             {
-                frame = 4;  //就是无效状态 
+                frame = (int)ZenrarenButtonState.Disable;  //就是无效状态 
             }
             Rectangle rect = this.ClientRectangle;
             Graphics g = pevent.Graphics;
