@@ -582,7 +582,7 @@ namespace ElteRex.CombinedControls
                 TextRenderer.DrawText(graphics, Title, TitleFont, new Rectangle(5, 0, Width - 5, titleHeight), this.ForeColor, TextFormatFlags.VerticalCenter);
             }
 
-            int i = titleHeight;
+            int top = titleHeight;
             for (int j = 0; j < subTitles.Count; j++)
             {
                 // Empty sub-titles are skipped and take no height here, yet OnPaint and DrawRows
@@ -591,8 +591,8 @@ namespace ElteRex.CombinedControls
                 {
                     // Each sub-title is drawn in a descriptionHeight box but moves down by a full
                     // rowHeight.
-                    TextRenderer.DrawText(graphics, subTitles[j], contentFont, new Rectangle(5, i, Width - 5, descriptionHeight), this.ForeColor, TextFormatFlags.VerticalCenter);
-                    i += rowHeight;
+                    TextRenderer.DrawText(graphics, subTitles[j], contentFont, new Rectangle(5, top, Width - 5, descriptionHeight), this.ForeColor, TextFormatFlags.VerticalCenter);
+                    top += rowHeight;
                 }
             }
         }
