@@ -16,7 +16,7 @@ namespace ElteRex.ButtonEx
         /// <summary>
         /// 按钮状态
         /// </summary>
-        private ZenrarenButtonState mhtButtonState_0 = ZenrarenButtonState.Normal;
+        private ZenrarenButtonState buttonState = ZenrarenButtonState.Normal;
         /// <summary>
         /// 按钮背景图
         /// </summary>
@@ -32,23 +32,23 @@ namespace ElteRex.ButtonEx
         /// <summary>
         /// 使用默认背景图
         /// </summary>
-        private bool bool_1 = true;
+        private bool useDefaultBg = true;
         /// <summary>
         /// 构造函数载入的默认背景图
         /// </summary>
-        private Bitmap bitmap_0;
+        private Bitmap defaultBackImg;
         /// <summary>
         /// 前景画刷
         /// </summary>
-        private Brush brush_0;
+        private Brush textBrush;
         /// <summary>
         /// 总图片数（自动计算图片的偏移）
         /// </summary>
-        private int int_0 = 4;
+        private int totalPicCount = 4;
         /// <summary>
         /// 是否绘制提示气泡
         /// </summary>
-        private bool bool_0;
+        private bool showTip;
         /// <summary>
         /// 是否使用默认背景图
         /// </summary>
@@ -56,9 +56,9 @@ namespace ElteRex.ButtonEx
         {
             set
             {
-                bool_1 = value;
+                useDefaultBg = value;
                 // 不使用默认背景图时，去掉构造函数载入且仍在使用的默认背景图
-                if (!bool_1 && _BackImg != null && _BackImg == bitmap_0)
+                if (!useDefaultBg && _BackImg != null && _BackImg == defaultBackImg)
                 {
                     _BackImg.Dispose();
                     _BackImg = null;
@@ -67,7 +67,7 @@ namespace ElteRex.ButtonEx
             }
             get
             {
-                return bool_1;
+                return useDefaultBg;
             }
         }
         /// <summary>
@@ -77,12 +77,12 @@ namespace ElteRex.ButtonEx
         {
             set
             {
-                int_0 = value;
+                totalPicCount = value;
                 this.Invalidate();
             }
             get
             {
-                return int_0;
+                return totalPicCount;
             }
         }
 
@@ -124,40 +124,40 @@ namespace ElteRex.ButtonEx
             }
         }
 
-        private string string_0 = string.Empty;
+        private string tip = string.Empty;
 
         public string Tip
         {
             get
             {
-                return string_0;
+                return tip;
             }
             set
             {
-                string_0 = value;
-                if (string_0 != string.Empty)
+                tip = value;
+                if (tip != string.Empty)
                 {
-                    bool_0 = true;
+                    showTip = true;
                 }
                 else
                 {
-                    bool_0 = false;
+                    showTip = false;
                 }
                 this.Invalidate();
             }
         }
 
-        private Color color_0 = Color.Red;
+        private Color tipColor = Color.Red;
 
         public Color TipColor
         {
             get
             {
-                return color_0;
+                return tipColor;
             }
             set
             {
-                color_0 = value;
+                tipColor = value;
                 this.Invalidate();
             }
         }
@@ -179,10 +179,10 @@ namespace ElteRex.ButtonEx
 
                 // Both conditions are always true in the constructor, so the built-in five-image
                 // strip is always loaded here.
-                if (_BackImg == null && bool_1)//没有背景图片
+                if (_BackImg == null && useDefaultBg)//没有背景图片
                 {
-                    this._BackImg = bitmap_0 = ImageUtility.GetResourceImage("ElteRex.Resources.button.png");
-                    this.int_0 = 5;//按钮背景5张图
+                    this._BackImg = defaultBackImg = ImageUtility.GetResourceImage("ElteRex.Resources.button.png");
+                    this.totalPicCount = 5;//按钮背景5张图
                 }
             }
             catch (Exception e)
@@ -207,7 +207,7 @@ namespace ElteRex.ButtonEx
 
         protected override void OnMouseEnter(EventArgs eventArgs_0)      //鼠标进入  
         {
-            mhtButtonState_0 = ZenrarenButtonState.MouseOver;
+            buttonState = ZenrarenButtonState.MouseOver;
             //绘制按钮  
             this.Invalidate();
             ////鼠标进入按钮的区域，重绘按钮控件
@@ -216,7 +216,7 @@ namespace ElteRex.ButtonEx
 
         protected override void OnMouseLeave(EventArgs eventArgs_0)     //当鼠标离开是  
         {
-            mhtButtonState_0 = ZenrarenButtonState.Normal;
+            buttonState = ZenrarenButtonState.Normal;
             //绘制按钮  
             this.Invalidate();
             base.OnMouseLeave(eventArgs_0);
@@ -229,7 +229,7 @@ namespace ElteRex.ButtonEx
             if ((mevent.Button & MouseButtons.Left) != MouseButtons.Left)
                 return;
 
-            mhtButtonState_0 = ZenrarenButtonState.MouseDown;
+            buttonState = ZenrarenButtonState.MouseDown;
             //绘制按钮  
             this.Invalidate();
             base.OnMouseDown(mevent);
@@ -240,7 +240,7 @@ namespace ElteRex.ButtonEx
             //松开鼠标左键后恢复Normal状态下的按钮外观。
             if ((mevent.Button & MouseButtons.Left) == MouseButtons.Left)
             {
-                mhtButtonState_0 = ZenrarenButtonState.Normal;
+                buttonState = ZenrarenButtonState.Normal;
             }
             // A release of any other button still repaints and passes the event on, but it leaves
             // the state unchanged.
@@ -251,18 +251,18 @@ namespace ElteRex.ButtonEx
         #region 重绘背景
         protected override void OnPaint(PaintEventArgs pevent)
         {
-            int num = (int)mhtButtonState_0;
+            int frame = (int)buttonState;
             // Focus picks the second image unless the left button is held down or Tab focus is
             // turned off.
-            if (Focused && mhtButtonState_0 != ZenrarenButtonState.MouseDown && _IsFocus)  //如果被选中
+            if (Focused && buttonState != ZenrarenButtonState.MouseDown && _IsFocus)  //如果被选中
             {
-                num = 1;  //就算是第2种状态
+                frame = 1;  //就算是第2种状态
             }
             // This is checked last, so the disabled image takes precedence over focus, hover and
             // press.
             if (!Enabled)     //如果为不可用状态
             {
-                num = 4;  //就是无效状态 
+                frame = (int)ZenrarenButtonState.Disable;  //就是无效状态 
             }
             Rectangle rect = this.ClientRectangle;
             Graphics g = pevent.Graphics;
@@ -281,12 +281,12 @@ namespace ElteRex.ButtonEx
                         // The four fields of BacklightLTRB are passed as left, top, right and
                         // bottom margins, so Width and Height act as the right and bottom margins
                         // and not as a size.
-                        ImageUtility.DrawRect(g, BackImg, rect, Rectangle.FromLTRB(_BacklightLTRB.X, _BacklightLTRB.Y, _BacklightLTRB.Width, _BacklightLTRB.Height), num, TotalPicCount);
+                        ImageUtility.DrawRect(g, BackImg, rect, Rectangle.FromLTRB(_BacklightLTRB.X, _BacklightLTRB.Y, _BacklightLTRB.Width, _BacklightLTRB.Height), frame, TotalPicCount);
                     }
                     else
                     {
                         // When BacklightLTRB is all zero, a 10 pixel margin is used on every side.
-                        ImageUtility.DrawRect(g, BackImg, rect, Rectangle.FromLTRB(10, 10, 10, 10), num, TotalPicCount);
+                        ImageUtility.DrawRect(g, BackImg, rect, Rectangle.FromLTRB(10, 10, 10, 10), frame, TotalPicCount);
                     }
                 }
             }
@@ -297,8 +297,8 @@ namespace ElteRex.ButtonEx
 
             //绘制图象  
             Image image = null;
-            Size size = Size.Empty;
-            Size size2 = Size.Empty;
+            Size textSize = Size.Empty;
+            Size imageSize = Size.Empty;
 
             if (Image != null)
             {
@@ -311,42 +311,41 @@ namespace ElteRex.ButtonEx
 
             if (image != null)
             {
-                size2.Width = image.Width;
-                size2.Height = image.Height;
+                imageSize.Width = image.Width;
+                imageSize.Height = image.Height;
             }
 
             using (StringFormat measureFormat = new StringFormat())
             {
                 measureFormat.HotkeyPrefix = HotkeyPrefix.Show;
                 // Text is measured against the full client area, before the 4 pixel inset below.
-                size = Size.Ceiling(g.MeasureString(Text, Font, new SizeF((float)rect.Width, (float)rect.Height), measureFormat));
+                textSize = Size.Ceiling(g.MeasureString(Text, Font, new SizeF(rect.Width, rect.Height), measureFormat));
             }
 
             rect.Inflate(-4, -4);
 
             // The product is zero when there is no image, so nothing is drawn.
-            if ((size2.Width * size2.Height) != 0)
+            if ((imageSize.Width * imageSize.Height) != 0)
             {
-                Rectangle rectangle;
-                rectangle = rect;
-                rectangle = ImageUtility.HAlignWithin(size2, rectangle, ImageAlign);
-                rectangle = ImageUtility.VAlignWithin(size2, rectangle, ImageAlign);
+                Rectangle imageRect = rect;
+                imageRect = ImageUtility.HAlignWithin(imageSize, imageRect, ImageAlign);
+                imageRect = ImageUtility.VAlignWithin(imageSize, imageRect, ImageAlign);
 
                 if (!Enabled)
                 {
                     // A disabled icon is drawn greyed against BackColor, which is transparent by
                     // default.
-                    ControlPaint.DrawImageDisabled(g, image, rectangle.Left, rectangle.Top, BackColor);
+                    ControlPaint.DrawImageDisabled(g, image, imageRect.Left, imageRect.Top, BackColor);
                 }
                 else
                 {
-                    g.DrawImage(image, rectangle.Left, rectangle.Top, image.Width, image.Height);
+                    g.DrawImage(image, imageRect.Left, imageRect.Top, image.Width, image.Height);
                 }
             }
 
-            Rectangle rectangle2 = rect;
-            rectangle2 = ImageUtility.HAlignWithin(size, rectangle2, TextAlign);
-            rectangle2 = ImageUtility.VAlignWithin(size, rectangle2, TextAlign);
+            Rectangle textRect = rect;
+            textRect = ImageUtility.HAlignWithin(textSize, textRect, TextAlign);
+            textRect = ImageUtility.VAlignWithin(textSize, textRect, TextAlign);
 
             StringFormat stringFormat = new StringFormat();
             stringFormat.HotkeyPrefix = HotkeyPrefix.Show;
@@ -357,27 +356,27 @@ namespace ElteRex.ButtonEx
             }
 
             // A new brush is made on each paint and freed once the text is drawn.
-            brush_0 = new SolidBrush(ForeColor);
+            textBrush = new SolidBrush(ForeColor);
 
-            g.DrawString(Text, Font, brush_0, rectangle2, stringFormat);
-            brush_0.Dispose();
+            g.DrawString(Text, Font, textBrush, textRect, stringFormat);
+            textBrush.Dispose();
             stringFormat.Dispose();
-            // A null Tip still sets bool_0, so the empty check here keeps an empty or null tip
+            // A null Tip still sets showTip, so the empty check here keeps an empty or null tip
             // from being drawn.
-            if (bool_0 && !string.IsNullOrEmpty(Tip))
+            if (showTip && !string.IsNullOrEmpty(Tip))
             {
-                using (Brush b = new SolidBrush(color_0))
+                using (Brush b = new SolidBrush(tipColor))
                 {
-                    SizeF size1= g.MeasureString(string_0, Font);
+                    SizeF tipSize= g.MeasureString(tip, Font);
                     // The badge is a circle whose diameter is the tip's text height, placed flush
                     // with the top-right corner.
-                    g.FillEllipse(b, Width - size1.Height, 0, size1.Height, size1.Height);
+                    g.FillEllipse(b, Width - tipSize.Height, 0, tipSize.Height, tipSize.Height);
                     using (Brush b2 = new SolidBrush(Color.White))
                     {
                         // The text is centred on the badge circle. For example, with a height of
                         // 12 and a width of 8, the circle's centre is at Width - 6 and the text
                         // spans Width - 10 to Width - 2.
-                        g.DrawString(string_0, this.Font, b2, new RectangleF(Width-(size1.Height + size1.Width) / 2, 0, size1.Width, size1.Height));
+                        g.DrawString(tip, this.Font, b2, new RectangleF(Width-(tipSize.Height + tipSize.Width) / 2, 0, tipSize.Width, tipSize.Height));
                     }
                 }
             }

@@ -28,25 +28,25 @@ namespace ElteRex.ButtonEx
             set { intInnerDia = value > intRadioDia ? intRadioDia : value;this.Invalidate(); }
         }
 
-        Color intBorderColor = Color.Red;
+        Color borderColor = Color.Red;
         public Color RadioBorderColor
         {//未选中圈的颜色
-            get { return intBorderColor; }
-            set { intBorderColor = value; this.Invalidate(); }
+            get { return borderColor; }
+            set { borderColor = value; this.Invalidate(); }
         }
 
-        Color intCheckedCOlor = Color.Red;
+        Color checkedColor = Color.Red;
         public Color CheckedRadioColor
         {//被选中的颜色
-            get { return intCheckedCOlor; }
-            set { intCheckedCOlor = value; this.Invalidate(); }
+            get { return checkedColor; }
+            set { checkedColor = value; this.Invalidate(); }
         }
 
-        Color intMouseRColor = Color.FromArgb(19, 201, 225);
+        Color mouseInColor = Color.FromArgb(19, 201, 225);
         public Color MouseInRadioColor
         {
-            get { return intMouseRColor; }
-            set { intMouseRColor = value; this.Invalidate(); }
+            get { return mouseInColor; }
+            set { mouseInColor = value; this.Invalidate(); }
         }
 
 
@@ -62,17 +62,17 @@ namespace ElteRex.ButtonEx
             Rectangle rect = new Rectangle(0, (Height - intRadioDia) / 2, intRadioDia, intRadioDia);
             Graphics g = pevent.Graphics;
 
-            using (SolidBrush TmpCBBrush = new SolidBrush(this.BackColor))
+            using (SolidBrush backBrush = new SolidBrush(this.BackColor))
             {
-                g.FillRectangle(TmpCBBrush, this.ClientRectangle);
+                g.FillRectangle(backBrush, this.ClientRectangle);
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-                using (SolidBrush TmpIBrush = new SolidBrush(Color.White))
+                using (SolidBrush innerBrush = new SolidBrush(Color.White))
                 {
-                    g.FillEllipse(TmpIBrush, rect);
+                    g.FillEllipse(innerBrush, rect);
                 }
             }
 
-            using (Pen pen = new Pen(intBorderColor))
+            using (Pen pen = new Pen(borderColor))
             {
                 g.DrawEllipse(pen, rect);
 
@@ -83,9 +83,9 @@ namespace ElteRex.ButtonEx
                     // rounds an odd difference down, so the dot comes out one pixel larger.
                     int dia = (RadioDia - InnerDia) / 2 * -1;
                     rect.Inflate(dia, dia);
-                    using (SolidBrush TmpCBrush = new SolidBrush(intCheckedCOlor))
+                    using (SolidBrush checkedBrush = new SolidBrush(checkedColor))
                     {
-                        g.FillEllipse(TmpCBrush, rect);
+                        g.FillEllipse(checkedBrush, rect);
                     }
                 }
             }
