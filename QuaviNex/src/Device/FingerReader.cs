@@ -233,17 +233,14 @@ namespace QuaviNex.Device
                 return bRet;
             }
 
-            IntPtr ipDevHandleNULL = IntPtr.Zero;
-
             // The device is opened first. If DB init then fails, the device is closed again so no
             // handle is left open while IsOpenDevice stays false.
-            if ((mDevHandle = zkfp2.OpenDevice(indexDevice)) == ipDevHandleNULL)
+            if ((mDevHandle = zkfp2.OpenDevice(indexDevice)) == IntPtr.Zero)
             {
                 MessageBox.Show("OpenDevice fail");
                 return bRet;
             }
-            IntPtr ipDBHandleNULL = IntPtr.Zero;
-            if ((mDBHandle = zkfp2.DBInit()) == ipDBHandleNULL)
+            if ((mDBHandle = zkfp2.DBInit()) == IntPtr.Zero)
             {
                 MessageBox.Show("Init DB fail");
                 zkfp2.CloseDevice(mDevHandle);
@@ -364,8 +361,7 @@ namespace QuaviNex.Device
             if (RegisterCount >= REGISTER_FINGER_COUNT)
             {
                 RegisterCount = 0;
-                int nRetMerger = zkfperrdef.ZKFP_ERR_OK;
-                if (nRetMerger == (iRet = zkfp2.DBMerge(mDBHandle, RegTmps[0], RegTmps[1], RegTmps[2], RegTmp, ref cbRegTmp)) &&
+                if (zkfperrdef.ZKFP_ERR_OK == (iRet = zkfp2.DBMerge(mDBHandle, RegTmps[0], RegTmps[1], RegTmps[2], RegTmp, ref cbRegTmp)) &&
                     zkfperrdef.ZKFP_ERR_OK == (iRet = zkfp2.DBAdd(mDBHandle, iFid, RegTmp)))
                 {
                     iFid++;
