@@ -558,10 +558,10 @@ namespace QuaviNex.Device
             zkfp2.DBClear(mDBHandle);
             foreach (string s in listStrFingerprintBase64)
             {
-                byte[] bTmp1 = zkfp2.Base64ToBlob(s);
-                if (bTmp1 != null)
+                byte[] templateBlob = zkfp2.Base64ToBlob(s);
+                if (templateBlob != null)
                 {
-                    if (zkfperrdef.ZKFP_ERR_OK == (iRet = zkfp2.DBAdd(mDBHandle, iFid, bTmp1)))
+                    if (zkfperrdef.ZKFP_ERR_OK == (iRet = zkfp2.DBAdd(mDBHandle, iFid, templateBlob)))
                     {
                         iFid++;
                         this.m_listStrFingerprintBase64.Add(s);
