@@ -281,8 +281,8 @@ namespace QuaviNex
             do
             {
                 if (chars.Count > 0) index--;
-                chars.Insert(0, ((char)(index % 26 + (int)'A')).ToString());
-                index = (int)((index - index % 26) / 26);
+                chars.Insert(0, ((char)(index % 26 + 'A')).ToString());
+                index = (index - index % 26) / 26;
             } while (index > 0);
 
             return String.Join(string.Empty, (string[])chars.ToArray(typeof(string)));

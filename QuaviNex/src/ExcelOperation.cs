@@ -185,7 +185,7 @@ namespace QuaviNex
             // Encoding.Default is the machine's ANSI code page, so a reader on a machine with a
             // different code page may show non-ASCII headers incorrectly. The content is
             // tab-separated text even though the dialog offers an .xls name.
-            using StreamWriter objStreamWriter = new StreamWriter((Stream)new BufferedStream(objFileStream), System.Text.Encoding.Default);
+            using StreamWriter objStreamWriter = new StreamWriter(new BufferedStream(objFileStream), System.Text.Encoding.Default);
             if (al == null)
             {
                 for (int i = 0; i < table.Columns.Count; i++)
