@@ -246,7 +246,6 @@ namespace QuaviNex
             string fieldNames = "";
             if (ht != null && ht.Count > 0)
             {
-                int i = 0;
                 ArrayList keys = new ArrayList(ht.Keys);
                 keys.Sort();
                 foreach(string key in keys)
@@ -260,7 +259,6 @@ namespace QuaviNex
                     {
                         fieldNames = fieldNames + "," + string.Format("[{0}]",fi.Name);
                     }
-                    i++;
                 }
                
             }
