@@ -227,9 +227,9 @@ namespace QuaviNex
 
                 try
                 {
-                    Hashtable ht = ExcelOperation.readCodeDataXML();
-                    Hashtable htValue = (Hashtable)ht[this.tableName.ToUpper()];
-                    this.readExcelDataWriteToDB(htValue, this.getSql(htValue));
+                    Hashtable structTable = ExcelOperation.readCodeDataXML();
+                    Hashtable fieldTable = (Hashtable)structTable[this.tableName.ToUpper()];
+                    this.readExcelDataWriteToDB(fieldTable, this.getSql(fieldTable));
                 }
                 catch (Exception)
                 {
@@ -241,16 +241,16 @@ namespace QuaviNex
         /// <summary>
         /// 根据HashTable生成insert语句
         /// </summary>
-        private string getSql(Hashtable ht)
+        private string getSql(Hashtable fieldTable)
         {
             string fieldNames = "";
-            if (ht != null && ht.Count > 0)
+            if (fieldTable != null && fieldTable.Count > 0)
             {
-                ArrayList keys = new ArrayList(ht.Keys);
+                ArrayList keys = new ArrayList(fieldTable.Keys);
                 keys.Sort();
                 foreach(string key in keys)
                 {
-                    FieldInfoClass fi = (FieldInfoClass)ht[key];
+                    FieldInfoClass fi = (FieldInfoClass)fieldTable[key];
                     if (fieldNames == "")
                     {
                         fieldNames =string.Format("[{0}]",fi.Name);
@@ -288,13 +288,13 @@ namespace QuaviNex
         /// <summary>
         /// 读取Excel数据写到数据库中
         /// </summary>
-        private void readExcelDataWriteToDB(Hashtable ht,string sqlStr)
+        private void readExcelDataWriteToDB(Hashtable fieldTable,string sqlStr)
         {
             string valueStr = "";
             this.logRichTxt.Text = "";
             this.progressBarX1.Value = 0;
             this.progressBarX1.Text = "准备";
-            if (ht != null && sqlStr != null)
+            if (fieldTable != null && sqlStr != null)
             {
                 try
                 {
@@ -305,7 +305,7 @@ namespace QuaviNex
                         SharedStringTablePart shareStringPart = OpenXmlHelper.GetSharedStringTable(spreadSheet);
                         try
                         {
-                            ArrayList keys = new ArrayList(ht.Keys);
+                            ArrayList keys = new ArrayList(fieldTable.Keys);
                             keys.Sort();
                             //进度设置
                             this.progressBarX1.Minimum = 0;
@@ -318,7 +318,7 @@ namespace QuaviNex
 
                                 foreach (string key in keys)//列循环,按字段顺序循环
                                 {
-                                    FieldInfoClass fi = (FieldInfoClass)ht[key];
+                                    FieldInfoClass fi = (FieldInfoClass)fieldTable[key];
                                     string value = "";
                                     if (string.IsNullOrEmpty(fi.Value))
                                     {
