@@ -48,20 +48,20 @@ namespace QuaviNex
                     //获取数据表描述
                     string cName = ((XmlElement)tableNode).GetAttribute("cname");
                     //获取所有字段信息
-                    XmlNodeList fieldNode = ((XmlElement)tableNode).GetElementsByTagName("Field");
+                    XmlNodeList fieldNodes = ((XmlElement)tableNode).GetElementsByTagName("Field");
                     Hashtable fieldTable = new Hashtable(); //存储所有字段信息
-                    foreach (XmlNode node in fieldNode)
+                    foreach (XmlNode node in fieldNodes)
                     {
                         string fName = ((XmlElement)node).GetAttribute("name");
                         string fCName = ((XmlElement)node).GetAttribute("cname");
                         string dataType = ((XmlElement)node).GetAttribute("dataType");
-                        string colorNum = ((XmlElement)node).GetAttribute("excelColNum");
+                        string excelColNum = ((XmlElement)node).GetAttribute("excelColNum");
                         string codeTable = ((XmlElement)node).GetAttribute("codeTable");
                         string codeName = ((XmlElement)node).GetAttribute("codeName");
                         string codeCName = ((XmlElement)node).GetAttribute("codeCName");
                         string codeType = ((XmlElement)node).GetAttribute("codeType");
                         string valueStr = ((XmlElement)node).GetAttribute("value");
-                        FieldInfoClass fieldInfo = new FieldInfoClass(fName.ToUpper(), fCName, dataType, colorNum, codeTable, codeName, codeCName, codeType, valueStr);
+                        FieldInfoClass fieldInfo = new FieldInfoClass(fName.ToUpper(), fCName, dataType, excelColNum, codeTable, codeName, codeCName, codeType, valueStr);
                         fieldTable.Add(fName.ToUpper(),fieldInfo);
                     }
                     // Keys are upper-cased on both levels, so lookups must upper-case the table
