@@ -180,7 +180,7 @@ namespace QuaviNex
             {
                 return;
             }
-            string ExportFile = "";
+            string exportLine = "";
             using FileStream objFileStream = new FileStream(sfDialog.FileName.ToString(), FileMode.Create);
             // Encoding.Default is the machine's ANSI code page, so a reader on a machine with a
             // different code page may show non-ASCII headers incorrectly. The content is
@@ -190,43 +190,43 @@ namespace QuaviNex
             {
                 for (int i = 0; i < table.Columns.Count; i++)
                 {
-                    ExportFile += (table.Columns[i].ColumnName + '\t');
+                    exportLine += (table.Columns[i].ColumnName + '\t');
                 }
             }
             else
             {
                 for (int i = 0; i < al.Count; i++)
                 {
-                    ExportFile += ((al[i] as FieldDic).Title+ '\t');
+                    exportLine += ((al[i] as FieldDic).Title+ '\t');
                 }
             }
             // This strips the trailing tab. If there are no columns or al is empty, the string is
             // empty and Substring(0, -1) throws before anything is written.
-            ExportFile = ExportFile.Substring(0, ExportFile.Length - 1) + "\n";
-            objStreamWriter.Write(ExportFile);
+            exportLine = exportLine.Substring(0, exportLine.Length - 1) + "\n";
+            objStreamWriter.Write(exportLine);
             //内容
             foreach (DataRow item in table.Rows)
             {
-                ExportFile = "";
+                exportLine = "";
                 if (al == null)
                 {
                     for (int i = 0; i < table.Columns.Count; i++)
                     {
-                        ExportFile += item[i].ToString().Trim() + '\t';
+                        exportLine += item[i].ToString().Trim() + '\t';
                     }
                 }
                 else
                 {
                     for (int i = 0; i < al.Count; i++)
                     {
-                        ExportFile += item[(al[i] as FieldDic).FieldName].ToString().Trim() + '\t';
+                        exportLine += item[(al[i] as FieldDic).FieldName].ToString().Trim() + '\t';
                     }
                 }
                 // Each row has at least one cell once the header has passed, so trimming the last
                 // tab is safe here. Values are trimmed but not escaped, so an embedded tab or
                 // newline shifts the columns.
-                ExportFile = ExportFile.Substring(0, ExportFile.Length - 1) + "\n";
-                objStreamWriter.Write(ExportFile);
+                exportLine = exportLine.Substring(0, exportLine.Length - 1) + "\n";
+                objStreamWriter.Write(exportLine);
             }
             // The writer and stream are closed here before the message; when writing throws, the
             // using declarations close them as the exception leaves.
