@@ -241,7 +241,7 @@ namespace QuaviNex
             // 列强制转换
             for (int count = 0; count < dgv.Columns.Count; count++)
             {
-                if (dgv.Columns[count].Visible == true)
+                if (dgv.Columns[count].Visible)
                 {
                     // Hidden grid columns are skipped. Two visible columns with the same header
                     // text make Columns.Add throw.
@@ -261,7 +261,7 @@ namespace QuaviNex
                 {
                     try
                     {
-                        if (dgv.Columns[countsub].Visible == true)
+                        if (dgv.Columns[countsub].Visible)
                         {
                             if (dgv.Rows[count].Cells[countsub].Value != null)
                             {
