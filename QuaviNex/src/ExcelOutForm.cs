@@ -111,14 +111,14 @@ namespace QuaviNex
         /// <param name="e"></param>
         private void OkBtn_Click(object sender, System.EventArgs e)
         {
-            ArrayList al = new ArrayList();
+            ArrayList selectedFields = new ArrayList();
             if (FieldCheckList.CheckedItems.Count > 0)
             {
                 for (int i = 0; i < FieldCheckList.CheckedItems.Count; i++)
                 {
                     // CheckedItems keeps list order, and the list follows grid column order, so
                     // the export receives the chosen columns in grid order as FieldDic objects.
-                    al.Add(FieldCheckList.CheckedItems[i]);
+                    selectedFields.Add(FieldCheckList.CheckedItems[i]);
                 }
                 this.progressBarX1.Minimum = 0;
                 // The data source must be a DataTable. A null source gets the message below, and
@@ -131,7 +131,7 @@ namespace QuaviNex
                 }
                 this.progressBarX1.Maximum = dt.Rows.Count;
                 progressBarX1.Text = "正在导出数据，请稍候.....";
-                ExcelOperation.ExcelOut(dt, titleName, al);
+                ExcelOperation.ExcelOut(dt, titleName, selectedFields);
                 progressBarX1.Text = "数据导出完成。";
                 // The dialog closes only after the export returns; with no selection or no data it
                 // stays open.
