@@ -615,8 +615,8 @@ namespace BelleRa
             m_merchantsQueryInfo.m_trace_no = trace_no;
 
             //启动线程
-            ThreadStart startThreadPayQuery = new ThreadStart(ThreadMerchantsQueryMethod);
-            m_threadMerchantsQuery = new Thread(startThreadPayQuery);
+            ThreadStart startThreadMerchantsQuery = new ThreadStart(ThreadMerchantsQueryMethod);
+            m_threadMerchantsQuery = new Thread(startThreadMerchantsQuery);
             m_threadMerchantsQuery.Start();
 
             isSuccess = true;
@@ -631,22 +631,22 @@ namespace BelleRa
             string result_code = "02";
             string return_msg = "查询失败";
 
-            Dictionary<string, string> dictPayQueryResult = SaoBeiPaymentAPI.SaoBeiQueryMerchants(m_merchantsQueryInfo.m_inst_no, m_merchantsQueryInfo.m_trace_no, m_merchantsQueryInfo.m_merchant_no, m_merchantsQueryInfo.m_access_token);
+            Dictionary<string, string> dictMerchantsQueryResult = SaoBeiPaymentAPI.SaoBeiQueryMerchants(m_merchantsQueryInfo.m_inst_no, m_merchantsQueryInfo.m_trace_no, m_merchantsQueryInfo.m_merchant_no, m_merchantsQueryInfo.m_access_token);
             //1.返回数据解析确认                
-            if ((dictPayQueryResult != null) && (dictPayQueryResult.Count > 0))
+            if ((dictMerchantsQueryResult != null) && (dictMerchantsQueryResult.Count > 0))
             {
-                string query_return_code = dictPayQueryResult["return_code"];
-                if ((query_return_code == "01") && (dictPayQueryResult.ContainsKey("result_code")))
+                string query_return_code = dictMerchantsQueryResult["return_code"];
+                if ((query_return_code == "01") && (dictMerchantsQueryResult.ContainsKey("result_code")))
                 {
-                    result_code = dictPayQueryResult["result_code"];
-                    return_msg = dictPayQueryResult["return_msg"];
+                    result_code = dictMerchantsQueryResult["result_code"];
+                    return_msg = dictMerchantsQueryResult["return_msg"];
                 }
             }
 
             //将查询结果返回给调用者
             if (delegateOnlinePaymentMerchantsQueryResult != null)
             {
-                delegateOnlinePaymentMerchantsQueryResult(result_code, return_msg, dictPayQueryResult);
+                delegateOnlinePaymentMerchantsQueryResult(result_code, return_msg, dictMerchantsQueryResult);
             }
         }
 

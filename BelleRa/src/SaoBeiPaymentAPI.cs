@@ -312,7 +312,7 @@ namespace BelleRa
         public static Dictionary<string, string> SaoBeiQueryMerchants(string inst_no, string trace_no, string merchant_no, string access_token)
         {
             string strAPIPath = String.Format("{0}://{1}{2}merchant/200/query", ZENRAREN_HTTP_API_PROTOCOL, ZENRAREN_HTTP_API_ADDRESS, ZENRAREN_HTTP_API_PATH);
-            Dictionary<string, string> dictPayQueryResult = null;
+            Dictionary<string, string> dictMerchantsQueryResult = null;
 
             Dictionary<string, string> dictPost = new Dictionary<string, string>();
             dictPost.Add("api_ver", "201");
@@ -338,14 +338,14 @@ namespace BelleRa
                 string strFromData = QuaviNex.Core.HttpHelper.PostDataGetHtml(strAPIPath, strJson, true, null);
                 if ((strFromData != null) && (strFromData.Length > 0))
                 {
-                    dictPayQueryResult = QuaviNex.Common.JsonHelper.FromJson<Dictionary<string, string>>(strFromData);
+                    dictMerchantsQueryResult = QuaviNex.Common.JsonHelper.FromJson<Dictionary<string, string>>(strFromData);
                 }
 
                 strLog = String.Format("SaoBeiQueryMerchants(...) respond, post parameter = {0}, return result: {1}", strJson, strFromData);
                 QuaviNex.Log.LogHelper.WriteDebugLog(typeof(SaoBeiPaymentAPI), strLog);
             }
 
-            return dictPayQueryResult;
+            return dictMerchantsQueryResult;
         }
     }
 }
