@@ -88,8 +88,8 @@ namespace BelleRa
             string strKeySign = "pay_ver=100&pay_type=000&service_id=010&merchant_no={0}&terminal_id={1}&terminal_trace={2}&terminal_time={3}&auth_no={4}&total_fee={5}";
             string strKeySignPre = String.Format(strKeySign, merchant_no, terminal_id, terminal_trace, strSystemTime, auth_no, total_fee);
             // The access token is only hashed into the signature and is never posted in the body.
-            string strKeySign2 = strKeySignPre + "&access_token=" + access_token;
-            string strKeySignLast = QuaviNex.DataAlgorithm.MessageDigestAlgorithm5.GetMd5_32(strKeySign2);
+            string strKeySignPost = strKeySignPre + "&access_token=" + access_token;
+            string strKeySignLast = QuaviNex.DataAlgorithm.MessageDigestAlgorithm5.GetMd5_32(strKeySignPost);
             dictPost.Add("key_sign", strKeySignLast);
 
             string strJson = QuaviNex.Common.JsonHelper.ToJson(dictPost);
@@ -148,8 +148,8 @@ namespace BelleRa
             //签名
             string strKeySign = "pay_ver=100&pay_type=000&service_id=020&merchant_no={0}&terminal_id={1}&terminal_trace={2}&terminal_time={3}&out_trade_no={4}";
             string strKeySignPre = String.Format(strKeySign, merchant_no, terminal_id, terminal_trace, strSystemTime, out_trade_no);
-            string strKeySign2 = strKeySignPre + "&access_token=" + access_token;
-            string strKeySignLast = QuaviNex.DataAlgorithm.MessageDigestAlgorithm5.GetMd5_32(strKeySign2);
+            string strKeySignPost = strKeySignPre + "&access_token=" + access_token;
+            string strKeySignLast = QuaviNex.DataAlgorithm.MessageDigestAlgorithm5.GetMd5_32(strKeySignPost);
             dictPost.Add("key_sign", strKeySignLast);
 
             string strJson = QuaviNex.Common.JsonHelper.ToJson(dictPost);
@@ -247,8 +247,8 @@ namespace BelleRa
             // from the same mapped string.
             string strKeySign = "pay_ver=100&pay_type={0}&service_id=030&merchant_no={1}&terminal_id={2}&terminal_trace={3}&terminal_time={4}&refund_fee={5}&out_trade_no={6}";
             string strKeySignPre = String.Format(strKeySign, strPayType, merchant_no, terminal_id, terminal_trace, strSystemTime, refund_fee, out_trade_no);
-            string strKeySign2 = strKeySignPre + "&access_token=" + access_token;
-            string strKeySignLast = QuaviNex.DataAlgorithm.MessageDigestAlgorithm5.GetMd5_32(strKeySign2);
+            string strKeySignPost = strKeySignPre + "&access_token=" + access_token;
+            string strKeySignLast = QuaviNex.DataAlgorithm.MessageDigestAlgorithm5.GetMd5_32(strKeySignPost);
             dictPost.Add("key_sign", strKeySignLast);
 
             string strJson = QuaviNex.Common.JsonHelper.ToJson(dictPost);
@@ -325,8 +325,8 @@ namespace BelleRa
             string strKeySignPre = String.Format(strKeySign, inst_no, merchant_no, trace_no);
             // The merchant query signs with "&key=" rather than "&access_token=" used by the pay
             // calls.
-            string strKeySign2 = strKeySignPre + "&key=" + access_token;
-            string strKeySignLast = QuaviNex.DataAlgorithm.MessageDigestAlgorithm5.GetMd5_32(strKeySign2);
+            string strKeySignPost = strKeySignPre + "&key=" + access_token;
+            string strKeySignLast = QuaviNex.DataAlgorithm.MessageDigestAlgorithm5.GetMd5_32(strKeySignPost);
             dictPost.Add("key_sign", strKeySignLast);
 
             string strJson = QuaviNex.Common.JsonHelper.ToJson(dictPost);
