@@ -239,36 +239,36 @@ namespace QuaviNex
         {
             DataTable dt = new DataTable();
             // 列强制转换
-            for (int count = 0; count < dgv.Columns.Count; count++)
+            for (int gridColumn = 0; gridColumn < dgv.Columns.Count; gridColumn++)
             {
-                if (dgv.Columns[count].Visible)
+                if (dgv.Columns[gridColumn].Visible)
                 {
                     // Hidden grid columns are skipped. Two visible columns with the same header
                     // text make Columns.Add throw.
-                    DataColumn dc = new DataColumn(dgv.Columns[count].HeaderText.ToString());
+                    DataColumn dc = new DataColumn(dgv.Columns[gridColumn].HeaderText.ToString());
                     dt.Columns.Add(dc);
                 }
             }
             // 循环行
-            for (int count = 0; count < dgv.Rows.Count; count++)
+            for (int gridRow = 0; gridRow < dgv.Rows.Count; gridRow++)
             {
                 DataRow dr = dt.NewRow();
                 int colIndex = 0;
                 // colIndex advances only for visible columns, so it stays aligned with the columns
                 // created above. Example: with the grid columns visible, hidden, visible, grid
                 // columns 0 and 2 map to table columns 0 and 1.
-                for (int countsub = 0; countsub < dgv.Columns.Count; countsub++)
+                for (int gridColumn = 0; gridColumn < dgv.Columns.Count; gridColumn++)
                 {
                     try
                     {
-                        if (dgv.Columns[countsub].Visible)
+                        if (dgv.Columns[gridColumn].Visible)
                         {
-                            if (dgv.Rows[count].Cells[countsub].Value != null)
+                            if (dgv.Rows[gridRow].Cells[gridColumn].Value != null)
                             {
                                 // Cells with a null value stay DBNull, and everything else is
                                 // stored as a string. Exceptions are swallowed, so a failing cell
                                 // is left empty.
-                                dr[colIndex] = Convert.ToString(dgv.Rows[count].Cells[countsub].Value);
+                                dr[colIndex] = Convert.ToString(dgv.Rows[gridRow].Cells[gridColumn].Value);
                             }
                             colIndex++;
                         }
