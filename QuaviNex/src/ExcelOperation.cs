@@ -20,9 +20,9 @@ namespace QuaviNex
         /// <param name="mainid">数据分解编号</param>
         public static void ExcelToDB(string tableName, string wellID, string holeID, string workID, string mainid)
         {
-            ExcelInputForm f = new ExcelInputForm();
-            f.TableName = tableName; f.WellID = wellID; f.HoleID = holeID; f.WorkID = workID; f.MainID = mainid;
-            f.Show();
+            ExcelInputForm form = new ExcelInputForm();
+            form.TableName = tableName; form.WellID = wellID; form.HoleID = holeID; form.WorkID = workID; form.MainID = mainid;
+            form.Show();
         }
         /// <summary>
         /// 解析Excel导入设置文件
