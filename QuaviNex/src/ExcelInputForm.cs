@@ -324,8 +324,8 @@ namespace QuaviNex
                                     {
                                         int columnIndex = int.Parse(fi.ExcelColNum);
                                         IList<Cell> cells = OpenXmlHelper.GetCells(rows, j);
-                                        string v = OpenXmlHelper.GetCellValue(cells, toName(columnIndex - 1) + j.ToString(), shareStringPart);
-                                        value = string.IsNullOrEmpty(v) ? "" : v;
+                                        string cellText = OpenXmlHelper.GetCellValue(cells, toName(columnIndex - 1) + j.ToString(), shareStringPart);
+                                        value = string.IsNullOrEmpty(cellText) ? "" : cellText;
                                     }
                                     else
                                     {
