@@ -227,9 +227,9 @@ namespace QuaviNex
 
                 try
                 {
-                    Hashtable ht = ExcelOperation.readCodeDataXML();
-                    Hashtable htValue = (Hashtable)ht[this.tableName.ToUpper()];
-                    this.readExcelDataWriteToDB(htValue, this.getSql(htValue));
+                    Hashtable structTable = ExcelOperation.readCodeDataXML();
+                    Hashtable fieldTable = (Hashtable)structTable[this.tableName.ToUpper()];
+                    this.readExcelDataWriteToDB(fieldTable, this.getSql(fieldTable));
                 }
                 catch (Exception)
                 {
@@ -241,17 +241,16 @@ namespace QuaviNex
         /// <summary>
         /// 根据HashTable生成insert语句
         /// </summary>
-        private string getSql(Hashtable ht)
+        private string getSql(Hashtable fieldTable)
         {
             string fieldNames = "";
-            if (ht != null && ht.Count > 0)
+            if (fieldTable != null && fieldTable.Count > 0)
             {
-                int i = 0;
-                ArrayList keys = new ArrayList(ht.Keys);
+                ArrayList keys = new ArrayList(fieldTable.Keys);
                 keys.Sort();
                 foreach(string key in keys)
                 {
-                    FieldInfoClass fi = (FieldInfoClass)ht[key];
+                    FieldInfoClass fi = (FieldInfoClass)fieldTable[key];
                     if (fieldNames == "")
                     {
                         fieldNames =string.Format("[{0}]",fi.Name);
@@ -260,7 +259,6 @@ namespace QuaviNex
                     {
                         fieldNames = fieldNames + "," + string.Format("[{0}]",fi.Name);
                     }
-                    i++;
                 }
                
             }
@@ -281,8 +279,8 @@ namespace QuaviNex
             do
             {
                 if (chars.Count > 0) index--;
-                chars.Insert(0, ((char)(index % 26 + (int)'A')).ToString());
-                index = (int)((index - index % 26) / 26);
+                chars.Insert(0, ((char)(index % 26 + 'A')).ToString());
+                index = (index - index % 26) / 26;
             } while (index > 0);
 
             return String.Join(string.Empty, (string[])chars.ToArray(typeof(string)));
@@ -290,13 +288,13 @@ namespace QuaviNex
         /// <summary>
         /// 读取Excel数据写到数据库中
         /// </summary>
-        private void readExcelDataWriteToDB(Hashtable ht,string sqlStr)
+        private void readExcelDataWriteToDB(Hashtable fieldTable,string sqlStr)
         {
             string valueStr = "";
             this.logRichTxt.Text = "";
             this.progressBarX1.Value = 0;
             this.progressBarX1.Text = "准备";
-            if (ht != null && sqlStr != null)
+            if (fieldTable != null && sqlStr != null)
             {
                 try
                 {
@@ -307,7 +305,7 @@ namespace QuaviNex
                         SharedStringTablePart shareStringPart = OpenXmlHelper.GetSharedStringTable(spreadSheet);
                         try
                         {
-                            ArrayList keys = new ArrayList(ht.Keys);
+                            ArrayList keys = new ArrayList(fieldTable.Keys);
                             keys.Sort();
                             //进度设置
                             this.progressBarX1.Minimum = 0;
@@ -320,14 +318,14 @@ namespace QuaviNex
 
                                 foreach (string key in keys)//列循环,按字段顺序循环
                                 {
-                                    FieldInfoClass fi = (FieldInfoClass)ht[key];
+                                    FieldInfoClass fi = (FieldInfoClass)fieldTable[key];
                                     string value = "";
                                     if (string.IsNullOrEmpty(fi.Value))
                                     {
                                         int columnIndex = int.Parse(fi.ExcelColNum);
                                         IList<Cell> cells = OpenXmlHelper.GetCells(rows, j);
-                                        string v = OpenXmlHelper.GetCellValue(cells, toName(columnIndex - 1) + j.ToString(), shareStringPart);
-                                        value = string.IsNullOrEmpty(v) ? "" : v;
+                                        string cellText = OpenXmlHelper.GetCellValue(cells, toName(columnIndex - 1) + j.ToString(), shareStringPart);
+                                        value = string.IsNullOrEmpty(cellText) ? "" : cellText;
                                     }
                                     else
                                     {

@@ -20,9 +20,9 @@ namespace QuaviNex
         /// <param name="mainid">数据分解编号</param>
         public static void ExcelToDB(string tableName, string wellID, string holeID, string workID, string mainid)
         {
-            ExcelInputForm f = new ExcelInputForm();
-            f.TableName = tableName; f.WellID = wellID; f.HoleID = holeID; f.WorkID = workID; f.MainID = mainid;
-            f.Show();
+            ExcelInputForm form = new ExcelInputForm();
+            form.TableName = tableName; form.WellID = wellID; form.HoleID = holeID; form.WorkID = workID; form.MainID = mainid;
+            form.Show();
         }
         /// <summary>
         /// 解析Excel导入设置文件
@@ -48,20 +48,20 @@ namespace QuaviNex
                     //获取数据表描述
                     string cName = ((XmlElement)tableNode).GetAttribute("cname");
                     //获取所有字段信息
-                    XmlNodeList fieldNode = ((XmlElement)tableNode).GetElementsByTagName("Field");
+                    XmlNodeList fieldNodes = ((XmlElement)tableNode).GetElementsByTagName("Field");
                     Hashtable fieldTable = new Hashtable(); //存储所有字段信息
-                    foreach (XmlNode node in fieldNode)
+                    foreach (XmlNode node in fieldNodes)
                     {
                         string fName = ((XmlElement)node).GetAttribute("name");
                         string fCName = ((XmlElement)node).GetAttribute("cname");
                         string dataType = ((XmlElement)node).GetAttribute("dataType");
-                        string colorNum = ((XmlElement)node).GetAttribute("excelColNum");
+                        string excelColNum = ((XmlElement)node).GetAttribute("excelColNum");
                         string codeTable = ((XmlElement)node).GetAttribute("codeTable");
                         string codeName = ((XmlElement)node).GetAttribute("codeName");
                         string codeCName = ((XmlElement)node).GetAttribute("codeCName");
                         string codeType = ((XmlElement)node).GetAttribute("codeType");
                         string valueStr = ((XmlElement)node).GetAttribute("value");
-                        FieldInfoClass fieldInfo = new FieldInfoClass(fName.ToUpper(), fCName, dataType, colorNum, codeTable, codeName, codeCName, codeType, valueStr);
+                        FieldInfoClass fieldInfo = new FieldInfoClass(fName.ToUpper(), fCName, dataType, excelColNum, codeTable, codeName, codeCName, codeType, valueStr);
                         fieldTable.Add(fName.ToUpper(),fieldInfo);
                     }
                     // Keys are upper-cased on both levels, so lookups must upper-case the table
@@ -180,53 +180,53 @@ namespace QuaviNex
             {
                 return;
             }
-            string ExportFile = "";
+            string exportLine = "";
             using FileStream objFileStream = new FileStream(sfDialog.FileName.ToString(), FileMode.Create);
             // Encoding.Default is the machine's ANSI code page, so a reader on a machine with a
             // different code page may show non-ASCII headers incorrectly. The content is
             // tab-separated text even though the dialog offers an .xls name.
-            using StreamWriter objStreamWriter = new StreamWriter((Stream)new BufferedStream(objFileStream), System.Text.Encoding.Default);
+            using StreamWriter objStreamWriter = new StreamWriter(new BufferedStream(objFileStream), System.Text.Encoding.Default);
             if (al == null)
             {
                 for (int i = 0; i < table.Columns.Count; i++)
                 {
-                    ExportFile += (table.Columns[i].ColumnName + '\t');
+                    exportLine += (table.Columns[i].ColumnName + '\t');
                 }
             }
             else
             {
                 for (int i = 0; i < al.Count; i++)
                 {
-                    ExportFile += ((al[i] as FieldDic).Title+ '\t');
+                    exportLine += ((al[i] as FieldDic).Title+ '\t');
                 }
             }
             // This strips the trailing tab. If there are no columns or al is empty, the string is
             // empty and Substring(0, -1) throws before anything is written.
-            ExportFile = ExportFile.Substring(0, ExportFile.Length - 1) + "\n";
-            objStreamWriter.Write(ExportFile);
+            exportLine = exportLine.Substring(0, exportLine.Length - 1) + "\n";
+            objStreamWriter.Write(exportLine);
             //内容
             foreach (DataRow item in table.Rows)
             {
-                ExportFile = "";
+                exportLine = "";
                 if (al == null)
                 {
                     for (int i = 0; i < table.Columns.Count; i++)
                     {
-                        ExportFile += item[i].ToString().Trim() + '\t';
+                        exportLine += item[i].ToString().Trim() + '\t';
                     }
                 }
                 else
                 {
                     for (int i = 0; i < al.Count; i++)
                     {
-                        ExportFile += item[(al[i] as FieldDic).FieldName].ToString().Trim() + '\t';
+                        exportLine += item[(al[i] as FieldDic).FieldName].ToString().Trim() + '\t';
                     }
                 }
                 // Each row has at least one cell once the header has passed, so trimming the last
                 // tab is safe here. Values are trimmed but not escaped, so an embedded tab or
                 // newline shifts the columns.
-                ExportFile = ExportFile.Substring(0, ExportFile.Length - 1) + "\n";
-                objStreamWriter.Write(ExportFile);
+                exportLine = exportLine.Substring(0, exportLine.Length - 1) + "\n";
+                objStreamWriter.Write(exportLine);
             }
             // The writer and stream are closed here before the message; when writing throws, the
             // using declarations close them as the exception leaves.
@@ -239,36 +239,36 @@ namespace QuaviNex
         {
             DataTable dt = new DataTable();
             // 列强制转换
-            for (int count = 0; count < dgv.Columns.Count; count++)
+            for (int gridColumn = 0; gridColumn < dgv.Columns.Count; gridColumn++)
             {
-                if (dgv.Columns[count].Visible == true)
+                if (dgv.Columns[gridColumn].Visible)
                 {
                     // Hidden grid columns are skipped. Two visible columns with the same header
                     // text make Columns.Add throw.
-                    DataColumn dc = new DataColumn(dgv.Columns[count].HeaderText.ToString());
+                    DataColumn dc = new DataColumn(dgv.Columns[gridColumn].HeaderText.ToString());
                     dt.Columns.Add(dc);
                 }
             }
             // 循环行
-            for (int count = 0; count < dgv.Rows.Count; count++)
+            for (int gridRow = 0; gridRow < dgv.Rows.Count; gridRow++)
             {
                 DataRow dr = dt.NewRow();
                 int colIndex = 0;
                 // colIndex advances only for visible columns, so it stays aligned with the columns
                 // created above. Example: with the grid columns visible, hidden, visible, grid
                 // columns 0 and 2 map to table columns 0 and 1.
-                for (int countsub = 0; countsub < dgv.Columns.Count; countsub++)
+                for (int gridColumn = 0; gridColumn < dgv.Columns.Count; gridColumn++)
                 {
                     try
                     {
-                        if (dgv.Columns[countsub].Visible == true)
+                        if (dgv.Columns[gridColumn].Visible)
                         {
-                            if (dgv.Rows[count].Cells[countsub].Value != null)
+                            if (dgv.Rows[gridRow].Cells[gridColumn].Value != null)
                             {
                                 // Cells with a null value stay DBNull, and everything else is
                                 // stored as a string. Exceptions are swallowed, so a failing cell
                                 // is left empty.
-                                dr[colIndex] = Convert.ToString(dgv.Rows[count].Cells[countsub].Value);
+                                dr[colIndex] = Convert.ToString(dgv.Rows[gridRow].Cells[gridColumn].Value);
                             }
                             colIndex++;
                         }
