@@ -345,12 +345,12 @@ namespace ElteRex.List.ListView
 			{
 				// Ceiling division. Example: 25 items with capacity 12 gives 3 pages; no items
 				// gives 0.
-				int num = this.Items.Count / this.PageCapcity;
+				int pageCount = this.Items.Count / this.PageCapcity;
 				if (this.Items.Count % this.PageCapcity != 0)
 				{
-					num++;
+					pageCount++;
 				}
-				return num;
+				return pageCount;
 			}
 		}
 
@@ -1078,9 +1078,9 @@ namespace ElteRex.List.ListView
 			this.SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
             // Initial caption height is the taller of the two bottom caption fonts, measured with
             // a single CJK glyph.
-            int num = TextRenderer.MeasureText("菜", this.itemSub1HeaderFont).Height;
-            int num2 = TextRenderer.MeasureText("菜", this.itemSub2HeaderFont).Height;
-            this.subHeaderTextHeight = ((num > num2) ? num : num2);
+            int subHeader1Height = TextRenderer.MeasureText("菜", this.itemSub1HeaderFont).Height;
+            int subHeader2Height = TextRenderer.MeasureText("菜", this.itemSub2HeaderFont).Height;
+            this.subHeaderTextHeight = ((subHeader1Height > subHeader2Height) ? subHeader1Height : subHeader2Height);
             this.animateLabel = new Label();
             this.animateLabel.Text = "+1";
             this.animateLabel.Font = Font;
@@ -1123,8 +1123,8 @@ namespace ElteRex.List.ListView
 			{
 				// Exclusive end of the current page, clipped to Count. Example: capacity 12, page
 				// 2, 30 items draws indexes 24 to 29.
-				int num = (this.Items.Count < (this.PageIndex + 1) * this.PageCapcity) ? this.Items.Count : ((this.PageIndex + 1) * this.PageCapcity);
-				for (int i = this.PageIndex * this.PageCapcity; i < num; i++)
+				int endIndex = (this.Items.Count < (this.PageIndex + 1) * this.PageCapcity) ? this.Items.Count : ((this.PageIndex + 1) * this.PageCapcity);
+				for (int i = this.PageIndex * this.PageCapcity; i < endIndex; i++)
 				{
 					this.drawItem(pevent.Graphics, i,false);
 				}
@@ -1622,14 +1622,14 @@ namespace ElteRex.List.ListView
 				Point point = this.getGridPosition(e.Location);
                 if (this.Items.Count > 0)
                 {
-                    int num = point.X + this.HCount * point.Y;
+                    int cellIndex = point.X + this.HCount * point.Y;
                     // Requires the cell to hold an item on the current page and lie inside the
                     // grid. The selection is updated before the double-click event is raised.
-                    if (num + this.pageIndex * this.PageCapcity < this.Items.Count && point.X < this.hCount && point.Y < this.vCount)
+                    if (cellIndex + this.pageIndex * this.PageCapcity < this.Items.Count && point.X < this.hCount && point.Y < this.vCount)
                     {
-                        if (num + this.pageIndex * this.PageCapcity != this.SelectedIndex)
+                        if (cellIndex + this.pageIndex * this.PageCapcity != this.SelectedIndex)
                         {
-                            this.selectedIndex = num + this.pageIndex * this.PageCapcity;
+                            this.selectedIndex = cellIndex + this.pageIndex * this.PageCapcity;
                         }
                         if (this.listviewItemDoubleClick_Event != null)
                         {
@@ -1895,13 +1895,13 @@ namespace ElteRex.List.ListView
 
 		private Point getGridPosition(Point point)
 		{
-			Point empty = Point.Empty;
+			Point gridPosition = Point.Empty;
 			// Integer division: a point in a margin belongs to the cell on its left or above, and
 			// small negative coordinates truncate to 0. Callers must check the result against
 			// hCount and vCount.
-			empty.X = point.X / (this.ItemSize.Width + this.Margin.Left + this.Margin.Right);
-			empty.Y = point.Y / (this.ItemSize.Height + this.Margin.Top + this.Margin.Bottom);
-			return empty;
+			gridPosition.X = point.X / (this.ItemSize.Width + this.Margin.Left + this.Margin.Right);
+			gridPosition.Y = point.Y / (this.ItemSize.Height + this.Margin.Top + this.Margin.Bottom);
+			return gridPosition;
 		}
 
 		protected override void OnSizeChanged(EventArgs e)
@@ -1919,17 +1919,17 @@ namespace ElteRex.List.ListView
         /// </summary>
 		private void calMatrixOfPage()
 		{
-			int num;
+			int fitCount;
 			// Guards against division by zero. At least one row and one column are kept, so
 			// PageCapcity never becomes 0, which PageCount and the modulo arithmetic rely on.
 			if (this.ItemSize.Width + this.Margin.Left + this.Margin.Right != 0 && this.ItemSize.Height + this.Margin.Top + this.Margin.Bottom != 0)
 			{
-				num = this.Width / (this.ItemSize.Width + this.Margin.Left + this.Margin.Right);
-				this.hCount = ((num < 1) ? 1 : num);
+				fitCount = this.Width / (this.ItemSize.Width + this.Margin.Left + this.Margin.Right);
+				this.hCount = ((fitCount < 1) ? 1 : fitCount);
 				// Rows use the height left after the bottom bar. Example: height 300, BottomHeight
 				// 0, BottomBlank 30, row pitch 36 gives 270 / 36 = 7 rows.
-				num = (this.Height - this.BottomHeight - this.BottomBlank) / (this.ItemSize.Height + this.Margin.Top + this.Margin.Bottom);
-				this.vCount = ((num < 1) ? 1 : num);
+				fitCount = (this.Height - this.BottomHeight - this.BottomBlank) / (this.ItemSize.Height + this.Margin.Top + this.Margin.Bottom);
+				this.vCount = ((fitCount < 1) ? 1 : fitCount);
 			}
 			else
 			{
