@@ -1469,9 +1469,9 @@ namespace ElteRex.List.ListView
             graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             // The ring is the XOR of two rounded rectangles: the tile grown by 1 pixel, and the
             // tile grown by SelectedShoadowWidth on every side. For a 60x30 tile at (10, 10) with
-            // width 3, the inner path is (7, 7, 66, 36).
-            Rectangle outerRectangle = new Rectangle(rectangle.X, rectangle.Y, rectangle.Width + 1, rectangle.Height + 1);
-            GraphicsPath outerGraphicsPath = GraphicsPathHelper.CreatePath(outerRectangle, 4, RoundStyle.All, false);
+            // width 3, the outer path is (7, 7, 66, 36).
+            Rectangle innerRectangle = new Rectangle(rectangle.X, rectangle.Y, rectangle.Width + 1, rectangle.Height + 1);
+            GraphicsPath innerGraphicsPath = GraphicsPathHelper.CreatePath(innerRectangle, 4, RoundStyle.All, false);
 
             // Drawing in BackColor means erasing. The area grows by one more pixel so the
             // anti-aliased edge of the previous border is covered too.
@@ -1479,16 +1479,16 @@ namespace ElteRex.List.ListView
             {
                 rectangle.Inflate(1, 1);
             }
-            Rectangle innerRectangle = new Rectangle(
+            Rectangle outerRectangle = new Rectangle(
                 rectangle.X - SelectedShoadowWidth,
                 rectangle.Y - SelectedShoadowWidth,
                 rectangle.Width + SelectedShoadowWidth * 2,
                 rectangle.Height + SelectedShoadowWidth * 2);
 
-            GraphicsPath innerGraphicsPath = GraphicsPathHelper.CreatePath(innerRectangle, 4, RoundStyle.All, false);
+            GraphicsPath outerGraphicsPath = GraphicsPathHelper.CreatePath(outerRectangle, 4, RoundStyle.All, false);
 
-            Region region = new Region(outerGraphicsPath);
-            region.Xor(innerGraphicsPath);
+            Region region = new Region(innerGraphicsPath);
+            region.Xor(outerGraphicsPath);
 
             using (Brush brush = new SolidBrush(shadowColor))
             {
@@ -1497,7 +1497,7 @@ namespace ElteRex.List.ListView
 
             using (Pen pen = new Pen(shadowBorderColor))
             {
-                graphics.DrawPath(pen, innerGraphicsPath);
+                graphics.DrawPath(pen, outerGraphicsPath);
             }
             // Rectangle is a value type, so this only affects the local copy.
             if (shadowBorderColor == this.BackColor)
@@ -1505,8 +1505,8 @@ namespace ElteRex.List.ListView
                 rectangle.Inflate(-1, -1);
             }
 
-            outerGraphicsPath.Dispose();
             innerGraphicsPath.Dispose();
+            outerGraphicsPath.Dispose();
             region.Dispose();
         }
         #endregion drawItem
