@@ -1676,11 +1676,11 @@ namespace ElteRex.List.ListView
             {
                 // The next-page button is hit-tested with the press point, and the previous-page
                 // button with the release point.
-                if (isNextPageMouseUp(pointMouseDown))
+                if (isNextPageArea(pointMouseDown))
                 {
                     NextPage();
                 }
-                else if (isPrePageMouseUp(pointMouseUp))
+                else if (isPrePageArea(pointMouseUp))
                 {
                     PrePage();
                 }
@@ -1810,22 +1810,22 @@ namespace ElteRex.List.ListView
             return Math.Abs(pointMouseUp.Y - pointMouseDown.Y) <= ItemSize.Height && pointMouseUp.X - pointMouseDown.X > ItemSize.Width * 2;
         }
 
-        private bool isNextPageMouseUp(Point pointMouseUp)
+        private bool isNextPageArea(Point point)
         {
             // The hit band starts BottomBlank plus the image height above the bottom, where the
             // arrow is drawn. Horizontally, the zone runs from the centre line to two arrow-image
             // widths right of it.
-            return pointMouseUp.Y > this.Height - bottomBlank - imageNextPage.Height
-                && pointMouseUp.X > this.Width / 2
-                && pointMouseUp.X < this.Width / 2 + imageNextPage.Width * 2;
+            return point.Y > this.Height - bottomBlank - imageNextPage.Height
+                && point.X > this.Width / 2
+                && point.X < this.Width / 2 + imageNextPage.Width * 2;
         }
 
-        private bool isPrePageMouseUp(Point pointMouseUp)
+        private bool isPrePageArea(Point point)
         {
             // The matching zone extends two arrow-image widths to the left of the centre line.
-            return pointMouseUp.Y > this.Height - bottomBlank - imagePerPage.Height
-                && pointMouseUp.X < this.Width / 2
-                && pointMouseUp.X > this.Width / 2 - imagePerPage.Width * 2;
+            return point.Y > this.Height - bottomBlank - imagePerPage.Height
+                && point.X < this.Width / 2
+                && point.X > this.Width / 2 - imagePerPage.Width * 2;
         }
 
         /// <summary>
