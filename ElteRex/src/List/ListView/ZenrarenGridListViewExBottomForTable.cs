@@ -1040,7 +1040,7 @@ namespace ElteRex.List.ListView
 		private int alpha = 125;
 		private int itemBorderAlpha = 75;
 		private Image imageNextPage = Resources.下一页;
-		private Image imagePerPage = Resources.上一页;
+		private Image imagePrePage = Resources.上一页;
 		private int bottomBlank = 30;
 		private int pageIndex;
 		private bool hasMore;
@@ -1590,15 +1590,15 @@ namespace ElteRex.List.ListView
                 // centred on the arrow images. Example: height 400, bottomBlank 30, image 24, text
                 // 14 gives text at 351 and images spanning 346 to 370.
                 float x = (this.Width - p.Width) / 2f;
-                float y = this.Height - this.bottomBlank - p.Height - (this.imagePerPage.Height - p.Height) / 2f;				
+                float y = this.Height - this.bottomBlank - p.Height - (this.imagePrePage.Height - p.Height) / 2f;				
                  //设置文字
                 using (Brush brush = new SolidBrush(Color.FromArgb(102, 102, 102)))
                 {
                     graphics.DrawString(text, Font, brush, x, y);
                 }
 				// The arrows sit 12 px to either side of the counter text.
-				graphics.DrawImage(this.imagePerPage, x - this.imagePerPage.Width - 12f, (float)(this.Height - this.bottomBlank - this.imagePerPage.Height));
-				graphics.DrawImage(this.imageNextPage, x + p.Width + 12f, (float)(this.Height - this.bottomBlank - this.imagePerPage.Height));
+				graphics.DrawImage(this.imagePrePage, x - this.imagePrePage.Width - 12f, (float)(this.Height - this.bottomBlank - this.imagePrePage.Height));
+				graphics.DrawImage(this.imageNextPage, x + p.Width + 12f, (float)(this.Height - this.bottomBlank - this.imagePrePage.Height));
 			}
 		}
 
@@ -1890,7 +1890,7 @@ namespace ElteRex.List.ListView
 		private bool isPrePageArea(Point point)
 		{
 			// Mirror of the next-page area, left of centre.
-			return point.Y > this.Height - this.bottomBlank - this.imagePerPage.Height && point.X < this.Width / 2 && point.X > this.Width / 2 - this.imagePerPage.Width * 2;
+			return point.Y > this.Height - this.bottomBlank - this.imagePrePage.Height && point.X < this.Width / 2 && point.X > this.Width / 2 - this.imagePrePage.Width * 2;
 		}
 
 		private Point getGridPosition(Point point)

@@ -819,7 +819,7 @@ namespace ElteRex.List.ListView
         }
 
         private Image imageNextPage = Properties.Resources.下一页;
-        private Image imagePerPage = Properties.Resources.上一页;
+        private Image imagePrePage = Properties.Resources.上一页;
         private int bottomBlank = 30;
         [DefaultValue(30)]
         public int BottomBlank
@@ -1540,13 +1540,13 @@ namespace ElteRex.List.ListView
                 // The counter text is vertically centred on the arrow images, which sit
                 // BottomBlank pixels above the control bottom, 12 pixels to either side of the
                 // text.
-                float y = this.Height - bottomBlank - size.Height - (imagePerPage.Height - size.Height) / 2;
+                float y = this.Height - bottomBlank - size.Height - (imagePrePage.Height - size.Height) / 2;
                 using (Brush brush = new SolidBrush(Color.FromArgb(102, 102, 102)))
                 {
                     graphics.DrawString(pageIndexStr, this.Font, brush, x, y);
                 }
-                graphics.DrawImage(imagePerPage, x - imagePerPage.Width - 12, this.Height - bottomBlank - imagePerPage.Height);
-                graphics.DrawImage(imageNextPage, x + size.Width + 12, this.Height - bottomBlank - imagePerPage.Height);
+                graphics.DrawImage(imagePrePage, x - imagePrePage.Width - 12, this.Height - bottomBlank - imagePrePage.Height);
+                graphics.DrawImage(imageNextPage, x + size.Width + 12, this.Height - bottomBlank - imagePrePage.Height);
             }
         }
         #endregion
@@ -1823,9 +1823,9 @@ namespace ElteRex.List.ListView
         private bool isPrePageArea(Point point)
         {
             // The matching zone extends two arrow-image widths to the left of the centre line.
-            return point.Y > this.Height - bottomBlank - imagePerPage.Height
+            return point.Y > this.Height - bottomBlank - imagePrePage.Height
                 && point.X < this.Width / 2
-                && point.X > this.Width / 2 - imagePerPage.Width * 2;
+                && point.X > this.Width / 2 - imagePrePage.Width * 2;
         }
 
         /// <summary>
