@@ -241,7 +241,7 @@ namespace ElteRex.List.ListView
                 // sample items so the layout can be previewed.
                 if (this.DesignMode)
                 {
-                    this.drawExmaple();
+                    this.fillSampleItems();
                 }
                 return this.zenrarenGridListViewItemCollection;
             }
@@ -1098,7 +1098,7 @@ namespace ElteRex.List.ListView
         /// <summary>
         /// 当没有数据看到样式时，构造一份数据用来绘制
         /// </summary>
-        private void drawExmaple()
+        private void fillSampleItems()
 		{
 			// Only fills an empty collection: 30 items with placeholder captions, and the second
 			// item is selected.

@@ -164,7 +164,7 @@ namespace ElteRex.List.ListView
                 // and selects the second one, so the layout is visible at design time.
                 if (this.DesignMode)
                 {
-                    drawExmaple();
+                    fillSampleItems();
                 }
                 return zenrarenGridListViewItemCollection;
             }
@@ -998,7 +998,7 @@ namespace ElteRex.List.ListView
             timer.Tick += new EventHandler(timer_Tick);
         }
 
-        private void drawExmaple()
+        private void fillSampleItems()
         {
             if (zenrarenGridListViewItemCollection.Count == 0)
             {
