@@ -241,8 +241,8 @@ namespace ElteRex.ComboBoxEx
                 DrawItemKuang(e);
                 using (Brush brush = new SolidBrush(e.ForeColor))
                 {
-                    e.Graphics.DrawString((string)Items[e.Index].ToString(), ItemFont,
-                        brush, (float)(e.Bounds.X + ItemPadding.Left), (float)(e.Bounds.Y + ItemPadding.Top));
+                    e.Graphics.DrawString(Items[e.Index].ToString(), ItemFont,
+                        brush, e.Bounds.X + ItemPadding.Left, e.Bounds.Y + ItemPadding.Top);
                 }
 
             }

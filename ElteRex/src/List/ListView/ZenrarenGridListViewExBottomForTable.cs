@@ -1371,13 +1371,13 @@ namespace ElteRex.List.ListView
                 {
                     SizeF p2 = graphics.MeasureString(this.Items[itemIndex].Sub1TopHeaderText, this.itemSub1TopHeaderFont);
                     // With both captions on, Sub1 is left-aligned 2 px in within the left half.
-                    graphics.DrawString(this.Items[itemIndex].Sub1TopHeaderText, this.itemSub1TopHeaderFont, brush, new RectangleF(rectangle.X + 2, rectangle.Y + 2f, (float)rectangle.Width / 2f, p2.Height));
+                    graphics.DrawString(this.Items[itemIndex].Sub1TopHeaderText, this.itemSub1TopHeaderFont, brush, new RectangleF(rectangle.X + 2, rectangle.Y + 2f, rectangle.Width / 2f, p2.Height));
                 }
                 using (Brush brush = new SolidBrush(sub2Color))
                 {
                     SizeF p2 = graphics.MeasureString(this.Items[itemIndex].Sub2TopHeaderText, this.itemSub2TopHeaderFont);
                     // Sub2 is right-aligned so its text ends at the tile's right edge.
-                    graphics.DrawString(this.Items[itemIndex].Sub2TopHeaderText, this.itemSub2TopHeaderFont, brush, new RectangleF(rectangle.X + (rectangle.Width - p2.Width), rectangle.Y + 2f, (float)rectangle.Width / 2f, p2.Height));
+                    graphics.DrawString(this.Items[itemIndex].Sub2TopHeaderText, this.itemSub2TopHeaderFont, brush, new RectangleF(rectangle.X + (rectangle.Width - p2.Width), rectangle.Y + 2f, rectangle.Width / 2f, p2.Height));
                 }
             }
 		}
@@ -1427,12 +1427,12 @@ namespace ElteRex.List.ListView
                 using (Brush brush = new SolidBrush(sub1Color))
                 {
                     SizeF p2 = graphics.MeasureString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont);
-                    graphics.DrawString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont, brush, new RectangleF(rectangle.X + 2, rectangle.Y + rectangle.Height - p2.Height - 3f, (float)rectangle.Width / 2f, p2.Height));
+                    graphics.DrawString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont, brush, new RectangleF(rectangle.X + 2, rectangle.Y + rectangle.Height - p2.Height - 3f, rectangle.Width / 2f, p2.Height));
                 }
                 using (Brush brush = new SolidBrush(sub2Color))
                 {
                     SizeF p2 = graphics.MeasureString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont);
-                    graphics.DrawString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont, brush, new RectangleF(rectangle.X + (rectangle.Width - p2.Width), rectangle.Y + rectangle.Height - p2.Height - 3f, (float)rectangle.Width / 2f, p2.Height));
+                    graphics.DrawString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont, brush, new RectangleF(rectangle.X + (rectangle.Width - p2.Width), rectangle.Y + rectangle.Height - p2.Height - 3f, rectangle.Width / 2f, p2.Height));
                 }
             }
             if (!string.IsNullOrEmpty(Items[itemIndex].bottomText))
@@ -1597,8 +1597,8 @@ namespace ElteRex.List.ListView
                     graphics.DrawString(text, Font, brush, x, y);
                 }
 				// The arrows sit 12 px to either side of the counter text.
-				graphics.DrawImage(this.imagePrePage, x - this.imagePrePage.Width - 12f, (float)(this.Height - this.bottomBlank - this.imagePrePage.Height));
-				graphics.DrawImage(this.imageNextPage, x + p.Width + 12f, (float)(this.Height - this.bottomBlank - this.imagePrePage.Height));
+				graphics.DrawImage(this.imagePrePage, x - this.imagePrePage.Width - 12f, this.Height - this.bottomBlank - this.imagePrePage.Height);
+				graphics.DrawImage(this.imageNextPage, x + p.Width + 12f, this.Height - this.bottomBlank - this.imagePrePage.Height);
 			}
 		}
 

@@ -1273,9 +1273,9 @@ namespace ElteRex.List.ListView
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont);
                     Brush brush1 = new SolidBrush(backcolor1);
                     //以下矩形设置长和宽只是本人根据自己思维定义的
-                    graphics.FillRectangle(brush1, new RectangleF(rectangle.X, rectangle.Y, (float)rectangle.Width, strSize.Height + 2));
+                    graphics.FillRectangle(brush1, new RectangleF(rectangle.X, rectangle.Y, rectangle.Width, strSize.Height + 2));
                     brush1.Dispose();
-                    graphics.DrawString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont, brush, new RectangleF((float)(rectangle.X + 2 + (rectangle.Size.Width - strSize.Width) / 2), (float)(rectangle.Y + 2), (float)rectangle.Width, strSize.Height));
+                    graphics.DrawString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont, brush, new RectangleF(rectangle.X + 2 + (rectangle.Size.Width - strSize.Width) / 2, rectangle.Y + 2, rectangle.Width, strSize.Height));
                 }
             }
             else if (!HasSub1TopHeaderText && HasSub2TopHeaderText)
@@ -1291,9 +1291,9 @@ namespace ElteRex.List.ListView
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont);
                     Brush brush2 = new SolidBrush(backcolor2);
                     //以下矩形设置长和宽只是本人根据自己思维定义的
-                    graphics.FillRectangle(brush2, new RectangleF(rectangle.X, rectangle.Y, (float)rectangle.Width, strSize.Height + 2));
+                    graphics.FillRectangle(brush2, new RectangleF(rectangle.X, rectangle.Y, rectangle.Width, strSize.Height + 2));
                     brush2.Dispose();
-                    graphics.DrawString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont, brush, new RectangleF((float)(rectangle.X + (rectangle.Size.Width - strSize.Width) / 2), (float)(rectangle.Y + 2), (float)rectangle.Width, strSize.Height));
+                    graphics.DrawString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont, brush, new RectangleF(rectangle.X + (rectangle.Size.Width - strSize.Width) / 2, rectangle.Y + 2, rectangle.Width, strSize.Height));
                 }
             }
             else
@@ -1303,14 +1303,14 @@ namespace ElteRex.List.ListView
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont);
                     Brush brush1 = new SolidBrush(backcolor1);
                     //以下矩形设置长和宽只是本人根据自己思维定义的
-                    graphics.FillRectangle(brush1, new RectangleF(rectangle.X, rectangle.Y, (float)rectangle.Width, strSize.Height + 2));
+                    graphics.FillRectangle(brush1, new RectangleF(rectangle.X, rectangle.Y, rectangle.Width, strSize.Height + 2));
                     brush1.Dispose();
-                    graphics.DrawString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont, brush, new RectangleF((float)(rectangle.X + 2), (float)(rectangle.Y + 2), rectangle.Width / 2f, strSize.Height));
+                    graphics.DrawString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont, brush, new RectangleF(rectangle.X + 2, rectangle.Y + 2, rectangle.Width / 2f, strSize.Height));
                 }
                 using (Brush brush = new SolidBrush(fcolor2))
                 {
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont);
-                    graphics.DrawString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont, brush, new RectangleF((float)(rectangle.X + (rectangle.Width - strSize.Width)), (float)(rectangle.Y + 2), (float)rectangle.Width / 2, strSize.Height));
+                    graphics.DrawString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont, brush, new RectangleF(rectangle.X + (rectangle.Width - strSize.Width), rectangle.Y + 2, (float)rectangle.Width / 2, strSize.Height));
                 }
             }
         }
@@ -1350,7 +1350,7 @@ namespace ElteRex.List.ListView
                 {
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont);
                     graphics.DrawString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont, brush,
-                                        new RectangleF((float)(rectangleItemClient.X + 2 + (rectangleItemClient.Size.Width - strSize.Width) / 2), rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, (float)rectangleItemClient.Width, strSize.Height));
+                                        new RectangleF(rectangleItemClient.X + 2 + (rectangleItemClient.Size.Width - strSize.Width) / 2, rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, rectangleItemClient.Width, strSize.Height));
                 }
             }
             else if (!HasSub1HeaderText && HasSub2HeaderText)
@@ -1363,7 +1363,7 @@ namespace ElteRex.List.ListView
                 {
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont);
                     graphics.DrawString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont, brush,
-                                        new RectangleF((float)(rectangleItemClient.X + (rectangleItemClient.Size.Width - strSize.Width) / 2), rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, (float)rectangleItemClient.Width, strSize.Height));
+                                        new RectangleF(rectangleItemClient.X + (rectangleItemClient.Size.Width - strSize.Width) / 2, rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, rectangleItemClient.Width, strSize.Height));
                 }
             }
             else
@@ -1372,14 +1372,14 @@ namespace ElteRex.List.ListView
                 {
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont);
                     graphics.DrawString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont, brush,
-                                        new RectangleF((float)(rectangleItemClient.X + 2), rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, (float)rectangleItemClient.Width / 2, strSize.Height));
+                                        new RectangleF(rectangleItemClient.X + 2, rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, (float)rectangleItemClient.Width / 2, strSize.Height));
                 }
 
                 using (Brush brush = new SolidBrush(fcolor2))
                 {
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont);
                     graphics.DrawString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont, brush,
-                                        new RectangleF((float)(rectangleItemClient.X + (rectangleItemClient.Width - strSize.Width)), rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, (float)rectangleItemClient.Width / 2, strSize.Height));
+                                        new RectangleF(rectangleItemClient.X + (rectangleItemClient.Width - strSize.Width), rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, (float)rectangleItemClient.Width / 2, strSize.Height));
                 }
             }
 
