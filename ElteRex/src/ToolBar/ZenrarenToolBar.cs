@@ -16,14 +16,14 @@ namespace ElteRex.ToolBar
         /// Unlike the base properties, these setters do not call Invalidate, so changing them does
         /// not trigger a repaint.
         /// </summary>
-        private Size size;
+        private Size itemSize;
         /// <summary>
         /// 按钮尺寸
         /// </summary>
         public Size ItemSize
         {
-            get { return size; }
-            set { size = value; }
+            get { return itemSize; }
+            set { itemSize = value; }
         }
         private int left = 10;
         /// <summary>
