@@ -563,18 +563,18 @@ namespace ElteRex.TabContainer
                 // repaints an arrow in TurnPageBtnHaveColor when paging that way is possible.
                 if (PagesCount > 1)
                 {
-                    using (var brush_TunPabeBtnHave = new SolidBrush(turnPageBtnHaveColor))
+                    using (var turnPageBtnHaveBrush = new SolidBrush(turnPageBtnHaveColor))
                     {
                         //如果不是首页，画左侧移动按钮中色填充
                         if (currentPageIndex > 0)
                         {
-                            graphics.FillPolygon(brush_TunPabeBtnHave, new Point[] { point1, point2, point3 });
+                            graphics.FillPolygon(turnPageBtnHaveBrush, new Point[] { point1, point2, point3 });
                         }
 
                         //如果不是最后页，画右侧移动按钮中色填充
                         if (currentPageIndex + 1 != PagesCount)
                         {
-                            graphics.FillPolygon(brush_TunPabeBtnHave, new Point[] { point4, point5, point6 });
+                            graphics.FillPolygon(turnPageBtnHaveBrush, new Point[] { point4, point5, point6 });
                         }
 
                     }
