@@ -179,54 +179,54 @@ namespace ElteRex.ToolBar
         {
             Pen pen = new Pen(borderColor, borderSize);
             SolidBrush foreBrush = new SolidBrush(this.ForeColor), specsBrush = new SolidBrush(specsColor);
-            float th_bottom = 0;
+            float lineTop = 0;
             if (!string.IsNullOrEmpty(title))
             {
                 // Splits on each '\r' and '\n' character and drops the empty pieces, so blank
                 // lines vanish. For example, "a\r\n\r\nb" gives two lines.
-                string[] txts = title.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                string[] lines = title.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 // Measures the lines joined into one, so the height is that of a single line, which
                 // feeds the spacing below.
-                SizeF hs = pevent.Graphics.MeasureString(string.Join(" ", txts), this.Font);
+                SizeF lineSize = pevent.Graphics.MeasureString(string.Join(" ", lines), this.Font);
                 // The free vertical space is shared out evenly into n+1 gaps. For example, a
                 // height of 52 and a measured height of 16 with one line gives (52-16)/2 = 18, so
                 // the text starts at y = 18.
-                float th_split = (this.Height - hs.Height * txts.Length) / (txts.Length + 1);
-                for (int i = 0; i < txts.Length; i++)
+                float lineGap = (this.Height - lineSize.Height * lines.Length) / (lines.Length + 1);
+                for (int i = 0; i < lines.Length; i++)
                 {
                     // Each line starts 10 pixels from the left edge.
-                    float tw = 10;
-                    // When the measured height is not smaller than the control, th_bottom is not
+                    float x = 10;
+                    // When the measured height is not smaller than the control, lineTop is not
                     // updated and keeps its previous value, which starts at 0.
-                    if (hs.Height < this.Height)
-                        th_bottom = i * (hs.Height + th_split) + th_split;
+                    if (lineSize.Height < this.Height)
+                        lineTop = i * (lineSize.Height + lineGap) + lineGap;
                     // Matches "<sp word >" non-greedily, so several markers on one line are found
                     // separately and only the word inside each is drawn.
-                    Regex reg = new Regex("<sp (?<key>.*?) >", RegexOptions.Singleline);
-                    MatchCollection ms = reg.Matches(txts[i]);
-                    if (ms.Count > 0)
+                    Regex markerPattern = new Regex("<sp (?<key>.*?) >", RegexOptions.Singleline);
+                    MatchCollection markers = markerPattern.Matches(lines[i]);
+                    if (markers.Count > 0)
                     {
                         int before = 0;
-                        for (int j = 0; j < ms.Count; j++)
+                        for (int j = 0; j < markers.Count; j++)
                         {
                             // Plain text between the end of the previous marker and the start of
                             // this one.
-                            string t1 = txts[i].Substring(before, ms[j].Index - before);
-                            pevent.Graphics.DrawString(t1, this.Font, foreBrush, new System.Drawing.PointF(tw, th_bottom));
-                            tw += pevent.Graphics.MeasureString(t1, this.Font).Width;
+                            string plainText = lines[i].Substring(before, markers[j].Index - before);
+                            pevent.Graphics.DrawString(plainText, this.Font, foreBrush, new System.Drawing.PointF(x, lineTop));
+                            x += pevent.Graphics.MeasureString(plainText, this.Font).Width;
                             // Highlighted words use the special font and colour and are drawn 10
                             // pixels above the normal baseline.
-                            pevent.Graphics.DrawString(ms[j].Groups["key"].Value, specsFont, specsBrush, new System.Drawing.PointF(tw, th_bottom - 10));
-                            tw += pevent.Graphics.MeasureString(ms[j].Groups["key"].Value, specsFont).Width;
-                            before = ms[j].Index + ms[j].Length;
+                            pevent.Graphics.DrawString(markers[j].Groups["key"].Value, specsFont, specsBrush, new System.Drawing.PointF(x, lineTop - 10));
+                            x += pevent.Graphics.MeasureString(markers[j].Groups["key"].Value, specsFont).Width;
+                            before = markers[j].Index + markers[j].Length;
                         }
                         // Draws whatever follows the last marker. A line that ends with a marker
                         // draws an empty string here.
-                        pevent.Graphics.DrawString(txts[i].Substring(ms[ms.Count - 1].Index + ms[ms.Count - 1].Length), this.Font, foreBrush, new System.Drawing.PointF(tw, th_bottom));
+                        pevent.Graphics.DrawString(lines[i].Substring(markers[markers.Count - 1].Index + markers[markers.Count - 1].Length), this.Font, foreBrush, new System.Drawing.PointF(x, lineTop));
                     }
                     else
                     {
-                        pevent.Graphics.DrawString(txts[i], this.Font, foreBrush, new System.Drawing.PointF(tw, th_bottom));
+                        pevent.Graphics.DrawString(lines[i], this.Font, foreBrush, new System.Drawing.PointF(x, lineTop));
                     }
                 }
             }
