@@ -122,28 +122,28 @@ namespace ElteRex.List.ListView
             {
                 // Lock-free add: if another thread changes the delegate between the read and the
                 // exchange, the loop retries with the new value.
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler = this.drawHeaderHandler;
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler2;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> current = this.drawHeaderHandler;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ZenrarenGridListViewExDrawEventArgs> value2 = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawHeaderHandler, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ZenrarenGridListViewExDrawEventArgs> updated = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawHeaderHandler, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
             remove
             {
                 // Same retry loop for removal.
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler = this.drawHeaderHandler;
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler2;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> current = this.drawHeaderHandler;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ZenrarenGridListViewExDrawEventArgs> value2 = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawHeaderHandler, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ZenrarenGridListViewExDrawEventArgs> updated = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawHeaderHandler, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
         }
 
@@ -155,27 +155,27 @@ namespace ElteRex.List.ListView
         {
             add
             {
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler = this.drawSubHeaderHandler;
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler2;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> current = this.drawSubHeaderHandler;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ZenrarenGridListViewExDrawEventArgs> value2 = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSubHeaderHandler, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ZenrarenGridListViewExDrawEventArgs> updated = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSubHeaderHandler, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
             remove
             {
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler = this.drawSubHeaderHandler;
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler2;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> current = this.drawSubHeaderHandler;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ZenrarenGridListViewExDrawEventArgs> value2 = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSubHeaderHandler, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ZenrarenGridListViewExDrawEventArgs> updated = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSubHeaderHandler, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
         }
 
@@ -187,27 +187,27 @@ namespace ElteRex.List.ListView
         {
             add
             {
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler = this.drawSelectedBorderHandler;
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler2;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> current = this.drawSelectedBorderHandler;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ZenrarenGridListViewExDrawEventArgs> value2 = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSelectedBorderHandler, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ZenrarenGridListViewExDrawEventArgs> updated = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSelectedBorderHandler, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
             remove
             {
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler = this.drawSelectedBorderHandler;
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler2;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> current = this.drawSelectedBorderHandler;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ZenrarenGridListViewExDrawEventArgs> value2 = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSelectedBorderHandler, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ZenrarenGridListViewExDrawEventArgs> updated = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSelectedBorderHandler, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
         }
 
