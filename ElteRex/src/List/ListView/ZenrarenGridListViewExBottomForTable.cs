@@ -1182,21 +1182,21 @@ namespace ElteRex.List.ListView
 				{
 					this.drawSelectedItemShadowColor(graphics, rectangle, this.SelectedShadowColor, this.SelectedShadowBorderColor, itemIndex);
 				}
-				ZenrarenGridListViewItem zenrarenGridListViewItem = this.Items[itemIndex];
-				zenrarenGridListViewItem.itemRectangle = rectangle;
+				ZenrarenGridListViewItem item = this.Items[itemIndex];
+				item.itemRectangle = rectangle;
 				Color itemBackPaintColor = this.itemBackColor;//获取默认背景色
 				// White means "not set" here, so an item cannot force a white background over
 				// ItemBackColor.
-				if (Color.White != zenrarenGridListViewItem.ItemColor)
+				if (Color.White != item.ItemColor)
 				{
-                    itemBackPaintColor = zenrarenGridListViewItem.ItemColor;
+                    itemBackPaintColor = item.ItemColor;
 				}
 				Color selectedPaintColor = this.SelectedItemBackColor;
-				if (Color.White != zenrarenGridListViewItem.ItemSelectedColor)
+				if (Color.White != item.ItemSelectedColor)
 				{
 					// Only this item takes its own selected colour; SelectedItemBackColor is kept
 					// for the others.
-					selectedPaintColor = zenrarenGridListViewItem.ItemSelectedColor;
+					selectedPaintColor = item.ItemSelectedColor;
 				}
                 Color color = itemBackPaintColor;
                 // Colour priority: a StateColorTable entry keyed by the item's Status wins over
@@ -1212,7 +1212,7 @@ namespace ElteRex.List.ListView
                 }
                 if (this.mulSelectedItem)
 				{
-					if (zenrarenGridListViewItem.SelectedStatus == 1)
+					if (item.SelectedStatus == 1)
 					{
                         color = selectedPaintColor;
                     }
@@ -1222,26 +1222,26 @@ namespace ElteRex.List.ListView
 					}
 				}
                 this.drawItemBackground(graphics, rectangle, Color.FromArgb(this.itemBorderAlpha, this.ItemBorderColor), color);
-                ZenrarenGridListViewExDrawEventArgs zenrarenGridListViewExDrawEventArgs = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangle, this.Items[itemIndex], itemIndex);
+                ZenrarenGridListViewExDrawEventArgs drawEventArgs = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangle, this.Items[itemIndex], itemIndex);
 				// One args object is reused for both handlers. Handled is reset before each so
 				// that header and subheader suppression are decided independently.
-				zenrarenGridListViewExDrawEventArgs.Handled = false;
+				drawEventArgs.Handled = false;
 				if (this.drawHeaderHandler != null)
 				{
-					this.drawHeaderHandler(this, zenrarenGridListViewExDrawEventArgs);
+					this.drawHeaderHandler(this, drawEventArgs);
 				}
-				if (!zenrarenGridListViewExDrawEventArgs.Handled)
+				if (!drawEventArgs.Handled)
 				{
 					this.drawHeaderText(graphics, rectangle, itemIndex);
 				}
-				zenrarenGridListViewExDrawEventArgs.Handled = false;
+				drawEventArgs.Handled = false;
 				if (this.drawSubHeaderHandler != null)
 				{
-					this.drawSubHeaderHandler(this, zenrarenGridListViewExDrawEventArgs);
+					this.drawSubHeaderHandler(this, drawEventArgs);
 				}
 				// A subheader handler that sets Handled suppresses both the top and the bottom
 				// captions.
-				if (!zenrarenGridListViewExDrawEventArgs.Handled)
+				if (!drawEventArgs.Handled)
 				{
 					this.drawSubTopHeaderText(graphics, rectangle, itemIndex);
 					this.drawSubBottomHeaderText(graphics, rectangle, itemIndex);
@@ -1505,13 +1505,13 @@ namespace ElteRex.List.ListView
 			// item is null when the index is past the end. The border handler is only invoked when
 			// an item exists, but the default ring is still drawn.
 			ZenrarenGridListViewItem item = (this.Items.Count > itemIndex) ? this.Items[itemIndex] : null;
-			ZenrarenGridListViewExDrawEventArgs zenrarenGridListViewExDrawEventArgs = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangle, item, itemIndex);
-			zenrarenGridListViewExDrawEventArgs.Handled = false;
+			ZenrarenGridListViewExDrawEventArgs drawEventArgs = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangle, item, itemIndex);
+			drawEventArgs.Handled = false;
 			if (this.drawSelectedBorderHandler != null && this.Items.Count > itemIndex)
 			{
-				this.drawSelectedBorderHandler(this, zenrarenGridListViewExDrawEventArgs);
+				this.drawSelectedBorderHandler(this, drawEventArgs);
 			}
-			if (!zenrarenGridListViewExDrawEventArgs.Handled)
+			if (!drawEventArgs.Handled)
 			{
 				this.DrawBorderShadow(graphics, rectangle, shadowColor, shadowBorderColor);
 			}
