@@ -969,7 +969,7 @@ namespace ElteRex.List.ListView
 
         #region
         private Timer timer;
-        private Label DrawPlus;
+        private Label animateLabel;
 
         public ZenrarenGridListViewExBottomForTimingTable()
         {
@@ -984,14 +984,14 @@ namespace ElteRex.List.ListView
             int subHeader2Height = TextRenderer.MeasureText("菜", itemSub2HeaderFont).Height;
             subHeaderTextHeight = subHeader1Height > subHeader2Height ? subHeader1Height : subHeader2Height;
 
-            DrawPlus = new Label();
-            DrawPlus.Text = "+1";
-            DrawPlus.Font = Font;
-            DrawPlus.AutoSize = true;
-            DrawPlus.ForeColor = Color.Red;
-            DrawPlus.BackColor = Color.Transparent;
-            DrawPlus.Visible = false;
-            this.Controls.Add(DrawPlus);
+            animateLabel = new Label();
+            animateLabel.Text = "+1";
+            animateLabel.Font = Font;
+            animateLabel.AutoSize = true;
+            animateLabel.ForeColor = Color.Red;
+            animateLabel.BackColor = Color.Transparent;
+            animateLabel.Visible = false;
+            this.Controls.Add(animateLabel);
             timer = new Timer();
             // The timer drives the text animation every 10 ms. It is only started by Animate.
             timer.Interval = 10;
