@@ -1561,11 +1561,11 @@ namespace ElteRex.List.ListView
         {
             if (e.Button == MouseButtons.Left)
             {
-                Point coorinate = getItemCoordinateByPoint(e.Location);
-                int itemIndex = coorinate.X + HCount * coorinate.Y + pageIndex * PageCapcity;
+                Point coordinate = getItemCoordinateByPoint(e.Location);
+                int itemIndex = coordinate.X + HCount * coordinate.Y + pageIndex * PageCapcity;
                 // itemIndex is absolute: the page offset is added before the checks. This path
                 // sets the field without repainting.
-                if (itemIndex < Items.Count && coorinate.X < hCount && coorinate.Y < vCount)
+                if (itemIndex < Items.Count && coordinate.X < hCount && coordinate.Y < vCount)
                 {
                     if (itemIndex != SelectedIndex)
                     {
