@@ -254,12 +254,12 @@ namespace ElteRex.List.ListView
                 // Ceiling division: 30 items with a capacity of 12 give 3 pages, and an empty list
                 // gives 0. PageCapcity is never zero because HCount and VCount are clamped to at
                 // least 1.
-                int pc = Items.Count / PageCapcity;
+                int pageCount = Items.Count / PageCapcity;
                 if (Items.Count % PageCapcity != 0)
                 {
-                    pc++;
+                    pageCount++;
                 }
-                return pc;
+                return pageCount;
             }
         }
 
@@ -1047,9 +1047,9 @@ namespace ElteRex.List.ListView
         /// </summary>
         private void drawItem(int itemIndex, bool calIntersected)
         {
-            using (Graphics gpcs = this.CreateGraphics())
+            using (Graphics graphics = this.CreateGraphics())
             {
-                drawItem(gpcs, itemIndex, calIntersected);
+                drawItem(graphics, itemIndex, calIntersected);
             }
         }
         /// <summary>
@@ -1152,15 +1152,15 @@ namespace ElteRex.List.ListView
         /// <param name="colorBackground"></param>
         private void drawItemBackgroundAndBorder(Graphics graphics, Rectangle rectangleItemClient, Color colorBorder, Color colorBackground)
         {
-            using (GraphicsPath gpc = GraphicsPathHelper.CreatePath(rectangleItemClient, 4, RoundStyle.All, false))
+            using (GraphicsPath graphicsPath = GraphicsPathHelper.CreatePath(rectangleItemClient, 4, RoundStyle.All, false))
             {
                 using (var brush = new SolidBrush(colorBackground))
                 {
-                    graphics.FillPath(brush, gpc);
+                    graphics.FillPath(brush, graphicsPath);
                 }
                 using (var pen = new Pen(colorBorder))
                 {
-                    graphics.DrawPath(pen, gpc);
+                    graphics.DrawPath(pen, graphicsPath);
                 }
                 if (hasDashBottomLine)
                 {
