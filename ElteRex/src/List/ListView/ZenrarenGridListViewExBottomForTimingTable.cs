@@ -1113,25 +1113,25 @@ namespace ElteRex.List.ListView
                     bakcolor = bcolor;
             }
             drawItemBackgroundAndBorder(graphics, rectangleItem, Color.FromArgb(itemBorderAlpha, ItemBorderColor), bakcolor);
-            ZenrarenGridListViewExDrawEventArgs eventArgs1 = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangleItem, Items[itemIndex], itemIndex);
+            ZenrarenGridListViewExDrawEventArgs drawEventArgs = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangleItem, Items[itemIndex], itemIndex);
             // One argument object is shared by both draw events. A handler that sets Handled
             // suppresses the built-in drawing for that part only, and the flag is reset in
             // between.
-            eventArgs1.Handled = false;
+            drawEventArgs.Handled = false;
             if (OnDrawHeader != null)
             {
-                OnDrawHeader(this, eventArgs1);
+                OnDrawHeader(this, drawEventArgs);
             }
-            if (!eventArgs1.Handled)
+            if (!drawEventArgs.Handled)
             {
                 drawHeaderText(graphics, rectangleItem, itemIndex);
             }
-            eventArgs1.Handled = false;
+            drawEventArgs.Handled = false;
             if (OnDrawSubHeader != null)
             {
-                OnDrawSubHeader(this, eventArgs1);
+                OnDrawSubHeader(this, drawEventArgs);
             }
-            if (!eventArgs1.Handled)
+            if (!drawEventArgs.Handled)
             {
                 drawSubTopHeaderText(graphics, rectangleItem, itemIndex);
                 drawSubBottomHeaderText(graphics, rectangleItem, itemIndex);
@@ -1450,15 +1450,15 @@ namespace ElteRex.List.ListView
             {
                 item = Items[itemIndex];
             }
-            ZenrarenGridListViewExDrawEventArgs eventArgs1 = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangle, item, itemIndex);
-            eventArgs1.Handled = false;
+            ZenrarenGridListViewExDrawEventArgs drawEventArgs = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangle, item, itemIndex);
+            drawEventArgs.Handled = false;
             // The custom border handler only runs for an index that exists. For an out-of-range
             // index the built-in ring is drawn with a null item in the arguments.
             if (OnDrawSelectedBorder != null && Items.Count > itemIndex)
             {
-                OnDrawSelectedBorder(this, eventArgs1);
+                OnDrawSelectedBorder(this, drawEventArgs);
             }
-            if (!eventArgs1.Handled)
+            if (!drawEventArgs.Handled)
             {
                 DrawBorderShadow(graphics, rectangle, shadowColor, shadowBorderColor);
             }
