@@ -1683,16 +1683,16 @@ namespace ElteRex.List.ListView
             else
             {
                 Point pos = this.PointToClient(Cursor.Position);
-                Point origin = this.getGridPosition(this.mouseDownPoint);
-                Point shift = this.getGridPosition(pos);
+                Point pressCell = this.getGridPosition(this.mouseDownPoint);
+                Point releaseCell = this.getGridPosition(pos);
                 // Absolute item index of the pressed cell. Example: HCount 4, PageCapcity 12,
                 // pageIndex 2, cell (1, 2) gives 1 + 4*2 + 2*12 = 33.
-                int dataIndex = origin.X + this.HCount * origin.Y + this.pageIndex * this.PageCapcity;
+                int dataIndex = pressCell.X + this.HCount * pressCell.Y + this.pageIndex * this.PageCapcity;
                 // A tap counts only when press and release fall in the same grid cell.
                 // getGridPosition does not clamp, so the column and row checks reject points right
                 // of the last column or down in the bottom bar. Anything else goes to the swipe
                 // and paging checks below.
-                if (origin == shift && origin.X < this.hCount && origin.Y < this.vCount && dataIndex < this.zenrarenGridListViewItemCollection.Count)
+                if (pressCell == releaseCell && pressCell.X < this.hCount && pressCell.Y < this.vCount && dataIndex < this.zenrarenGridListViewItemCollection.Count)
                 {
                     this.SetSelectedIndexFunction(dataIndex, mevent);
                     // When an arrow handler is subscribed it takes precedence: a tap on an item
