@@ -122,28 +122,28 @@ namespace ElteRex.List.ListView
             {
                 // Lock-free add: if another thread changes the delegate between the read and the
                 // exchange, the loop retries with the new value.
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler = this.drawHeaderHandler;
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler2;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> current = this.drawHeaderHandler;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ZenrarenGridListViewExDrawEventArgs> value2 = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawHeaderHandler, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ZenrarenGridListViewExDrawEventArgs> updated = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawHeaderHandler, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
             remove
             {
                 // Same retry loop for removal.
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler = this.drawHeaderHandler;
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler2;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> current = this.drawHeaderHandler;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ZenrarenGridListViewExDrawEventArgs> value2 = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawHeaderHandler, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ZenrarenGridListViewExDrawEventArgs> updated = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawHeaderHandler, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
         }
 
@@ -155,27 +155,27 @@ namespace ElteRex.List.ListView
         {
             add
             {
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler = this.drawSubHeaderHandler;
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler2;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> current = this.drawSubHeaderHandler;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ZenrarenGridListViewExDrawEventArgs> value2 = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSubHeaderHandler, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ZenrarenGridListViewExDrawEventArgs> updated = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSubHeaderHandler, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
             remove
             {
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler = this.drawSubHeaderHandler;
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler2;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> current = this.drawSubHeaderHandler;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ZenrarenGridListViewExDrawEventArgs> value2 = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSubHeaderHandler, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ZenrarenGridListViewExDrawEventArgs> updated = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSubHeaderHandler, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
         }
 
@@ -187,27 +187,27 @@ namespace ElteRex.List.ListView
         {
             add
             {
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler = this.drawSelectedBorderHandler;
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler2;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> current = this.drawSelectedBorderHandler;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ZenrarenGridListViewExDrawEventArgs> value2 = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSelectedBorderHandler, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ZenrarenGridListViewExDrawEventArgs> updated = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSelectedBorderHandler, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
             remove
             {
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler = this.drawSelectedBorderHandler;
-                EventHandler<ZenrarenGridListViewExDrawEventArgs> eventHandler2;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> current = this.drawSelectedBorderHandler;
+                EventHandler<ZenrarenGridListViewExDrawEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ZenrarenGridListViewExDrawEventArgs> value2 = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSelectedBorderHandler, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ZenrarenGridListViewExDrawEventArgs> updated = (EventHandler<ZenrarenGridListViewExDrawEventArgs>)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange<EventHandler<ZenrarenGridListViewExDrawEventArgs>>(ref this.drawSelectedBorderHandler, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
         }
 
@@ -241,7 +241,7 @@ namespace ElteRex.List.ListView
                 // sample items so the layout can be previewed.
                 if (this.DesignMode)
                 {
-                    this.drawExmaple();
+                    this.fillSampleItems();
                 }
                 return this.zenrarenGridListViewItemCollection;
             }
@@ -345,12 +345,12 @@ namespace ElteRex.List.ListView
 			{
 				// Ceiling division. Example: 25 items with capacity 12 gives 3 pages; no items
 				// gives 0.
-				int num = this.Items.Count / this.PageCapcity;
+				int pageCount = this.Items.Count / this.PageCapcity;
 				if (this.Items.Count % this.PageCapcity != 0)
 				{
-					num++;
+					pageCount++;
 				}
-				return num;
+				return pageCount;
 			}
 		}
 
@@ -1040,7 +1040,7 @@ namespace ElteRex.List.ListView
 		private int alpha = 125;
 		private int itemBorderAlpha = 75;
 		private Image imageNextPage = Resources.下一页;
-		private Image imagePerPage = Resources.上一页;
+		private Image imagePrePage = Resources.上一页;
 		private int bottomBlank = 30;
 		private int pageIndex;
 		private bool hasMore;
@@ -1078,9 +1078,9 @@ namespace ElteRex.List.ListView
 			this.SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
             // Initial caption height is the taller of the two bottom caption fonts, measured with
             // a single CJK glyph.
-            int num = TextRenderer.MeasureText("菜", this.itemSub1HeaderFont).Height;
-            int num2 = TextRenderer.MeasureText("菜", this.itemSub2HeaderFont).Height;
-            this.subHeaderTextHeight = ((num > num2) ? num : num2);
+            int subHeader1Height = TextRenderer.MeasureText("菜", this.itemSub1HeaderFont).Height;
+            int subHeader2Height = TextRenderer.MeasureText("菜", this.itemSub2HeaderFont).Height;
+            this.subHeaderTextHeight = ((subHeader1Height > subHeader2Height) ? subHeader1Height : subHeader2Height);
             this.animateLabel = new Label();
             this.animateLabel.Text = "+1";
             this.animateLabel.Font = Font;
@@ -1098,7 +1098,7 @@ namespace ElteRex.List.ListView
         /// <summary>
         /// 当没有数据看到样式时，构造一份数据用来绘制
         /// </summary>
-        private void drawExmaple()
+        private void fillSampleItems()
 		{
 			// Only fills an empty collection: 30 items with placeholder captions, and the second
 			// item is selected.
@@ -1123,8 +1123,8 @@ namespace ElteRex.List.ListView
 			{
 				// Exclusive end of the current page, clipped to Count. Example: capacity 12, page
 				// 2, 30 items draws indexes 24 to 29.
-				int num = (this.Items.Count < (this.PageIndex + 1) * this.PageCapcity) ? this.Items.Count : ((this.PageIndex + 1) * this.PageCapcity);
-				for (int i = this.PageIndex * this.PageCapcity; i < num; i++)
+				int endIndex = (this.Items.Count < (this.PageIndex + 1) * this.PageCapcity) ? this.Items.Count : ((this.PageIndex + 1) * this.PageCapcity);
+				for (int i = this.PageIndex * this.PageCapcity; i < endIndex; i++)
 				{
 					this.drawItem(pevent.Graphics, i,false);
 				}
@@ -1182,21 +1182,21 @@ namespace ElteRex.List.ListView
 				{
 					this.drawSelectedItemShadowColor(graphics, rectangle, this.SelectedShadowColor, this.SelectedShadowBorderColor, itemIndex);
 				}
-				ZenrarenGridListViewItem zenrarenGridListViewItem = this.Items[itemIndex];
-				zenrarenGridListViewItem.itemRectangle = rectangle;
+				ZenrarenGridListViewItem item = this.Items[itemIndex];
+				item.itemRectangle = rectangle;
 				Color itemBackPaintColor = this.itemBackColor;//获取默认背景色
 				// White means "not set" here, so an item cannot force a white background over
 				// ItemBackColor.
-				if (Color.White != zenrarenGridListViewItem.ItemColor)
+				if (Color.White != item.ItemColor)
 				{
-                    itemBackPaintColor = zenrarenGridListViewItem.ItemColor;
+                    itemBackPaintColor = item.ItemColor;
 				}
 				Color selectedPaintColor = this.SelectedItemBackColor;
-				if (Color.White != zenrarenGridListViewItem.ItemSelectedColor)
+				if (Color.White != item.ItemSelectedColor)
 				{
 					// Only this item takes its own selected colour; SelectedItemBackColor is kept
 					// for the others.
-					selectedPaintColor = zenrarenGridListViewItem.ItemSelectedColor;
+					selectedPaintColor = item.ItemSelectedColor;
 				}
                 Color color = itemBackPaintColor;
                 // Colour priority: a StateColorTable entry keyed by the item's Status wins over
@@ -1212,7 +1212,7 @@ namespace ElteRex.List.ListView
                 }
                 if (this.mulSelectedItem)
 				{
-					if (zenrarenGridListViewItem.SelectedStatus == 1)
+					if (item.SelectedStatus == 1)
 					{
                         color = selectedPaintColor;
                     }
@@ -1222,26 +1222,26 @@ namespace ElteRex.List.ListView
 					}
 				}
                 this.drawItemBackground(graphics, rectangle, Color.FromArgb(this.itemBorderAlpha, this.ItemBorderColor), color);
-                ZenrarenGridListViewExDrawEventArgs zenrarenGridListViewExDrawEventArgs = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangle, this.Items[itemIndex], itemIndex);
+                ZenrarenGridListViewExDrawEventArgs drawEventArgs = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangle, this.Items[itemIndex], itemIndex);
 				// One args object is reused for both handlers. Handled is reset before each so
 				// that header and subheader suppression are decided independently.
-				zenrarenGridListViewExDrawEventArgs.Handled = false;
+				drawEventArgs.Handled = false;
 				if (this.drawHeaderHandler != null)
 				{
-					this.drawHeaderHandler(this, zenrarenGridListViewExDrawEventArgs);
+					this.drawHeaderHandler(this, drawEventArgs);
 				}
-				if (!zenrarenGridListViewExDrawEventArgs.Handled)
+				if (!drawEventArgs.Handled)
 				{
 					this.drawHeaderText(graphics, rectangle, itemIndex);
 				}
-				zenrarenGridListViewExDrawEventArgs.Handled = false;
+				drawEventArgs.Handled = false;
 				if (this.drawSubHeaderHandler != null)
 				{
-					this.drawSubHeaderHandler(this, zenrarenGridListViewExDrawEventArgs);
+					this.drawSubHeaderHandler(this, drawEventArgs);
 				}
 				// A subheader handler that sets Handled suppresses both the top and the bottom
 				// captions.
-				if (!zenrarenGridListViewExDrawEventArgs.Handled)
+				if (!drawEventArgs.Handled)
 				{
 					this.drawSubTopHeaderText(graphics, rectangle, itemIndex);
 					this.drawSubBottomHeaderText(graphics, rectangle, itemIndex);
@@ -1371,13 +1371,13 @@ namespace ElteRex.List.ListView
                 {
                     SizeF p2 = graphics.MeasureString(this.Items[itemIndex].Sub1TopHeaderText, this.itemSub1TopHeaderFont);
                     // With both captions on, Sub1 is left-aligned 2 px in within the left half.
-                    graphics.DrawString(this.Items[itemIndex].Sub1TopHeaderText, this.itemSub1TopHeaderFont, brush, new RectangleF(rectangle.X + 2, rectangle.Y + 2f, (float)rectangle.Width / 2f, p2.Height));
+                    graphics.DrawString(this.Items[itemIndex].Sub1TopHeaderText, this.itemSub1TopHeaderFont, brush, new RectangleF(rectangle.X + 2, rectangle.Y + 2f, rectangle.Width / 2f, p2.Height));
                 }
                 using (Brush brush = new SolidBrush(sub2Color))
                 {
                     SizeF p2 = graphics.MeasureString(this.Items[itemIndex].Sub2TopHeaderText, this.itemSub2TopHeaderFont);
                     // Sub2 is right-aligned so its text ends at the tile's right edge.
-                    graphics.DrawString(this.Items[itemIndex].Sub2TopHeaderText, this.itemSub2TopHeaderFont, brush, new RectangleF(rectangle.X + (rectangle.Width - p2.Width), rectangle.Y + 2f, (float)rectangle.Width / 2f, p2.Height));
+                    graphics.DrawString(this.Items[itemIndex].Sub2TopHeaderText, this.itemSub2TopHeaderFont, brush, new RectangleF(rectangle.X + (rectangle.Width - p2.Width), rectangle.Y + 2f, rectangle.Width / 2f, p2.Height));
                 }
             }
 		}
@@ -1427,12 +1427,12 @@ namespace ElteRex.List.ListView
                 using (Brush brush = new SolidBrush(sub1Color))
                 {
                     SizeF p2 = graphics.MeasureString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont);
-                    graphics.DrawString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont, brush, new RectangleF(rectangle.X + 2, rectangle.Y + rectangle.Height - p2.Height - 3f, (float)rectangle.Width / 2f, p2.Height));
+                    graphics.DrawString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont, brush, new RectangleF(rectangle.X + 2, rectangle.Y + rectangle.Height - p2.Height - 3f, rectangle.Width / 2f, p2.Height));
                 }
                 using (Brush brush = new SolidBrush(sub2Color))
                 {
                     SizeF p2 = graphics.MeasureString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont);
-                    graphics.DrawString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont, brush, new RectangleF(rectangle.X + (rectangle.Width - p2.Width), rectangle.Y + rectangle.Height - p2.Height - 3f, (float)rectangle.Width / 2f, p2.Height));
+                    graphics.DrawString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont, brush, new RectangleF(rectangle.X + (rectangle.Width - p2.Width), rectangle.Y + rectangle.Height - p2.Height - 3f, rectangle.Width / 2f, p2.Height));
                 }
             }
             if (!string.IsNullOrEmpty(Items[itemIndex].bottomText))
@@ -1505,13 +1505,13 @@ namespace ElteRex.List.ListView
 			// item is null when the index is past the end. The border handler is only invoked when
 			// an item exists, but the default ring is still drawn.
 			ZenrarenGridListViewItem item = (this.Items.Count > itemIndex) ? this.Items[itemIndex] : null;
-			ZenrarenGridListViewExDrawEventArgs zenrarenGridListViewExDrawEventArgs = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangle, item, itemIndex);
-			zenrarenGridListViewExDrawEventArgs.Handled = false;
+			ZenrarenGridListViewExDrawEventArgs drawEventArgs = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangle, item, itemIndex);
+			drawEventArgs.Handled = false;
 			if (this.drawSelectedBorderHandler != null && this.Items.Count > itemIndex)
 			{
-				this.drawSelectedBorderHandler(this, zenrarenGridListViewExDrawEventArgs);
+				this.drawSelectedBorderHandler(this, drawEventArgs);
 			}
-			if (!zenrarenGridListViewExDrawEventArgs.Handled)
+			if (!drawEventArgs.Handled)
 			{
 				this.DrawBorderShadow(graphics, rectangle, shadowColor, shadowBorderColor);
 			}
@@ -1590,15 +1590,15 @@ namespace ElteRex.List.ListView
                 // centred on the arrow images. Example: height 400, bottomBlank 30, image 24, text
                 // 14 gives text at 351 and images spanning 346 to 370.
                 float x = (this.Width - p.Width) / 2f;
-                float y = this.Height - this.bottomBlank - p.Height - (this.imagePerPage.Height - p.Height) / 2f;				
+                float y = this.Height - this.bottomBlank - p.Height - (this.imagePrePage.Height - p.Height) / 2f;				
                  //设置文字
                 using (Brush brush = new SolidBrush(Color.FromArgb(102, 102, 102)))
                 {
                     graphics.DrawString(text, Font, brush, x, y);
                 }
 				// The arrows sit 12 px to either side of the counter text.
-				graphics.DrawImage(this.imagePerPage, x - this.imagePerPage.Width - 12f, (float)(this.Height - this.bottomBlank - this.imagePerPage.Height));
-				graphics.DrawImage(this.imageNextPage, x + p.Width + 12f, (float)(this.Height - this.bottomBlank - this.imagePerPage.Height));
+				graphics.DrawImage(this.imagePrePage, x - this.imagePrePage.Width - 12f, this.Height - this.bottomBlank - this.imagePrePage.Height);
+				graphics.DrawImage(this.imageNextPage, x + p.Width + 12f, this.Height - this.bottomBlank - this.imagePrePage.Height);
 			}
 		}
 
@@ -1622,14 +1622,14 @@ namespace ElteRex.List.ListView
 				Point point = this.getGridPosition(e.Location);
                 if (this.Items.Count > 0)
                 {
-                    int num = point.X + this.HCount * point.Y;
+                    int cellIndex = point.X + this.HCount * point.Y;
                     // Requires the cell to hold an item on the current page and lie inside the
                     // grid. The selection is updated before the double-click event is raised.
-                    if (num + this.pageIndex * this.PageCapcity < this.Items.Count && point.X < this.hCount && point.Y < this.vCount)
+                    if (cellIndex + this.pageIndex * this.PageCapcity < this.Items.Count && point.X < this.hCount && point.Y < this.vCount)
                     {
-                        if (num + this.pageIndex * this.PageCapcity != this.SelectedIndex)
+                        if (cellIndex + this.pageIndex * this.PageCapcity != this.SelectedIndex)
                         {
-                            this.selectedIndex = num + this.pageIndex * this.PageCapcity;
+                            this.selectedIndex = cellIndex + this.pageIndex * this.PageCapcity;
                         }
                         if (this.listviewItemDoubleClick_Event != null)
                         {
@@ -1683,16 +1683,16 @@ namespace ElteRex.List.ListView
             else
             {
                 Point pos = this.PointToClient(Cursor.Position);
-                Point origin = this.getGridPosition(this.mouseDownPoint);
-                Point shift = this.getGridPosition(pos);
+                Point pressCell = this.getGridPosition(this.mouseDownPoint);
+                Point releaseCell = this.getGridPosition(pos);
                 // Absolute item index of the pressed cell. Example: HCount 4, PageCapcity 12,
                 // pageIndex 2, cell (1, 2) gives 1 + 4*2 + 2*12 = 33.
-                int dataIndex = origin.X + this.HCount * origin.Y + this.pageIndex * this.PageCapcity;
+                int dataIndex = pressCell.X + this.HCount * pressCell.Y + this.pageIndex * this.PageCapcity;
                 // A tap counts only when press and release fall in the same grid cell.
                 // getGridPosition does not clamp, so the column and row checks reject points right
                 // of the last column or down in the bottom bar. Anything else goes to the swipe
                 // and paging checks below.
-                if (origin == shift && origin.X < this.hCount && origin.Y < this.vCount && dataIndex < this.zenrarenGridListViewItemCollection.Count)
+                if (pressCell == releaseCell && pressCell.X < this.hCount && pressCell.Y < this.vCount && dataIndex < this.zenrarenGridListViewItemCollection.Count)
                 {
                     this.SetSelectedIndexFunction(dataIndex, mevent);
                     // When an arrow handler is subscribed it takes precedence: a tap on an item
@@ -1890,18 +1890,18 @@ namespace ElteRex.List.ListView
 		private bool isPrePageArea(Point point)
 		{
 			// Mirror of the next-page area, left of centre.
-			return point.Y > this.Height - this.bottomBlank - this.imagePerPage.Height && point.X < this.Width / 2 && point.X > this.Width / 2 - this.imagePerPage.Width * 2;
+			return point.Y > this.Height - this.bottomBlank - this.imagePrePage.Height && point.X < this.Width / 2 && point.X > this.Width / 2 - this.imagePrePage.Width * 2;
 		}
 
 		private Point getGridPosition(Point point)
 		{
-			Point empty = Point.Empty;
+			Point gridPosition = Point.Empty;
 			// Integer division: a point in a margin belongs to the cell on its left or above, and
 			// small negative coordinates truncate to 0. Callers must check the result against
 			// hCount and vCount.
-			empty.X = point.X / (this.ItemSize.Width + this.Margin.Left + this.Margin.Right);
-			empty.Y = point.Y / (this.ItemSize.Height + this.Margin.Top + this.Margin.Bottom);
-			return empty;
+			gridPosition.X = point.X / (this.ItemSize.Width + this.Margin.Left + this.Margin.Right);
+			gridPosition.Y = point.Y / (this.ItemSize.Height + this.Margin.Top + this.Margin.Bottom);
+			return gridPosition;
 		}
 
 		protected override void OnSizeChanged(EventArgs e)
@@ -1919,17 +1919,17 @@ namespace ElteRex.List.ListView
         /// </summary>
 		private void calMatrixOfPage()
 		{
-			int num;
+			int fitCount;
 			// Guards against division by zero. At least one row and one column are kept, so
 			// PageCapcity never becomes 0, which PageCount and the modulo arithmetic rely on.
 			if (this.ItemSize.Width + this.Margin.Left + this.Margin.Right != 0 && this.ItemSize.Height + this.Margin.Top + this.Margin.Bottom != 0)
 			{
-				num = this.Width / (this.ItemSize.Width + this.Margin.Left + this.Margin.Right);
-				this.hCount = ((num < 1) ? 1 : num);
+				fitCount = this.Width / (this.ItemSize.Width + this.Margin.Left + this.Margin.Right);
+				this.hCount = ((fitCount < 1) ? 1 : fitCount);
 				// Rows use the height left after the bottom bar. Example: height 300, BottomHeight
 				// 0, BottomBlank 30, row pitch 36 gives 270 / 36 = 7 rows.
-				num = (this.Height - this.BottomHeight - this.BottomBlank) / (this.ItemSize.Height + this.Margin.Top + this.Margin.Bottom);
-				this.vCount = ((num < 1) ? 1 : num);
+				fitCount = (this.Height - this.BottomHeight - this.BottomBlank) / (this.ItemSize.Height + this.Margin.Top + this.Margin.Bottom);
+				this.vCount = ((fitCount < 1) ? 1 : fitCount);
 			}
 			else
 			{

@@ -164,7 +164,7 @@ namespace ElteRex.List.ListView
                 // and selects the second one, so the layout is visible at design time.
                 if (this.DesignMode)
                 {
-                    drawExmaple();
+                    fillSampleItems();
                 }
                 return zenrarenGridListViewItemCollection;
             }
@@ -254,12 +254,12 @@ namespace ElteRex.List.ListView
                 // Ceiling division: 30 items with a capacity of 12 give 3 pages, and an empty list
                 // gives 0. PageCapcity is never zero because HCount and VCount are clamped to at
                 // least 1.
-                int pc = Items.Count / PageCapcity;
+                int pageCount = Items.Count / PageCapcity;
                 if (Items.Count % PageCapcity != 0)
                 {
-                    pc++;
+                    pageCount++;
                 }
-                return pc;
+                return pageCount;
             }
         }
 
@@ -819,7 +819,7 @@ namespace ElteRex.List.ListView
         }
 
         private Image imageNextPage = Properties.Resources.下一页;
-        private Image imagePerPage = Properties.Resources.上一页;
+        private Image imagePrePage = Properties.Resources.上一页;
         private int bottomBlank = 30;
         [DefaultValue(30)]
         public int BottomBlank
@@ -969,7 +969,7 @@ namespace ElteRex.List.ListView
 
         #region
         private Timer timer;
-        private Label DrawPlus;
+        private Label animateLabel;
 
         public ZenrarenGridListViewExBottomForTimingTable()
         {
@@ -984,21 +984,21 @@ namespace ElteRex.List.ListView
             int subHeader2Height = TextRenderer.MeasureText("菜", itemSub2HeaderFont).Height;
             subHeaderTextHeight = subHeader1Height > subHeader2Height ? subHeader1Height : subHeader2Height;
 
-            DrawPlus = new Label();
-            DrawPlus.Text = "+1";
-            DrawPlus.Font = Font;
-            DrawPlus.AutoSize = true;
-            DrawPlus.ForeColor = Color.Red;
-            DrawPlus.BackColor = Color.Transparent;
-            DrawPlus.Visible = false;
-            this.Controls.Add(DrawPlus);
+            animateLabel = new Label();
+            animateLabel.Text = "+1";
+            animateLabel.Font = Font;
+            animateLabel.AutoSize = true;
+            animateLabel.ForeColor = Color.Red;
+            animateLabel.BackColor = Color.Transparent;
+            animateLabel.Visible = false;
+            this.Controls.Add(animateLabel);
             timer = new Timer();
             // The timer drives the text animation every 10 ms. It is only started by Animate.
             timer.Interval = 10;
             timer.Tick += new EventHandler(timer_Tick);
         }
 
-        private void drawExmaple()
+        private void fillSampleItems()
         {
             if (zenrarenGridListViewItemCollection.Count == 0)
             {
@@ -1047,9 +1047,9 @@ namespace ElteRex.List.ListView
         /// </summary>
         private void drawItem(int itemIndex, bool calIntersected)
         {
-            using (Graphics gpcs = this.CreateGraphics())
+            using (Graphics graphics = this.CreateGraphics())
             {
-                drawItem(gpcs, itemIndex, calIntersected);
+                drawItem(graphics, itemIndex, calIntersected);
             }
         }
         /// <summary>
@@ -1113,25 +1113,25 @@ namespace ElteRex.List.ListView
                     bakcolor = bcolor;
             }
             drawItemBackgroundAndBorder(graphics, rectangleItem, Color.FromArgb(itemBorderAlpha, ItemBorderColor), bakcolor);
-            ZenrarenGridListViewExDrawEventArgs eventArgs1 = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangleItem, Items[itemIndex], itemIndex);
+            ZenrarenGridListViewExDrawEventArgs drawEventArgs = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangleItem, Items[itemIndex], itemIndex);
             // One argument object is shared by both draw events. A handler that sets Handled
             // suppresses the built-in drawing for that part only, and the flag is reset in
             // between.
-            eventArgs1.Handled = false;
+            drawEventArgs.Handled = false;
             if (OnDrawHeader != null)
             {
-                OnDrawHeader(this, eventArgs1);
+                OnDrawHeader(this, drawEventArgs);
             }
-            if (!eventArgs1.Handled)
+            if (!drawEventArgs.Handled)
             {
                 drawHeaderText(graphics, rectangleItem, itemIndex);
             }
-            eventArgs1.Handled = false;
+            drawEventArgs.Handled = false;
             if (OnDrawSubHeader != null)
             {
-                OnDrawSubHeader(this, eventArgs1);
+                OnDrawSubHeader(this, drawEventArgs);
             }
-            if (!eventArgs1.Handled)
+            if (!drawEventArgs.Handled)
             {
                 drawSubTopHeaderText(graphics, rectangleItem, itemIndex);
                 drawSubBottomHeaderText(graphics, rectangleItem, itemIndex);
@@ -1152,15 +1152,15 @@ namespace ElteRex.List.ListView
         /// <param name="colorBackground"></param>
         private void drawItemBackgroundAndBorder(Graphics graphics, Rectangle rectangleItemClient, Color colorBorder, Color colorBackground)
         {
-            using (GraphicsPath gpc = GraphicsPathHelper.CreatePath(rectangleItemClient, 4, RoundStyle.All, false))
+            using (GraphicsPath graphicsPath = GraphicsPathHelper.CreatePath(rectangleItemClient, 4, RoundStyle.All, false))
             {
                 using (var brush = new SolidBrush(colorBackground))
                 {
-                    graphics.FillPath(brush, gpc);
+                    graphics.FillPath(brush, graphicsPath);
                 }
                 using (var pen = new Pen(colorBorder))
                 {
-                    graphics.DrawPath(pen, gpc);
+                    graphics.DrawPath(pen, graphicsPath);
                 }
                 if (hasDashBottomLine)
                 {
@@ -1273,9 +1273,9 @@ namespace ElteRex.List.ListView
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont);
                     Brush brush1 = new SolidBrush(backcolor1);
                     //以下矩形设置长和宽只是本人根据自己思维定义的
-                    graphics.FillRectangle(brush1, new RectangleF(rectangle.X, rectangle.Y, (float)rectangle.Width, strSize.Height + 2));
+                    graphics.FillRectangle(brush1, new RectangleF(rectangle.X, rectangle.Y, rectangle.Width, strSize.Height + 2));
                     brush1.Dispose();
-                    graphics.DrawString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont, brush, new RectangleF((float)(rectangle.X + 2 + (rectangle.Size.Width - strSize.Width) / 2), (float)(rectangle.Y + 2), (float)rectangle.Width, strSize.Height));
+                    graphics.DrawString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont, brush, new RectangleF(rectangle.X + 2 + (rectangle.Size.Width - strSize.Width) / 2, rectangle.Y + 2, rectangle.Width, strSize.Height));
                 }
             }
             else if (!HasSub1TopHeaderText && HasSub2TopHeaderText)
@@ -1291,9 +1291,9 @@ namespace ElteRex.List.ListView
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont);
                     Brush brush2 = new SolidBrush(backcolor2);
                     //以下矩形设置长和宽只是本人根据自己思维定义的
-                    graphics.FillRectangle(brush2, new RectangleF(rectangle.X, rectangle.Y, (float)rectangle.Width, strSize.Height + 2));
+                    graphics.FillRectangle(brush2, new RectangleF(rectangle.X, rectangle.Y, rectangle.Width, strSize.Height + 2));
                     brush2.Dispose();
-                    graphics.DrawString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont, brush, new RectangleF((float)(rectangle.X + (rectangle.Size.Width - strSize.Width) / 2), (float)(rectangle.Y + 2), (float)rectangle.Width, strSize.Height));
+                    graphics.DrawString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont, brush, new RectangleF(rectangle.X + (rectangle.Size.Width - strSize.Width) / 2, rectangle.Y + 2, rectangle.Width, strSize.Height));
                 }
             }
             else
@@ -1303,14 +1303,14 @@ namespace ElteRex.List.ListView
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont);
                     Brush brush1 = new SolidBrush(backcolor1);
                     //以下矩形设置长和宽只是本人根据自己思维定义的
-                    graphics.FillRectangle(brush1, new RectangleF(rectangle.X, rectangle.Y, (float)rectangle.Width, strSize.Height + 2));
+                    graphics.FillRectangle(brush1, new RectangleF(rectangle.X, rectangle.Y, rectangle.Width, strSize.Height + 2));
                     brush1.Dispose();
-                    graphics.DrawString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont, brush, new RectangleF((float)(rectangle.X + 2), (float)(rectangle.Y + 2), rectangle.Width / 2f, strSize.Height));
+                    graphics.DrawString(Items[itemIndex].Sub1TopHeaderText, itemSub1TopHeaderFont, brush, new RectangleF(rectangle.X + 2, rectangle.Y + 2, rectangle.Width / 2f, strSize.Height));
                 }
                 using (Brush brush = new SolidBrush(fcolor2))
                 {
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont);
-                    graphics.DrawString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont, brush, new RectangleF((float)(rectangle.X + (rectangle.Width - strSize.Width)), (float)(rectangle.Y + 2), (float)rectangle.Width / 2, strSize.Height));
+                    graphics.DrawString(Items[itemIndex].Sub2TopHeaderText, itemSub2TopHeaderFont, brush, new RectangleF(rectangle.X + (rectangle.Width - strSize.Width), rectangle.Y + 2, (float)rectangle.Width / 2, strSize.Height));
                 }
             }
         }
@@ -1350,7 +1350,7 @@ namespace ElteRex.List.ListView
                 {
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont);
                     graphics.DrawString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont, brush,
-                                        new RectangleF((float)(rectangleItemClient.X + 2 + (rectangleItemClient.Size.Width - strSize.Width) / 2), rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, (float)rectangleItemClient.Width, strSize.Height));
+                                        new RectangleF(rectangleItemClient.X + 2 + (rectangleItemClient.Size.Width - strSize.Width) / 2, rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, rectangleItemClient.Width, strSize.Height));
                 }
             }
             else if (!HasSub1HeaderText && HasSub2HeaderText)
@@ -1363,7 +1363,7 @@ namespace ElteRex.List.ListView
                 {
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont);
                     graphics.DrawString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont, brush,
-                                        new RectangleF((float)(rectangleItemClient.X + (rectangleItemClient.Size.Width - strSize.Width) / 2), rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, (float)rectangleItemClient.Width, strSize.Height));
+                                        new RectangleF(rectangleItemClient.X + (rectangleItemClient.Size.Width - strSize.Width) / 2, rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, rectangleItemClient.Width, strSize.Height));
                 }
             }
             else
@@ -1372,14 +1372,14 @@ namespace ElteRex.List.ListView
                 {
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont);
                     graphics.DrawString(Items[itemIndex].Sub1HeaderText, itemSub1HeaderFont, brush,
-                                        new RectangleF((float)(rectangleItemClient.X + 2), rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, (float)rectangleItemClient.Width / 2, strSize.Height));
+                                        new RectangleF(rectangleItemClient.X + 2, rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, (float)rectangleItemClient.Width / 2, strSize.Height));
                 }
 
                 using (Brush brush = new SolidBrush(fcolor2))
                 {
                     SizeF strSize = graphics.MeasureString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont);
                     graphics.DrawString(Items[itemIndex].Sub2HeaderText, itemSub2HeaderFont, brush,
-                                        new RectangleF((float)(rectangleItemClient.X + (rectangleItemClient.Width - strSize.Width)), rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, (float)rectangleItemClient.Width / 2, strSize.Height));
+                                        new RectangleF(rectangleItemClient.X + (rectangleItemClient.Width - strSize.Width), rectangleItemClient.Y + rectangleItemClient.Height - strSize.Height - 3, (float)rectangleItemClient.Width / 2, strSize.Height));
                 }
             }
 
@@ -1450,15 +1450,15 @@ namespace ElteRex.List.ListView
             {
                 item = Items[itemIndex];
             }
-            ZenrarenGridListViewExDrawEventArgs eventArgs1 = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangle, item, itemIndex);
-            eventArgs1.Handled = false;
+            ZenrarenGridListViewExDrawEventArgs drawEventArgs = new ZenrarenGridListViewExDrawEventArgs(graphics, rectangle, item, itemIndex);
+            drawEventArgs.Handled = false;
             // The custom border handler only runs for an index that exists. For an out-of-range
             // index the built-in ring is drawn with a null item in the arguments.
             if (OnDrawSelectedBorder != null && Items.Count > itemIndex)
             {
-                OnDrawSelectedBorder(this, eventArgs1);
+                OnDrawSelectedBorder(this, drawEventArgs);
             }
-            if (!eventArgs1.Handled)
+            if (!drawEventArgs.Handled)
             {
                 DrawBorderShadow(graphics, rectangle, shadowColor, shadowBorderColor);
             }
@@ -1469,9 +1469,9 @@ namespace ElteRex.List.ListView
             graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             // The ring is the XOR of two rounded rectangles: the tile grown by 1 pixel, and the
             // tile grown by SelectedShoadowWidth on every side. For a 60x30 tile at (10, 10) with
-            // width 3, the inner path is (7, 7, 66, 36).
-            Rectangle outerRectangle = new Rectangle(rectangle.X, rectangle.Y, rectangle.Width + 1, rectangle.Height + 1);
-            GraphicsPath outerGraphicsPath = GraphicsPathHelper.CreatePath(outerRectangle, 4, RoundStyle.All, false);
+            // width 3, the outer path is (7, 7, 66, 36).
+            Rectangle innerRectangle = new Rectangle(rectangle.X, rectangle.Y, rectangle.Width + 1, rectangle.Height + 1);
+            GraphicsPath innerGraphicsPath = GraphicsPathHelper.CreatePath(innerRectangle, 4, RoundStyle.All, false);
 
             // Drawing in BackColor means erasing. The area grows by one more pixel so the
             // anti-aliased edge of the previous border is covered too.
@@ -1479,16 +1479,16 @@ namespace ElteRex.List.ListView
             {
                 rectangle.Inflate(1, 1);
             }
-            Rectangle innerRectangle = new Rectangle(
+            Rectangle outerRectangle = new Rectangle(
                 rectangle.X - SelectedShoadowWidth,
                 rectangle.Y - SelectedShoadowWidth,
                 rectangle.Width + SelectedShoadowWidth * 2,
                 rectangle.Height + SelectedShoadowWidth * 2);
 
-            GraphicsPath innerGraphicsPath = GraphicsPathHelper.CreatePath(innerRectangle, 4, RoundStyle.All, false);
+            GraphicsPath outerGraphicsPath = GraphicsPathHelper.CreatePath(outerRectangle, 4, RoundStyle.All, false);
 
-            Region region = new Region(outerGraphicsPath);
-            region.Xor(innerGraphicsPath);
+            Region region = new Region(innerGraphicsPath);
+            region.Xor(outerGraphicsPath);
 
             using (Brush brush = new SolidBrush(shadowColor))
             {
@@ -1497,7 +1497,7 @@ namespace ElteRex.List.ListView
 
             using (Pen pen = new Pen(shadowBorderColor))
             {
-                graphics.DrawPath(pen, innerGraphicsPath);
+                graphics.DrawPath(pen, outerGraphicsPath);
             }
             // Rectangle is a value type, so this only affects the local copy.
             if (shadowBorderColor == this.BackColor)
@@ -1505,8 +1505,8 @@ namespace ElteRex.List.ListView
                 rectangle.Inflate(-1, -1);
             }
 
-            outerGraphicsPath.Dispose();
             innerGraphicsPath.Dispose();
+            outerGraphicsPath.Dispose();
             region.Dispose();
         }
         #endregion drawItem
@@ -1540,13 +1540,13 @@ namespace ElteRex.List.ListView
                 // The counter text is vertically centred on the arrow images, which sit
                 // BottomBlank pixels above the control bottom, 12 pixels to either side of the
                 // text.
-                float y = this.Height - bottomBlank - size.Height - (imagePerPage.Height - size.Height) / 2;
+                float y = this.Height - bottomBlank - size.Height - (imagePrePage.Height - size.Height) / 2;
                 using (Brush brush = new SolidBrush(Color.FromArgb(102, 102, 102)))
                 {
                     graphics.DrawString(pageIndexStr, this.Font, brush, x, y);
                 }
-                graphics.DrawImage(imagePerPage, x - imagePerPage.Width - 12, this.Height - bottomBlank - imagePerPage.Height);
-                graphics.DrawImage(imageNextPage, x + size.Width + 12, this.Height - bottomBlank - imagePerPage.Height);
+                graphics.DrawImage(imagePrePage, x - imagePrePage.Width - 12, this.Height - bottomBlank - imagePrePage.Height);
+                graphics.DrawImage(imageNextPage, x + size.Width + 12, this.Height - bottomBlank - imagePrePage.Height);
             }
         }
         #endregion
@@ -1561,11 +1561,11 @@ namespace ElteRex.List.ListView
         {
             if (e.Button == MouseButtons.Left)
             {
-                Point coorinate = getItemCoordinateByPoint(e.Location);
-                int itemIndex = coorinate.X + HCount * coorinate.Y + pageIndex * PageCapcity;
+                Point coordinate = getItemCoordinateByPoint(e.Location);
+                int itemIndex = coordinate.X + HCount * coordinate.Y + pageIndex * PageCapcity;
                 // itemIndex is absolute: the page offset is added before the checks. This path
                 // sets the field without repainting.
-                if (itemIndex < Items.Count && coorinate.X < hCount && coorinate.Y < vCount)
+                if (itemIndex < Items.Count && coordinate.X < hCount && coordinate.Y < vCount)
                 {
                     if (itemIndex != SelectedIndex)
                     {
@@ -1676,11 +1676,11 @@ namespace ElteRex.List.ListView
             {
                 // The next-page button is hit-tested with the press point, and the previous-page
                 // button with the release point.
-                if (isNextPageMouseUp(pointMouseDown))
+                if (isNextPageArea(pointMouseDown))
                 {
                     NextPage();
                 }
-                else if (isPrePageMouseUp(pointMouseUp))
+                else if (isPrePageArea(pointMouseUp))
                 {
                     PrePage();
                 }
@@ -1810,22 +1810,22 @@ namespace ElteRex.List.ListView
             return Math.Abs(pointMouseUp.Y - pointMouseDown.Y) <= ItemSize.Height && pointMouseUp.X - pointMouseDown.X > ItemSize.Width * 2;
         }
 
-        private bool isNextPageMouseUp(Point pointMouseUp)
+        private bool isNextPageArea(Point point)
         {
             // The hit band starts BottomBlank plus the image height above the bottom, where the
             // arrow is drawn. Horizontally, the zone runs from the centre line to two arrow-image
             // widths right of it.
-            return pointMouseUp.Y > this.Height - bottomBlank - imageNextPage.Height
-                && pointMouseUp.X > this.Width / 2
-                && pointMouseUp.X < this.Width / 2 + imageNextPage.Width * 2;
+            return point.Y > this.Height - bottomBlank - imageNextPage.Height
+                && point.X > this.Width / 2
+                && point.X < this.Width / 2 + imageNextPage.Width * 2;
         }
 
-        private bool isPrePageMouseUp(Point pointMouseUp)
+        private bool isPrePageArea(Point point)
         {
             // The matching zone extends two arrow-image widths to the left of the centre line.
-            return pointMouseUp.Y > this.Height - bottomBlank - imagePerPage.Height
-                && pointMouseUp.X < this.Width / 2
-                && pointMouseUp.X > this.Width / 2 - imagePerPage.Width * 2;
+            return point.Y > this.Height - bottomBlank - imagePrePage.Height
+                && point.X < this.Width / 2
+                && point.X > this.Width / 2 - imagePrePage.Width * 2;
         }
 
         /// <summary>
